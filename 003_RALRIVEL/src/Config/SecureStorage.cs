@@ -1,0 +1,17 @@
+using Config;
+using Interfaces;
+
+namespace RALRIVEL.Config
+{
+    /// <summary>
+    /// All storage behaviour comes from BaseSecureStorage; this type only binds it to
+    /// ISecureStorage.
+    /// </summary>
+    public class SecureStorage : BaseSecureStorage, ISecureStorage
+    {
+        public SecureStorage() : base()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RALRIVEL.Views
+{
+	public partial class OnboardingView : ContentView
+	{
+		public OnboardingView()
+		{
+			// Loads the view's XAML-defined layout.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace RALRIVEL.Interfaces
+{
+    public class IWICViewModel
+    {
+        public IWICViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using RALRIVEL.ViewModels.Nutritioneducation;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Interfaces;
+using Models.Core;
+
+namespace RALRIVEL.Views
+{
+    public partial class SlideDescription : Xamarin.Forms.ContentView
+    {
+        /// <summary>
+        /// Only loads its XAML; this file adds no behaviour.
+        /// </summary>
+        public SlideDescription()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

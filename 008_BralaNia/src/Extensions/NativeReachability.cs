@@ -1,0 +1,42 @@
+using Android.Net;
+using Enums;
+using BralaNia.Extensions;
+using Xamarin.Forms;
+
+namespace BralaNia.Extensions
+{
+    //Class to get internet connectivity status in android
+    public class NativeReachability
+    {
+        private ConnectivityManager connectivityManager;
+        public NetworkStatusType RemoteHostStatus()
+        {
+            return InternetConnectionStatus();
+        }
+
+        public NetworkStatusType InternetConnectionStatus()
+        {
+            var context = Xamarin.Forms.Forms.Context;
+            connectivityManager = (ConnectivityManager)context.GetSystemService(Android.Content.Context.ConnectivityService);
+            var networkInfo = connectivityManager.ActiveNetworkInfo;
+            if (networkInfo != null && networkInfo.IsConnected)
+            {
+                if (networkInfo.Subtype == ConnectivityType.Mobile)
+                {
+                    return NetworkStatusType.REACHABLEVIACARRIERDATANETWORK;
+                }
+                else
+                {
+                    return NetworkStatusType.REACHABLEVIAWIFINETWORK;
+                }
+            }
+
+            return NetworkStatusType.NOTREACHABLE;
+        }
+
+        public NetworkStatusType LocalWifiConnectionStatus()
+        {
+            return InternetConnectionStatus();
+        }
+    }
+}

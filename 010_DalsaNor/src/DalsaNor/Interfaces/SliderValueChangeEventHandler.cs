@@ -1,0 +1,7 @@
+namespace DalsaNor.Interfaces
+{
+    /// <summary>
+    /// Slider value arrives already converted to an int.
+    /// </summary>
+    public delegate void SliderValueChangeEventHandler(int value);
+}

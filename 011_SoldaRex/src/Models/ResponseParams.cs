@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using DraviRia.Enums;
+
+namespace SoldaRex.Models
+{
+    /// <summary>
+    /// Maps each ResponseType to a result of any type, so readers must cast each value back
+    /// themselves.
+    /// </summary>
+    public class ResponseParams : Dictionary<ResponseType, object>
+    {
+    }
+}
