@@ -5,12 +5,9 @@ namespace RALRIVEL
     using RALRIVEL.Service.RALRIVELMobileServiceAgent;
     using RALRIVEL.ViewModels;
     using RALRIVEL.Views;
-    using RALRIVEL.Views.APL;
-    using RALRIVEL.Views.Resource;
     using DraviRia.ViewModels;
     using DraviRia.Views;
     using SoldaRex.Services;
-    using RALRIVEL.Services;
     using RALRIVEL.Config;
     using System;
     using Xamarin.Forms;

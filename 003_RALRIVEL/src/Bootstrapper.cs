@@ -5,7 +5,6 @@ namespace RALRIVEL
     using Interfaces;
     using DalsaNor.Interfaces;
     using Autofac;
-    using RALRIVEL.Factories;
     using RALRIVEL.ViewModels;
     using RALRIVEL.Views;
     using DraviRia.Views.FB;
@@ -14,7 +13,6 @@ namespace RALRIVEL
     using System;
     using DraviRia.ViewModels;
     using DraviRia.Views;
-    using RALRIVEL.Views.APL;
 
 /// <summary>
 /// Bootstrapper.
@@ -75,10 +73,10 @@ namespace RALRIVEL
             // Encryption setup runs only when the platform supplies an IEncrypt implementation.
             // The configuration service must then be present, since it is used without a null
             // check.
-            Interfaces.IEncrypt encrypt = DependencyService.Get<Interfaces.IEncrypt>();
+            global::Interfaces.IEncrypt encrypt = DependencyService.Get<global::Interfaces.IEncrypt>();
             if (encrypt != null)
             {
-                Interfaces.IConfiguration configuration = DependencyService.Get<IConfiguration>();
+                global::Interfaces.IConfiguration configuration = DependencyService.Get<IConfiguration>();
                 if(!string.IsNullOrEmpty(configuration.WebServiceAPIKey))
                 {
                     encrypt.EncryptInitialization(global::Config.BaseConfiguration.WebServiceAPIPassPhrase, global::Config.BaseConfiguration.WebServiceAPISaltValue,
@@ -99,7 +97,7 @@ namespace RALRIVEL
             }
       
             // Font size is applied on every construction, not only for the first instance.
-            Interfaces.IHelper helper = DependencyService.Get<Interfaces.IHelper>();
+            global::Interfaces.IHelper helper = DependencyService.Get<global::Interfaces.IHelper>();
             if (helper != null)
             {
                 helper.SetFontSize();

@@ -1,14 +1,14 @@
 using Xamarin.Forms;
 using Config;
-using DraviRia.Interfaces;
-using DraviRia.Enums;
+using Interfaces;
+using Enums;
 
 namespace DraviRia
 {
     public class BaseAppContext : IAppContext
     {
-        private TELMEVOApplication _instance = null;
-        public TELMEVOApplication ApplicationInstance
+        private WCCApplication _instance = null;
+        public WCCApplication ApplicationInstance
         {
             get
             {

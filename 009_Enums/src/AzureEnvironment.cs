@@ -6,7 +6,7 @@ namespace Enums
     /// <summary>
     /// Fixed set of deployment environments, compared by number or name.
     /// </summary>
-    public class AzureEnvironment : TELMEVOEnum
+    public class AzureEnvironment : WCCEnum
     {
         public AzureEnvironment(int val, string name) : base(val, name) {this.Value = val; this.Name = name;}
 

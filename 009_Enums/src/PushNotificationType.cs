@@ -7,7 +7,7 @@ namespace Enums
     /// Fixed set of push providers; NONE at 0 lets code mean "no provider" with a real instance
     /// instead of null.
     /// </summary>
-    public class PushNotificationType : TELMEVOEnum
+    public class PushNotificationType : WCCEnum
     {
         public PushNotificationType(int val, string name) : base(val, name) {this.Value = val; this.Name = name;}
 

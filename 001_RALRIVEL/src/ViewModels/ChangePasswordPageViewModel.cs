@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DraviRia.Models;
 using DalsaNor;
 using Xamarin.Essentials;
 using DalsaNor.Interfaces;
@@ -62,7 +61,7 @@ namespace RALRIVEL.ViewModels
             }
             else
             {
-                var config = DependencyService.Get<Interfaces.IConfiguration>();
+                var config = DependencyService.Get<global::Interfaces.IConfiguration>();
                 await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextFailure[global::Config.BaseConfiguration.LangNum], config.GetChangePasswordIsFailed()[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
             }
         }

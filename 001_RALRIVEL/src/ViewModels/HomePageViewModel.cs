@@ -1,5 +1,4 @@
 using System;
-using DraviRia.Models;
 using DalsaNor;
 using Xamarin.Essentials;
 using DalsaNor.Interfaces;
@@ -34,7 +33,7 @@ namespace RALRIVEL.ViewModels
         public override void refresh()
         {
             base.refresh();
-            var configuration = DependencyService.Get<Interfaces.IConfiguration>();
+            var configuration = DependencyService.Get<global::Interfaces.IConfiguration>();
 
             HomePageMenu2Title = Configuration.TextFoodBalance[global::Config.BaseConfiguration.LangNum];
             HomePageMenu4Title = Configuration.TextRALRIVELLocations[global::Config.BaseConfiguration.LangNum];

@@ -5,9 +5,7 @@ using DraviRia.Extensions;
 using DraviRia.ViewModels;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
-using RALRIVEL.Factories;
 using RALRIVEL.Interfaces;
-using RALRIVEL.Services;
 using Xamarin.Forms;
 
 namespace RALRIVEL.ViewModels
@@ -16,7 +14,7 @@ namespace RALRIVEL.ViewModels
     /// View model for the side menu. refresh rebuilds the greeting, the formatted family number and
     /// the menu items from the current user.
     /// </summary>
-    public class MenuPageViewModel : BaseMenuPageViewModel, IMenuPageViewModel,Interfaces.INavigationAware
+    public class MenuPageViewModel : BaseMenuPageViewModel, IMenuPageViewModel,global::Interfaces.INavigationAware
     {
         public object GetViewModel()
         {
@@ -36,7 +34,7 @@ namespace RALRIVEL.ViewModels
 
         }
 
-        public MenuPageViewModel(Services.INavigator navigator, IService service, Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+        public MenuPageViewModel(Services.INavigator navigator, IService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
             
 

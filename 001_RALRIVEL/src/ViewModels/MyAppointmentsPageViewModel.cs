@@ -1,9 +1,6 @@
 using Config;
 using Core;
 using DataObjects;
-using DataObjects.Configuration;
-using DataObjects.Messages;
-using DataObjects.Responses;
 using Enums;
 using System;
 using System.Collections.Generic;
@@ -12,21 +9,14 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Windows.Input;
-using DraviRia.Enums;
-using DraviRia.Models;
-using Helpers;
+using Enums;
 using Interfaces;
 using DalsaNor.Interfaces;
-using RALRIVEL.Behaviors;
-using RALRIVEL.Pages;
-using RALRIVEL.Services;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using RALRIVEL.Factories;
 using RALRIVEL.Interfaces;
 using DraviRia.ViewModels;
 using DraviRia.Extensions;
-using RALRIVEL.Controls;
 using RALRIVEL.Config;
 
 namespace RALRIVEL.ViewModels
@@ -36,7 +26,7 @@ namespace RALRIVEL.ViewModels
     /// service and splits them into the bound lists. The clinic, address and date fields always
     /// come from the first appointment returned.
     /// </summary>
-    public class MyAppointmentsPageViewModel : BaseViewModel, IMyAppointmentsPageViewModel,Interfaces.INavigationAware
+    public class MyAppointmentsPageViewModel : BaseViewModel, IMyAppointmentsPageViewModel,global::Interfaces.INavigationAware
     {
 
 
@@ -632,7 +622,7 @@ namespace RALRIVEL.ViewModels
 
         }
 
-        public MyAppointmentsPageViewModel(Services.INavigator navigator, IService service, Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+        public MyAppointmentsPageViewModel(Services.INavigator navigator, IService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
 
             _navigation = navigator;

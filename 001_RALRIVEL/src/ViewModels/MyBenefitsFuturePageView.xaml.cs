@@ -18,7 +18,7 @@ namespace RALRIVEL.ViewModels
         #endregion
 
         #region constructor
-        public MyBenefitsFuturePageViewModel(Services.INavigator navigator, SoldaRex.Services.IService service, Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) :
+        public MyBenefitsFuturePageViewModel(Services.INavigator navigator, SoldaRex.Services.IService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) :
    base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
         }

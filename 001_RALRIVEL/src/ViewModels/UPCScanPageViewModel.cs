@@ -134,11 +134,11 @@ namespace RALRIVEL.ViewModels
 
         public string TextFoodBalance => Configuration.TextFoodBalance[BaseConfiguration.LangNum];
 
-        public string TextSubmitInfoTitle1 => DependencyService.Get<Interfaces.IConfiguration>().GetTextSubmitInfoTitle1()[BaseConfiguration.LangNum];
+        public string TextSubmitInfoTitle1 => DependencyService.Get<global::Interfaces.IConfiguration>().GetTextSubmitInfoTitle1()[BaseConfiguration.LangNum];
 
-        public string TextSubmitInfoTitle2 => DependencyService.Get<Interfaces.IConfiguration>().GetTextSubmitInfoTitle2()[BaseConfiguration.LangNum];
+        public string TextSubmitInfoTitle2 => DependencyService.Get<global::Interfaces.IConfiguration>().GetTextSubmitInfoTitle2()[BaseConfiguration.LangNum];
 
-        public string TextSubmitInfoTitle3 => DependencyService.Get<Interfaces.IConfiguration>().GetTextSubmitInfoTitle3()[BaseConfiguration.LangNum];
+        public string TextSubmitInfoTitle3 => DependencyService.Get<global::Interfaces.IConfiguration>().GetTextSubmitInfoTitle3()[BaseConfiguration.LangNum];
         public string TextSubmitInstruction1 => BaseConfiguration.TextSubmitInstruction1[BaseConfiguration.LangNum];
 
         public string TextSubmitInstruction2 => BaseConfiguration.TextSubmitInstruction22[BaseConfiguration.LangNum];
@@ -636,13 +636,13 @@ namespace RALRIVEL.ViewModels
         /// twice 35. It subscribes to "Refresh" and "Cleanup" messages so that other pages can
         /// reset this one.
         /// </summary>
-        public UPCScanPageViewModel(Services.INavigator navigator, IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+        public UPCScanPageViewModel(Services.INavigator navigator, IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
             _navigation = navigator;
             _viewFactory = viewFactory;
             Title = BaseConfiguration.TextUPCScan[BaseConfiguration.LangNum];
             IsSubmitAvailable = false;
-            Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+            global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
             IsEnableUPCSubmit = config.EnableUPCSubmit;
             ShowLoadingIndicator = false;
             _webservice = service;
@@ -846,7 +846,7 @@ namespace RALRIVEL.ViewModels
         {
             _iAnalyticsReport.LogMethodEvent(BaseConfiguration.TextUPCScan[0],
                             "OnSubmitCommandPress");
-            Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+            global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
             // If a subject prefix is configured, the scanned code is placed between the two
             // subject parts and a body is added to the link. Otherwise the plain link is opened.
             if (!string.IsNullOrEmpty(config.GetUPCNotRALRIVELApprovedLinkSubject1()[BaseConfiguration.LangNum]))
@@ -947,11 +947,11 @@ namespace RALRIVEL.ViewModels
                 IsNotEmpty = false;
                 BenefitPeriodAvailable = false;
                 BenefitAvailable = false;
-                Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+                global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
                 StatusMessage = "";
                 NotEligibleURL = "";
                 UPCDisclaimer = config.GetTextUPCNotApprovedDisclaimer()[BaseConfiguration.LangNum];
-                Interfaces.IMessages message = DependencyService.Get<Interfaces.IMessages>();
+                global::Interfaces.IMessages message = DependencyService.Get<global::Interfaces.IMessages>();
                 TextUPCNotRALRIVELApproved2 = message.TextForInternetConnectionIsNotAvailable;
                 TextUPCNotRALRIVELApproved3 = "";
                 UPCNotRALRIVELApproved1 = "";
@@ -981,7 +981,7 @@ namespace RALRIVEL.ViewModels
                     BenefitPeriodAvailable = true;
                     BenefitAvailable = false;
                     StatusColor = BaseThemeManager.UPCApprovedColor;
-                    Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+                    global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
                     StatusMessage = "";
                     IssuedQuantity = "";
                     RemainingQuantityColor = Color.FromHex("#ffa500");
@@ -1006,7 +1006,7 @@ namespace RALRIVEL.ViewModels
                     StatusColor = BaseThemeManager.UPCApprovedColor;
                     BenefitPeriodAvailable = true;
                     BenefitAvailable = true;
-                    Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+                    global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
                     StatusMessage = config.GetTextRALRIVELApproved()[BaseConfiguration.LangNum];
 
 
@@ -1125,7 +1125,7 @@ namespace RALRIVEL.ViewModels
                 // approved.
                 NotEligibleURL = "crossmark.png";
                 StatusColor = BaseThemeManager.UPCNotApprovedColor;
-                Interfaces.IConfiguration config = DependencyService.Get<Interfaces.IConfiguration>();
+                global::Interfaces.IConfiguration config = DependencyService.Get<global::Interfaces.IConfiguration>();
                 StatusMessage = config.GetTextNotRALRIVELApproved()[BaseConfiguration.LangNum];
                 IsNotEmpty = false;
                 BenefitPeriodAvailable = false;

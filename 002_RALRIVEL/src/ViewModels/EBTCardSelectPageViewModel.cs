@@ -8,15 +8,13 @@ using Core;
 using Enums;
 using DraviRia.Extensions;
 using SoldaRex.Exceptions;
-using RALRIVEL.Ebt.Helpers;
 using RALRIVEL.Interfaces;
-using RALRIVEL.Services;
 using Xamarin.Forms;
 using static Core.MobileSelectAccount;
 
 namespace RALRIVEL.ViewModels
 {
-    public class EBTCardSelectPageViewModel : DraviRia.ViewModels.BaseViewModel, DalsaNor.Interfaces.IEBTCardSelectPageViewModel, Interfaces.INavigationAware
+    public class EBTCardSelectPageViewModel : DraviRia.ViewModels.BaseViewModel, DalsaNor.Interfaces.IEBTCardSelectPageViewModel, global::Interfaces.INavigationAware
     {
         public string TextProcessed => BaseConfiguration.TextProcessed[BaseConfiguration.LangNum];
         public string TextEntereRALRIVELCardNumber
@@ -62,8 +60,8 @@ namespace RALRIVEL.ViewModels
         }
 
         public EBTCardSelectPageViewModel(RALRIVEL.Services.INavigator navigator, SoldaRex.Services.IService service,
-       Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
-       Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+       global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
+       global::Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
             ShowDefaultMessage = false;
             IsRefreshing = true;
@@ -584,7 +582,7 @@ namespace RALRIVEL.ViewModels
                     CardholderBirthDate = null;
                 }
             }
-            catch (WCCNotAvailableException exc)
+            catch (TELMEVONotAvailableException exc)
             {
                 _error = exc;
                 ShowError(_error.Message);
@@ -594,7 +592,7 @@ namespace RALRIVEL.ViewModels
                 _error = exc;
                 ShowError(_error.Message);
             }
-            catch (WCCInvalidResponseException exc)
+            catch (TELMEVOInvalidResponseException exc)
             {
                 _error = exc;
                 ShowError(_error.Message);

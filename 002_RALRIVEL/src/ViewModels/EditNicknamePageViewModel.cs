@@ -6,7 +6,6 @@ using Services;
 using System;
 using System.Windows.Input;
 using DraviRia.ViewModels;
-using DalsaNor.Extensions;
 using DalsaNor.Interfaces;
 using SoldaRex.Models;
 using RALRIVEL.Config;

@@ -11,7 +11,6 @@ using Factories;
 using Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
-using DalsaNor.Extensions;
 using Config;
 
 namespace RALRIVEL.ViewModels

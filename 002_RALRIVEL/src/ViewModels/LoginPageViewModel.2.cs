@@ -1,21 +1,17 @@
 using Autofac;
 
 
-using DraviRia.Config;
+using Config;
 
-using DraviRia.Helpers;
 
-using DraviRia.Interface;
 
-using DraviRia.Models;
 
 using DraviRia.ServiceModels;
-using DraviRia.Validations;
 
 using DraviRia.ViewModels;
 
 using RALRIVELConstants = DraviRia.Constants;
-using RALRIVELEnums = DraviRia.Enums;
+using RALRIVELEnums = Enums;
 using Microsoft.AppCenter.Analytics;
 
 namespace RALRIVEL.ViewModels

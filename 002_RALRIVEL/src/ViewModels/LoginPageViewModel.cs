@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Core;
 using Extensions;
-using FLSearch.ViewModels;
 using Enums;
 using Interfaces;
 using Rg.Plugins.Popup.Services;
@@ -16,8 +15,7 @@ using Xamarin.Forms;
 using static Config.BaseConfiguration;
 using DataObjects;
 using DalsaNor.Interfaces;
-using DalsaNor.ExtendedViews;
-using DraviRia.Config;
+using Config;
 using DraviRia.Extensions;
 using DraviRia.Views;
 
@@ -799,7 +797,7 @@ namespace RALRIVEL.ViewModels
               
                 
             }
-            catch (SoldaRex.Exceptions.WCCLoginException ex)
+            catch (SoldaRex.Exceptions.TELMEVOLoginException ex)
             {
                 _error = ex;
                 Password = "";
@@ -926,7 +924,7 @@ namespace RALRIVEL.ViewModels
                 CurrentUser.UserID = fbUser.UserID;
                 CurrentUser.UserLoginType = fbUser.UserLoginType;
 
-                if (responseMobileUser.RALRIVELAccountType == (int)DraviRia.Enums.RALRIVEL_UserAccountType.ENROLLEE)
+                if (responseMobileUser.RALRIVELAccountType == (int)global::Enums.RALRIVEL_UserAccountType.ENROLLEE)
                 {
                     CurrentUser.UserLoginType = UserLoginType.ENROLLEE;
                 }
@@ -947,7 +945,7 @@ namespace RALRIVEL.ViewModels
                 facebookResponse = LoginResponseType.RALRIVELLoginAuthorized;
             
               }
-            catch (SoldaRex.Exceptions.WCCNotAvailableException ex)
+            catch (SoldaRex.Exceptions.TELMEVONotAvailableException ex)
             {
                 _error = ex;
                 facebookResponse = LoginResponseType.SocialLoginError;
@@ -956,7 +954,7 @@ namespace RALRIVEL.ViewModels
                 SocialSignIn = "";
                 IsSocialSignInProcess = false;
             }
-            catch (SoldaRex.Exceptions.WCCLoginException ex)
+            catch (SoldaRex.Exceptions.TELMEVOLoginException ex)
             {
                 _error = ex;
                 facebookResponse = LoginResponseType.RALRIVELLoginUnAuthorized;

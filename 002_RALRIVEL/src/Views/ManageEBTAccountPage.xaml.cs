@@ -6,8 +6,7 @@ using RALRIVEL.Config;
 using RALRIVEL.Interfaces;
 using RALRIVEL.ViewModels;
 using RALRIVEL.Views;
-using DraviRia.Enums;
-using DraviRia.Models;
+using Enums;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace RALRIVEL.Views

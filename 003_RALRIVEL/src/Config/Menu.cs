@@ -3,7 +3,6 @@ using Config;
 using Xamarin.Forms;
 using Interfaces;
 using Extensions;
-using RALRIVEL.Enums;
 
 namespace RALRIVEL.Config
 {

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using RALRIVEL.Models.Core;
 using System.Runtime.CompilerServices;
 using DraviRia.ViewModels;
-using RALRIVEL.Managers;
 
 namespace RALRIVEL.Interfaces
 {

@@ -1,5 +1,4 @@
 using System;
-using Base.ViewModels;
 using Enums;
 using Interfaces;
 using Services;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using Base.ViewModels;
 using Enums;
 using Interfaces;
 using Services;

@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using DraviRia.Utility;
 using DraviRia.ViewModels;
 using DalsaNor.Interfaces;
 using Xamarin.Forms;
@@ -21,7 +20,7 @@ namespace RALRIVEL.ViewModels
         #endregion
         #region Constructor
         public FacebookNonAuthPageViewModel(Services.INavigator navigator, SoldaRex.Services.IService service
-                                   , Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext)
+                                   , global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext)
                                    : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         { 
         }

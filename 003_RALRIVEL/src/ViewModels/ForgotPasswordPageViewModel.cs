@@ -6,18 +6,14 @@ using Xamarin.Forms;
 using Autofac;
 using Config;
 using ExtendedViews;
-using Helpers;
 using Interfaces;
 using ViewModels;
-using View;
-using Widgets;
-using SoldaRex.ServiceModels;
 using SoldaRex.Models;
 using SoldaRex;
 using System.Globalization;
-using DraviRia.Enums;
+using Enums;
 using DraviRia;
-using DraviRia.Services;
+using Services;
 using DraviRia.ViewModels;
 using DraviRia.ServiceModels;
 using Core;
@@ -25,8 +21,6 @@ using DalsaNor.Helper;
 using DalsaNor;
 using SoldaRex.Exceptions;
 using DalsaNor.Interfaces;
-using Enums = DraviRia.Enums;
-using WCC.HCCPushLog;
 using SoldaRex.Services;
 
 namespace RALRIVEL.ViewModels
@@ -622,7 +616,7 @@ namespace RALRIVEL.ViewModels
         public override RequestParams AppendPayLoad(WebServiceRequestType requestType)
         {
             RequestParams parameters = new RequestParams();
-            if(requestType == DraviRia.Enums.WebServiceRequestType.VALIDATEUSER)
+            if(requestType == global::Enums.WebServiceRequestType.VALIDATEUSER)
             {
                 parameters.Add("LoginType", UserLoginType.WCCMOBILE.Value.ToString());
                 parameters.Add("LoginID", UserName.ToLower());
@@ -631,14 +625,14 @@ namespace RALRIVEL.ViewModels
                 parameters.Add("ZipCode", ZipCode);
                 parameters.Add("BirthDate", CardholderBirthDate);                
             }
-            if (requestType == DraviRia.Enums.WebServiceRequestType.CHANGEPASSWORD)
+            if (requestType == global::Enums.WebServiceRequestType.CHANGEPASSWORD)
             {
                 string encPassword = Base64Encode(MD5.GetMd5Bytes(Password));
                 parameters.Add("Token", UserToken);
                 parameters.Add("OldPassword", "");
                 parameters.Add("NewPassword", encPassword);
             }
-            if (requestType == DraviRia.Enums.WebServiceRequestType.GETUSERID)
+            if (requestType == global::Enums.WebServiceRequestType.GETUSERID)
             {
                 parameters.Add("Token", UserToken);
                 parameters.Add("EBTCard", EBTCardNumber);
@@ -935,7 +929,7 @@ namespace RALRIVEL.ViewModels
                 }
             
             }
-            catch (WCCNotAvailableException er)
+            catch (TELMEVONotAvailableException er)
             {
                 _error = er;
 
@@ -947,7 +941,7 @@ namespace RALRIVEL.ViewModels
 
                 ShowError(_error.Message);
             }
-            catch (WCCInvalidResponseException er)
+            catch (TELMEVOInvalidResponseException er)
             {
                 _error = er;
 

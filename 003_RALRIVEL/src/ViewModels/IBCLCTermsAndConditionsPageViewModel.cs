@@ -3,7 +3,6 @@ using System.Windows.Input;
 using DraviRia.Extensions;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
-using RALRIVEL.Enums;
 using RALRIVEL.ViewModels;
 using Xamarin.Forms;
 

@@ -1,4 +1,3 @@
-using RALRIVEL.Enums;
 
 namespace RALRIVEL.ViewModels
 {

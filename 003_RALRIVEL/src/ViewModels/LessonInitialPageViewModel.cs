@@ -4,7 +4,6 @@ using DraviRia.Extensions;
 using DalsaNor.Interfaces;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using RALRIVEL.Enums;
 using RALRIVEL.Extensions;
 using RALRIVEL.Models.Core;
 using RALRIVEL.Service.RALRIVELMobileServiceAgent;

@@ -16,9 +16,9 @@ namespace RALRIVEL.ViewModels
     {
         public LoginPageViewModel(Services.INavigator navigator,
         SoldaRex.Services.IService service,
-        Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
-        Interfaces.IThemeManager themeManager,
-        IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) :
+        global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
+        global::Interfaces.IThemeManager themeManager,
+        IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) :
             base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
 
@@ -86,7 +86,7 @@ namespace RALRIVEL.ViewModels
                 return new Command(() =>
                 {
                     // Any platform other than Android gets the iOS scheme.
-                    DependencyService.Get<Interfaces.IHelper>().OpenLink(Device.RuntimePlatform == "Android" ? SelviNo.Configuration.BelteLioAndroidURLScheme : SelviNo.Configuration.INGoviOSURLScheme);
+                    DependencyService.Get<global::Interfaces.IHelper>().OpenLink(Device.RuntimePlatform == "Android" ? SelviNo.Configuration.BelteLioAndroidURLScheme : SelviNo.Configuration.INGoviOSURLScheme);
                 });
             }
 
@@ -118,7 +118,7 @@ namespace RALRIVEL.ViewModels
 			else if (type.Value == NavigationType.WICRESOURCESNAVIGATION.Value)
 			{
 				// The resources page depends on configuration: grouped or flat.
-				if (DependencyService.Get<Interfaces.IConfiguration>().EnableGroupResources)
+				if (DependencyService.Get<global::Interfaces.IConfiguration>().EnableGroupResources)
 				{
 					await _navigation.PushAsync<RALRIVELGroupResourcesPageViewModel>();
 				}

@@ -15,9 +15,9 @@ namespace RALRIVEL.ViewModels
     {
         public MyAppointmentsPageViewModel(Services.INavigator navigator,
         SoldaRex.Services.IService service,
-        Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
-        Interfaces.IThemeManager themeManager,
-        IAnalyticsReport analyticsreport, Interfaces.IAppContext appContext) :
+        global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
+        global::Interfaces.IThemeManager themeManager,
+        IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) :
             base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
 

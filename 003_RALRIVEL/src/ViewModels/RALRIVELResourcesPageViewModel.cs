@@ -1,11 +1,9 @@
 using Autofac;
 using Config;
-using Device;
 using Enums;
 using Factories;
 using Interfaces;
 using Services;
-using Signature;
 using Xamarin.Forms;
 using DraviRia.ViewModels;
 using DalsaNor.Interfaces;

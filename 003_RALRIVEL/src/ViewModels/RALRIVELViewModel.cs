@@ -8,7 +8,6 @@ using ViewModels;
 using DraviRia.Extensions;
 using SoldaRex.Exceptions;
 using SoldaRex.Models;
-using RALRIVEL.Core;
 using Xamarin.Forms;
 
 namespace RALRIVEL.ViewModels
@@ -23,11 +22,11 @@ namespace RALRIVEL.ViewModels
         protected Factories.IViewFactory _viewFactory;
         protected Service.RALRIVELMobileServiceAgent.IWICService _webservice;
         protected Exception _error;
-        protected Interfaces.IDialogProvider _dialogProvider;
-        protected Interfaces.IThemeManager _themeManager;
-        protected Interfaces.IMessages _iMessages;
+        protected global::Interfaces.IDialogProvider _dialogProvider;
+        protected global::Interfaces.IThemeManager _themeManager;
+        protected global::Interfaces.IMessages _iMessages;
         protected DalsaNor.Interfaces.IAnalyticsReport _iAnalyticsReport;
-        protected Interfaces.IAppContext _iAppContext;
+        protected global::Interfaces.IAppContext _iAppContext;
         private bool _isLogoutDialogueShown = false;
         /// <summary>
         /// One flag per exception type, indexed by ExceptionType.Value. While a retry dialog for a
@@ -213,7 +212,7 @@ namespace RALRIVEL.ViewModels
             set { _activeEBTCard = value; OnPropertyChanged("ActiveEBTCard"); }
         }
 
-        public RALRIVELViewModel(Services.INavigator navigator, Service.RALRIVELMobileServiceAgent.IWICService service, Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsReport, Interfaces.IAppContext appContext)
+        public RALRIVELViewModel(Services.INavigator navigator, Service.RALRIVELMobileServiceAgent.IWICService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsReport, global::Interfaces.IAppContext appContext)
         {
             _navigation = navigator;
             _webservice = service;
@@ -224,7 +223,7 @@ namespace RALRIVEL.ViewModels
 
             // Messages come from the Xamarin DependencyService and not from the Autofac
             // constructor arguments.
-            _iMessages = DependencyService.Get<Interfaces.IMessages>();
+            _iMessages = DependencyService.Get<global::Interfaces.IMessages>();
             // The logo is shown at half the configured logo height. For example, 120 gives 60.
             ImageHeight = Config.BaseConfiguration.LogoImageHeight / 2;
             // The background image height is derived from the field height. For example, a
@@ -277,7 +276,7 @@ namespace RALRIVEL.ViewModels
             {
                 response = await GetResponse(requestType, param);
                 
-                // An empty response is turned into WCCNotAvailableException only for request types
+                // An empty response is turned into TELMEVONotAvailableException only for request types
                 // not listed here, so it is caught below and shown with a retry prompt. The listed
                 // types return null to the caller without a dialog, and each screen decides how to
                 // show "no data". A new request type that must not raise an error on an empty
@@ -287,11 +286,11 @@ namespace RALRIVEL.ViewModels
                     && requestType != Enums.WebServiceRequestType.UPCSTATUS && requestType != Enums.WebServiceRequestType.UPCSUBMIT && requestType != Enums.WebServiceRequestType.GETAPPVERSION && requestType != Enums.WebServiceRequestType.GETFILTERPARAMS && requestType != Enums.WebServiceRequestType.GETLESSIONS && requestType != Enums.WebServiceRequestType.GETSLIDE && requestType != Enums.WebServiceRequestType.GETNERESOURCES
                     && requestType != Enums.WebServiceRequestType.VALIDATEUSER && requestType != Enums.WebServiceRequestType.SUBMITFEEDBACK && requestType != Enums.WebServiceRequestType.GETLESSON && requestType != Enums.WebServiceRequestType.VALIDATEOTP && requestType != Enums.WebServiceRequestType.RESENDOTP && requestType != Enums.WebServiceRequestType.ADDACCOUNT && requestType != Enums.WebServiceRequestType.ALLACCOUNT && requestType != Enums.WebServiceRequestType.MANAGEACCOUNT && requestType != Enums.WebServiceRequestType.VERIFYACCOUNT && requestType != Enums.WebServiceRequestType.SELECTACCOUNT && requestType != Enums.WebServiceRequestType.RESOURCELINKS
                     && requestType != Enums.WebServiceRequestType.GETREPORTISSUESUBMIT && requestType != Enums.WebServiceRequestType.GETISSUESTYPES && requestType != Enums.WebServiceRequestType.GetVersionInformation)
-                    throw new WCCNotAvailableException(EmptyResponseMessage(requestType));                
+                    throw new TELMEVONotAvailableException(EmptyResponseMessage(requestType));                
 
                 return response;
             }
-            catch (WCCLoginException ex)
+            catch (TELMEVOLoginException ex)
             {
                 _error = ex;
                 // IsLogoutDialogueShown keeps several requests that fail at the same time from
@@ -303,7 +302,7 @@ namespace RALRIVEL.ViewModels
                     ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
                 }
             }
-            catch (WCCInvalidResponseException ex)
+            catch (TELMEVOInvalidResponseException ex)
             {
                 _error = ex;
                 // For these three account-linking requests, an invalid response means the user's
@@ -320,7 +319,7 @@ namespace RALRIVEL.ViewModels
                     ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
                 }
             }
-            catch (WCCSessionException ex)
+            catch (TELMEVOSessionException ex)
             {
                 _error = ex;
                 // A session error counts only when the app thinks the user is logged in. This
@@ -332,12 +331,12 @@ namespace RALRIVEL.ViewModels
                     ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
                 }
             }
-            catch (WCCInternetException ex)
+            catch (TELMEVOInternetException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCInternetException);
             }
-            catch (WCCNotAvailableException ex)
+            catch (TELMEVONotAvailableException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
@@ -346,7 +345,7 @@ namespace RALRIVEL.ViewModels
             {
                 _error = ex;
             }
-            catch (WCCServiceException ex)
+            catch (TELMEVOServiceException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCServiceException);
@@ -377,11 +376,11 @@ namespace RALRIVEL.ViewModels
                 // VALIDATEUSER may return null without an error. Every other user request shows a
                 // not-available retry dialog.
                 if (response == null && requestType != Enums.WebServiceRequestType.VALIDATEUSER)
-                    throw new WCCNotAvailableException(EmptyResponseMessage(requestType));
+                    throw new TELMEVONotAvailableException(EmptyResponseMessage(requestType));
 
                 return response;
             }
-            catch (WCCLoginException ex)
+            catch (TELMEVOLoginException ex)
             {
                 _error = ex;
                 if (Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
@@ -390,7 +389,7 @@ namespace RALRIVEL.ViewModels
                     ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
                 }
             }
-            catch (WCCNotAvailableException ex)
+            catch (TELMEVONotAvailableException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
@@ -399,7 +398,7 @@ namespace RALRIVEL.ViewModels
             {
                 _error = ex;
             }
-            catch (WCCServiceException ex)
+            catch (TELMEVOServiceException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCServiceException);
@@ -428,11 +427,11 @@ namespace RALRIVEL.ViewModels
 
                 // An empty update response always raises the not-available error.
                 if (response == null)
-                    throw new WCCNotAvailableException(EmptyResponseMessage(requestType));
+                    throw new TELMEVONotAvailableException(EmptyResponseMessage(requestType));
 
                 return response;
             }
-            catch (WCCLoginException ex)
+            catch (TELMEVOLoginException ex)
             {
                 _error = ex;
                 if (Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
@@ -441,7 +440,7 @@ namespace RALRIVEL.ViewModels
                     ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
                 }
             }
-            catch (WCCNotAvailableException ex)
+            catch (TELMEVONotAvailableException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
@@ -450,7 +449,7 @@ namespace RALRIVEL.ViewModels
             {
                 _error = ex;
             }
-            catch (WCCServiceException ex)
+            catch (TELMEVOServiceException ex)
             {
                 _error = ex;
                 ShowError(requestType, Enums.ExceptionType.WCCServiceException);
@@ -773,7 +772,7 @@ namespace RALRIVEL.ViewModels
             // The first language entry is used as the analytics title, so the event name does not
             // depend on the UI language.
             _iAnalyticsReport.LogMethodEvent(Config.BaseConfiguration.TextAppointments[0], "OnUpdateAppVersionClick");
-            var configuration = DependencyService.Get<Interfaces.IConfiguration>();
+            var configuration = DependencyService.Get<global::Interfaces.IConfiguration>();
             switch (Xamarin.Forms.Device.RuntimePlatform)
             {
                 // The store link comes from the platform configuration. Platforms other than iOS
@@ -833,28 +832,28 @@ namespace RALRIVEL.ViewModels
                     switch (param.SParamName)
                     {
                         case "MobileAppVersionMinimumSupp":
-                            var config = DependencyService.Get<Interfaces.IConfiguration>();
+                            var config = DependencyService.Get<global::Interfaces.IConfiguration>();
                             config.WebServiceMinimumSupportedAppVersion = param.SParamValue;
                             break;
                         case "MobileAppVersionLatestAvail":
-                            var config2 = DependencyService.Get<Interfaces.IConfiguration>();
+                            var config2 = DependencyService.Get<global::Interfaces.IConfiguration>();
                             config2.WebServiceLatestSupportedAppVersion = param.SParamValue;
                             break;
                         case "MobileAppVersionEnableUpdate":
-                            var config3 = DependencyService.Get<Interfaces.IConfiguration>();
+                            var config3 = DependencyService.Get<global::Interfaces.IConfiguration>();
                             // The server flags are the string "1" for on. Any other value,
                             // including "true", counts as off.
                             config3.EnableAppVersionUpdate = (param.SParamValue.Equals("1"));
                             break;
                         case "MobileAppVersionEnableRating":
-                            var config4 = DependencyService.Get<Interfaces.IConfiguration>();
+                            var config4 = DependencyService.Get<global::Interfaces.IConfiguration>();
                             config4.EnableAppReview = (param.SParamValue.Equals("1"));
                             break;
                     }
                 }
 
                 // After successfully get the version information from Web Service set the last checked date to today
-                var config5 = DependencyService.Get<Interfaces.IConfiguration>();
+                var config5 = DependencyService.Get<global::Interfaces.IConfiguration>();
                 // The check date is stored before the prompts, so a dismissed prompt does not
                 // cause an immediate re-check.
                 config5.LastCheckedApplicationVersionDate = DateTime.Now;
@@ -870,7 +869,7 @@ namespace RALRIVEL.ViewModels
 
         public virtual void refresh()
         {
-            var config = DependencyService.Get<Interfaces.IConfiguration>();
+            var config = DependencyService.Get<global::Interfaces.IConfiguration>();
 
             if (!string.IsNullOrEmpty(CurrentUserSingleton.sessionActiveEBTCard))
             {

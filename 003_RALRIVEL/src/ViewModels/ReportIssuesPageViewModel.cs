@@ -10,7 +10,7 @@ using DataObjects;
 using Enums;
 using Factories;
 using Interfaces;
-using DraviRia.Interfaces;
+using Interfaces;
 using DalsaNor.Interfaces;
 using DraviRia.ViewModels;
 using SoldaRex.Models;

@@ -22,10 +22,9 @@ using Models.Core;
 
 using Services;
 
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.MobileServiceAgent;
 
 using DalsaNor.Interfaces;
 

@@ -4,7 +4,6 @@ using Interfaces;
 using Xamarin.Forms;
 using DraviRia.Controls;
 using RALRIVEL.ViewModels;
-using DraviRia.MobileServiceAgent;
 using Newtonsoft.Json;
 using Plugin.FirebasePushNotification;
 using DraviRia.Extensions;

@@ -1,9 +1,8 @@
 using Xamarin.Forms;
 using DraviRia.ViewModels;
 using DraviRia.Extensions;
-using DraviRia.Models;
-using DraviRia.Enums;
-using DraviRia.Config;
+using Enums;
+using Config;
 using Autofac;
 using Interfaces;
 using System.Resources;
@@ -14,7 +13,6 @@ using Xamarin.Essentials;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Animations;
 using static Xamarin.Forms.PlatformConfiguration.AndroidSpecific.Application;
-using ExtendedViews.Popup;
 
 namespace RALRIVEL.Views
 {

@@ -1,6 +1,5 @@
 using ExtendedViews;
 using DraviRia.Extensions;
-using DraviRia.Models;
 using DraviRia.ServiceModels;
 using Xamarin.Forms;
 using Interfaces;

@@ -8,7 +8,6 @@ using System.Linq;
 using FFImageLoading.Forms;
 using Services;
 using Xamarin.Forms;
-using Helpers;
 using Interfaces;
 using System.Windows.Input;
 using SoldaRex.Models;
@@ -17,10 +16,8 @@ using Factories;
 using Lottie.Forms;
 using DraviRia.Extensions;
 using Newtonsoft.Json;
-using MobileUserClasses;
-using DalsaNor.ViewModels;
+using ViewModels;
 using DalsaNor.Interfaces;
-using DalsaNor.Extensions;
 
 namespace RALRIVEL.ViewModels
 {

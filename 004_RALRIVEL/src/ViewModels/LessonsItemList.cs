@@ -9,7 +9,6 @@ using Config;
 using RALRIVEL.Service.RALRIVELMobileServiceAgent;
 using Interfaces;
 using Services;
-using Helpers;
 using ViewModels;
 using DalsaNor.Interfaces;
 using Factories;

@@ -6,7 +6,6 @@ using RALRIVEL.Extensions;
 using RALRIVEL.Models.Core;
 using Config;
 using RALRIVEL.Service.RALRIVELMobileServiceAgent;
-using Helpers;
 using Factories;
 using Interfaces;
 using Services;
@@ -512,7 +511,7 @@ namespace RALRIVEL.ViewModels
 
                 return "1";
             }
-            catch (SoldaRex.Exceptions.WCCLoginException ex)
+            catch (SoldaRex.Exceptions.TELMEVOLoginException ex)
             {
                 _error = ex;
             }

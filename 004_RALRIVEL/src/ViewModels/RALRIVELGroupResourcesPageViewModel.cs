@@ -8,7 +8,6 @@ using FFImageLoading.Forms;
 using Interfaces;
 using Lottie.Forms;
 using MediaManager;
-using ModalCore;
 using Models;
 using Services;
 using System;
@@ -17,17 +16,15 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using Utilities;
 using ViewModels;
-using DraviRia.Enums;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Models.Core;
+using Core;
 using DraviRia.ViewModels;
 using DalsaNor;
 using DalsaNor.Interfaces;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using RALRIVEL.ServiceModels.Core;
 using Xamarin.Forms;
 
 namespace RALRIVEL.ViewModels

@@ -1,6 +1,4 @@
-using RALRIVEL.Factories;
 using Interfaces;
-using RALRIVEL.Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using DraviRia.ViewModels;

@@ -1,7 +1,5 @@
 using System;
-using RALRIVEL.Factories;
 using Interfaces;
-using RALRIVEL.Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using Xamarin.Forms;

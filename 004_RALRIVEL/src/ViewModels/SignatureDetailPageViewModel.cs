@@ -1,8 +1,5 @@
-using RALRIVEL.Enums;
-using RALRIVEL.Factories;
 using Interfaces;
 using RALRIVEL.Models;
-using RALRIVEL.Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using DraviRia.ViewModels;

@@ -6,9 +6,6 @@ using Interfaces;
 using Models.Core;
 using DraviRia.ViewModels;
 using RALRIVEL.ViewModels;
-using DraviRia.ViewModels.BaseUserTypeAgreement;
-using RALRIVEL.ViewModels.UserTypeAgreement;
-using DraviRia.ViewModels.CommonViewModels;
 using Config;
 
 namespace RALRIVEL.Views

@@ -3,9 +3,7 @@ using Interfaces;
 using Models.Core;
 using DraviRia.ViewModels;
 using RALRIVEL.ViewModels;
-using DraviRia.Extensions.Services;
 using Xamarin.Forms;
-using RALRIVEL.ViewModels.NutritionSummary;
 using Config;
 
 namespace RALRIVEL.Views

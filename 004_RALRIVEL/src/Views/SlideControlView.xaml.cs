@@ -1,4 +1,3 @@
-using RALRIVEL.ViewModels.Nutritioneducation;
 using Interfaces;
 using Models.Core;
 using static System.Net.Mime.MediaTypeNames;

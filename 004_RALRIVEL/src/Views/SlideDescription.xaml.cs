@@ -1,4 +1,3 @@
-using RALRIVEL.ViewModels.Nutritioneducation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Interfaces;

@@ -14,7 +14,6 @@ namespace RALRIVEL.Views
 
     using Services;
 
-    using ViewCells;
 
     using ViewModels;
 
@@ -26,7 +25,6 @@ namespace RALRIVEL.Views
 
     using DraviRia.Extensions;
 
-    using DraviRia.Models;
 
     using Rectangle = Xamarin.Forms.Rectangle;
     using SlideContentView = Views.SlideContentView;

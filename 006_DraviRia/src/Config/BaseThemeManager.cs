@@ -1,6 +1,6 @@
 using System;
 using Xamarin.Forms;
-using DraviRia.Enums;
+using Enums;
 
 namespace Config
 {

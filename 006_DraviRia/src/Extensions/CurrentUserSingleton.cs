@@ -1,7 +1,7 @@
 using Core;
 using System.Collections.Generic;
-using DraviRia.Enums;
-using DraviRia.Interfaces;
+using Enums;
+using Interfaces;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using static DraviRia.Config.BaseConfiguration;
+using static Config.BaseConfiguration;
 
 namespace DraviRia.Extensions
 {

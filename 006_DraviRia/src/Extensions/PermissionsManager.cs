@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using DraviRia.Interfaces;
+using Interfaces;
 using Xamarin.Forms;
 
 

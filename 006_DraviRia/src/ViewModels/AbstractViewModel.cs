@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using DraviRia.Interfaces;
+using Interfaces;
 
 namespace DraviRia.ViewModels
 {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net;
-using NetworkExtensions;
 using SoldaRex.Models;
 using Xamarin.Forms;
 using System.Windows.Input;

@@ -2,11 +2,11 @@ using Core;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DraviRia.Enums;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Services;
-using DraviRia.Interfaces;
+using Factories;
+using Services;
+using Interfaces;
 using Xamarin.Forms;
 using SoldaRex.Services;
 using DalsaNor.Interfaces;
@@ -20,9 +20,9 @@ namespace DraviRia.ViewModels
     public class BaseCustomUPCOverlayPageViewModel : BaseViewModel
     {
         #region Property Get Strings
-        public string TextScannerTopScreenInstruction { get { return DraviRia.Config.BaseConfiguration.TextScannerTop[DraviRia.Config.BaseConfiguration.LangNum]; } }
-        public string TextScannerBottomScreenInstruction { get { return DraviRia.Config.BaseConfiguration.TextScannerBottom[DraviRia.Config.BaseConfiguration.LangNum]; } }
-        public string TextCancel { get { return DraviRia.Config.BaseConfiguration.TextCancel[DraviRia.Config.BaseConfiguration.LangNum]; } }
+        public string TextScannerTopScreenInstruction { get { return global::Config.BaseConfiguration.TextScannerTop[global::Config.BaseConfiguration.LangNum]; } }
+        public string TextScannerBottomScreenInstruction { get { return global::Config.BaseConfiguration.TextScannerBottom[global::Config.BaseConfiguration.LangNum]; } }
+        public string TextCancel { get { return global::Config.BaseConfiguration.TextCancel[global::Config.BaseConfiguration.LangNum]; } }
         #endregion
         #region Constructors
         public BaseCustomUPCOverlayPageViewModel(INavigator navigator, IService service, IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext ) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
@@ -59,7 +59,7 @@ namespace DraviRia.ViewModels
         {
             // FaTitle uses index 0, not LangNum, so the value stays the same whatever the display
             // language.
-            FaTitle = DraviRia.Config.BaseConfiguration.TextSettings[0];
+            FaTitle = global::Config.BaseConfiguration.TextSettings[0];
             base.refresh();
             OnPropertyChanged("TextScannerTopScreenInstruction");
             OnPropertyChanged("TextScannerBottomScreenInstruction");

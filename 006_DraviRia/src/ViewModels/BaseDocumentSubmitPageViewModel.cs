@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;
-using DraviRia.Config;
-using DraviRia.MobileServiceAgent;
+using Config;
 using Xamarin.Forms;
 
 namespace DraviRia.ViewModels

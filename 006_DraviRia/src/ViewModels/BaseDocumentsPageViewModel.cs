@@ -3,11 +3,11 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DraviRia.Enums;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Services;
-using DraviRia.Interfaces;
+using Factories;
+using Services;
+using Interfaces;
 using Xamarin.Forms;
 using SoldaRex.Services;
 using DalsaNor.Interfaces;
@@ -34,9 +34,9 @@ namespace DraviRia.ViewModels
         #endregion
         #region Property Get Strings
 
-        public string TextNoNotificationsAreAvailable { get { return DraviRia.Config.BaseConfiguration.TextNoDocumentsAreAvailable[DraviRia.Config.BaseConfiguration.LangNum]; } }
-        public string TextLoadMore { get { return DraviRia.Config.BaseConfiguration.TextLoadMore[DraviRia.Config.BaseConfiguration.LangNum]; } }
-        public string WarningIcon { get { return DraviRia.Config.BaseConfiguration.WarningIcon; } }
+        public string TextNoNotificationsAreAvailable { get { return global::Config.BaseConfiguration.TextNoDocumentsAreAvailable[global::Config.BaseConfiguration.LangNum]; } }
+        public string TextLoadMore { get { return global::Config.BaseConfiguration.TextLoadMore[global::Config.BaseConfiguration.LangNum]; } }
+        public string WarningIcon { get { return global::Config.BaseConfiguration.WarningIcon; } }
         #endregion
         #region Xaml bound Properties
         public bool ShowDefaultMessage
@@ -154,7 +154,7 @@ namespace DraviRia.ViewModels
         {
             ShowDefaultMessage = false;
             IsRefreshing = true;
-            Title = DraviRia.Config.BaseConfiguration.TextNotifications[DraviRia.Config.BaseConfiguration.LangNum];
+            Title = global::Config.BaseConfiguration.TextNotifications[global::Config.BaseConfiguration.LangNum];
 
             OnPropertyChanged("TextClear");
             OnPropertyChanged("TextCaption");
@@ -198,12 +198,12 @@ namespace DraviRia.ViewModels
         public override void refresh()
         {
             // FaTitle uses index 0 so the title stays the same across display languages.
-            FaTitle = DraviRia.Config.BaseConfiguration.TextNotifications[0];
+            FaTitle = global::Config.BaseConfiguration.TextNotifications[0];
             base.refresh();
 
             OnPropertyChanged("TextClear");
             OnPropertyChanged("TextCaption");
-            Title = DraviRia.Config.BaseConfiguration.TextDocuments[DraviRia.Config.BaseConfiguration.LangNum];
+            Title = global::Config.BaseConfiguration.TextDocuments[global::Config.BaseConfiguration.LangNum];
 
             OnPropertyChanged("TextNoNotificationsAreAvailable");
             OnPropertyChanged("TextLoadMore");
@@ -228,7 +228,7 @@ namespace DraviRia.ViewModels
             if (requestType == WebServiceRequestType.GETDOCUMENTS)
             {
                 payload.Add("Token", DraviRia.Extensions.CurrentUserSingleton.Instance.CurrentUser?.UserToken);
-                payload.Add("Language", DraviRia.Config.BaseConfiguration.LangCodeList[DraviRia.Config.BaseConfiguration.LangNum]);
+                payload.Add("Language", global::Config.BaseConfiguration.LangCodeList[global::Config.BaseConfiguration.LangNum]);
             }
             if (requestType == WebServiceRequestType.GETDOCUMENT)
             {
@@ -237,7 +237,7 @@ namespace DraviRia.ViewModels
                 payload.Add("reportURL", SelectedReportURL);
                 payload.Add("FamilyId", DraviRia.Extensions.CurrentUserSingleton.Instance.CurrentUser.RALRIVELFamilyID);
                 payload.Add("DocId", SelectedDocId);
-                payload.Add("Language", DraviRia.Config.BaseConfiguration.LangCodeList[DraviRia.Config.BaseConfiguration.LangNum]);
+                payload.Add("Language", global::Config.BaseConfiguration.LangCodeList[global::Config.BaseConfiguration.LangNum]);
                 payload.Add("UserId", "FL RALRIVEL");
             }
             return payload;
@@ -319,11 +319,11 @@ namespace DraviRia.ViewModels
                         // with the report name as {0}.
                         if (Device.RuntimePlatform == "iOS")
                         {
-                            await this._dialogProvider.DisplayAlert(DraviRia.Config.BaseConfiguration.TextSuccess[DraviRia.Config.BaseConfiguration.LangNum], String.Format(DraviRia.Config.BaseConfiguration.TextReportDownloadedSuccessfully[DraviRia.Config.BaseConfiguration.LangNum], SelectedReportName), DraviRia.Config.BaseConfiguration.TextOK[DraviRia.Config.BaseConfiguration.LangNum]);
+                            await this._dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextSuccess[global::Config.BaseConfiguration.LangNum], String.Format(global::Config.BaseConfiguration.TextReportDownloadedSuccessfully[global::Config.BaseConfiguration.LangNum], SelectedReportName), global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                         }
                         else
                         {
-                            await this._dialogProvider.DisplayAlert(DraviRia.Config.BaseConfiguration.TextSuccess[DraviRia.Config.BaseConfiguration.LangNum], String.Format(DraviRia.Config.BaseConfiguration.TextDroidReportDownloadedSuccessfully[DraviRia.Config.BaseConfiguration.LangNum], SelectedReportName), DraviRia.Config.BaseConfiguration.TextOK[DraviRia.Config.BaseConfiguration.LangNum]);
+                            await this._dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextSuccess[global::Config.BaseConfiguration.LangNum], String.Format(global::Config.BaseConfiguration.TextDroidReportDownloadedSuccessfully[global::Config.BaseConfiguration.LangNum], SelectedReportName), global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                         }
 
 
@@ -333,7 +333,7 @@ namespace DraviRia.ViewModels
                     }
                     else
                     {
-                        await this._dialogProvider.DisplayAlert(DraviRia.Config.BaseConfiguration.TextError[DraviRia.Config.BaseConfiguration.LangNum], String.Format(DraviRia.Config.BaseConfiguration.TextFailureToSaveDocument[DraviRia.Config.BaseConfiguration.LangNum], SelectedReportName), DraviRia.Config.BaseConfiguration.TextOK[DraviRia.Config.BaseConfiguration.LangNum]);
+                        await this._dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextError[global::Config.BaseConfiguration.LangNum], String.Format(global::Config.BaseConfiguration.TextFailureToSaveDocument[global::Config.BaseConfiguration.LangNum], SelectedReportName), global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                     }
                 }
             }
@@ -381,7 +381,7 @@ namespace DraviRia.ViewModels
                     }
                 }
 
-                DraviRia.Interfaces.IHelper idev = DependencyService.Get<DraviRia.Interfaces.IHelper>();
+                global::Interfaces.IHelper idev = DependencyService.Get<global::Interfaces.IHelper>();
                 // Invalid Base64 throws FormatException, which the catch turns into false.
                 byte[] pdfBuffer = Convert.FromBase64String(content);
 

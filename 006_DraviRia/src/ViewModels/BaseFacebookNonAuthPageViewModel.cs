@@ -2,14 +2,14 @@ using Core;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DraviRia.Enums;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Services;
+using Factories;
+using Services;
 using Xamarin.Forms;
 using SoldaRex.Services;
 using SoldaRex.Exceptions;
-using DraviRia.Interfaces;
+using Interfaces;
 using DalsaNor.Interfaces;
 
 namespace DraviRia.ViewModels
@@ -30,8 +30,8 @@ namespace DraviRia.ViewModels
         #endregion
 
         #region Property Get Strings
-        public string TextAuthenticate { get { return DraviRia.Config.BaseConfiguration.TextAuthenticate[DraviRia.Config.BaseConfiguration.LangNum]; } }
-        public string TextCancel { get { return DraviRia.Config.BaseConfiguration.TextCancel[DraviRia.Config.BaseConfiguration.LangNum]; } }
+        public string TextAuthenticate { get { return global::Config.BaseConfiguration.TextAuthenticate[global::Config.BaseConfiguration.LangNum]; } }
+        public string TextCancel { get { return global::Config.BaseConfiguration.TextCancel[global::Config.BaseConfiguration.LangNum]; } }
         public Xamarin.Forms.Color CancelButtonColor { get { return _themeManager.HyperLinkColor; } }
         #endregion
         #region Binding Properties

@@ -6,15 +6,13 @@ using DalsaNor.Helper;
 using DalsaNor.Interfaces;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using DraviRia.Enums;
-using DraviRia.ExtendedViews;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Models;
-using DraviRia.Services;
+using Enums;
+using ExtendedViews;
+using Factories;
+using Interfaces;
+using Services;
 using Xamarin.Forms;
 using EnumConfig = Enums;
-using Config = DraviRia.Config;
 using System.Text.RegularExpressions;
 
 namespace DraviRia.ViewModels
@@ -222,7 +220,7 @@ namespace DraviRia.ViewModels
 
             if (requestType == WebServiceRequestType.VALIDATEUSER)
             {
-                requestParams.Add("LoginType", ((EnumConfig.TELMEVOEnum)EnumConfig.UserLoginType.WCCMOBILE).Value.ToString());
+                requestParams.Add("LoginType", ((EnumConfig.WCCEnum)EnumConfig.UserLoginType.WCCMOBILE).Value.ToString());
                 requestParams.Add("LoginID", UserName.ToLower());
                 requestParams.Add("LoginEmail", UserName.ToLower());
                 requestParams.Add("EBTCard", EBTCardNumber);
@@ -389,7 +387,7 @@ namespace DraviRia.ViewModels
 
             if (DateTime.Now < result)
             {
-                ShowValidationError(DraviRia.Config.BaseMessages.BirthDateCannotBeFutureDate);
+                ShowValidationError(global::Config.BaseMessages.BirthDateCannotBeFutureDate);
                 return;
             }
 

@@ -5,20 +5,17 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DraviRia.Config.Interfaces;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Factories;
+using Interfaces;
+using Services;
 using DraviRia.Views;
-using DraviRiaDataModels.DataClasses;
-using TELMEVOConstants.ExtensionMethods;
 using DalsaNor.Interfaces;
 using SoldaRex.Models;
 using SoldaRex.Services;
 using Xamarin.Forms;
 using Core;
-using static DraviRia.Enums.Enums;
+using static Enums.Enums;
 
 namespace DraviRia.ViewModels
 {
@@ -264,7 +261,7 @@ namespace DraviRia.ViewModels
 
         public ICommand ShowDetailCommand { get; private set; }
 
-        public BaseRedemptionDashboardPageViewModel(DraviRia.Services.INavigator navigator, IService service, IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext)
+        public BaseRedemptionDashboardPageViewModel(global::Services.INavigator navigator, IService service, IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext)
             : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
             Title = Config.BaseConfiguration.TextRedemptionDashboard[Config.BaseConfiguration.LangNum];

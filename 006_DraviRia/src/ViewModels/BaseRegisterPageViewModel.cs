@@ -6,17 +6,12 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 
 using System.Linq;
-using XLabs.Platform.Services.Media;
-using XLabs.Forms.Controls;
 using System.Collections.Generic;
-using DraviRia.Services;
-using DraviRia.Enums;
-using XLabs.Ioc;
-using XLabs.Platform.Services;
+using Services;
+using Enums;
 using SoldaRex.Services;
 using DalsaNor.Helper;
-using XLabs.Serialization;
-using DraviRia.ExtendedViews;
+using ExtendedViews;
 namespace DraviRia.ViewModels
 {
     public class BaseRegisterPageViewModel : BaseViewModel
@@ -338,7 +333,7 @@ namespace DraviRia.ViewModels
                 }
                 if (!Password.Equals(ConfirmPassword))
                 {
-                    ShowValidationError(DraviRia.Config.BaseMessages.TextNewPasswordAndConfirmPasswordDidntMatch[Config.BaseConfiguration.LangNum]);
+                    ShowValidationError(global::Config.BaseMessages.TextNewPasswordAndConfirmPasswordDidntMatch[Config.BaseConfiguration.LangNum]);
                     return;
                 }
             }
@@ -370,7 +365,7 @@ namespace DraviRia.ViewModels
             }
             if (DateTime.Now < expirationDate)
             {
-                ShowValidationError(DraviRia.Config.BaseMessages.BirthDateCannotBeFutureDate);
+                ShowValidationError(global::Config.BaseMessages.BirthDateCannotBeFutureDate);
                 return;
             }
             if (string.IsNullOrEmpty(ZipCode))

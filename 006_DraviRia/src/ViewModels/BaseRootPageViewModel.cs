@@ -1,19 +1,15 @@
 using System;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Models;
-using DraviRia.Services;
+using Factories;
+using Interfaces;
+using Services;
 using SoldaRex.Services;
 using SoldaRex.Models;
 using DraviRia.ServiceModels;
-using DalsaNor.Extensions;
 using Enums;
 using Xamarin.Forms;
-using DraviRia.Pages;
 using DalsaNor.Interfaces;
 using Config;
-using SoldaRex.Extensions;
 
 
 namespace DraviRia.ViewModels

@@ -3,19 +3,19 @@ using Plugin.FilePicker.Abstractions;
 using System;
 using System.IO;
 using System.Windows.Input;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Factories;
+using Interfaces;
+using Services;
 using DraviRia.Views;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using Xamarin.Auth;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static DraviRia.Config.BaseConfiguration;
+using static Config.BaseConfiguration;
 
 
 namespace DraviRia.ViewModels
@@ -156,7 +156,7 @@ namespace DraviRia.ViewModels
             }
 
             // Reached after a successful capture and also after the catch block shows its alert.
-            TELMEVOPush(NavigationType.NAVIGATEToCameraPage);
+            WCCPush(NavigationType.NAVIGATEToCameraPage);
         }
 
         private async void TakePicture()
@@ -278,7 +278,7 @@ namespace DraviRia.ViewModels
 
                     // Navigation to review happens only for a supported file that passed its
                     // checks. Every rejection returns before this line.
-                    TELMEVOPush(NavigationType.NAVIGATEToReviewPage);
+                    WCCPush(NavigationType.NAVIGATEToReviewPage);
                 }
 
             }
@@ -330,7 +330,7 @@ namespace DraviRia.ViewModels
                         await cameraViewModel.TakePicture();
                         if (!IsCancel)
                         {
-                            TELMEVOPush(NavigationType.NAVIGATEToCameraPage);
+                            WCCPush(NavigationType.NAVIGATEToCameraPage);
                         }
                     }
                     if (Device.RuntimePlatform == "Android")
@@ -366,7 +366,7 @@ namespace DraviRia.ViewModels
                     // Removes pages from the navigation stack before opening the instruction page,
                     // so going back does not land on the upload pages.
                     _navigation.RemoveTwoPage(new BaseUploadDocumentPage());
-                    TELMEVOPush(NavigationType.NAVIGATEToInstructionPage);
+                    WCCPush(NavigationType.NAVIGATEToInstructionPage);
                 });
             }
         }

@@ -6,13 +6,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Pages;
-using DraviRia.Services;
-using DalsaNor.Extensions;
+using Factories;
+using Interfaces;
+using Services;
 using DalsaNor.Interfaces;
-using SoldaRex.Extensions;
 using SoldaRex.Models;
 using SoldaRex.Services;
 using Xamarin.Forms;
@@ -53,7 +50,7 @@ namespace DraviRia.ViewModels
         {
             get
             {
-                return ((TELMEVOEnum)BaseConfiguration.CurrentServiceEnvironment).Name;
+                return ((WCCEnum)BaseConfiguration.CurrentServiceEnvironment).Name;
             }
         }
 

@@ -5,10 +5,9 @@ using System.Windows.Input;
 using Core;
 using Flurry.Analytics;
 using Plugin.Media;
-using Plugin.Media.Abstractions;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Services;
+using Factories;
+using Services;
 using Xamarin.Forms;
 
 namespace DraviRia.ViewModels

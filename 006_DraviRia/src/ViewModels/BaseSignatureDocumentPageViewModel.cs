@@ -2,19 +2,16 @@ using System;
 using System.IO;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using DraviRia.Services;
+using Services;
 using SoldaRex.Services;
-using DraviRia.Interfaces;
-using DraviRia.Factories;
-using static DraviRia.Enums.Enums;
+using Interfaces;
+using Factories;
+using static Enums.Enums;
 using DalsaNor.Interfaces;
 using Core;
-using DraviRia.Config.Interfaces;
 using DraviRia.Extensions;
 using Rg.Plugins.Popup.Services;
-using TELMEVOCore.ExtensionMethods;
 using SoldaRex.Models;
-using TELMEVOConstants.ExtensionMethods;
 
 namespace DraviRia.ViewModels
 {

@@ -6,11 +6,10 @@ using Xamarin.Forms;
 using Xamarin.Essentials;
 using Plugin.FilePicker;
 using DraviRia.Extensions;
-using DraviRia.Config;
+using Config;
 using System.Threading.Tasks;
-using DraviRia.Enums;
+using Enums;
 using Plugin.FilePicker.Abstractions;
-using DraviRia.Models;
 
 namespace DraviRia.ViewModels
 {

@@ -2,16 +2,16 @@ using Plugin.FilePicker;
 using System;
 using System.IO;
 using System.Windows.Input;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Factories;
+using Interfaces;
+using Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using Xamarin.Forms;
-using static DraviRia.Config.BaseConfiguration;
+using static Config.BaseConfiguration;
 
 namespace DraviRia.ViewModels
 {
@@ -483,7 +483,7 @@ namespace DraviRia.ViewModels
                 return new Command(() =>
                 {
                     //redirect to submit document page
-                    TELMEVOPush(NavigationType.NAVIGATEToSubmitDocPage);
+                    WCCPush(NavigationType.NAVIGATEToSubmitDocPage);
                 });
             }
         }

@@ -1,18 +1,18 @@
 using System;
 using System.IO;
 using System.Windows.Input;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Factories;
+using Interfaces;
+using Services;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using Xamarin.Auth;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static DraviRia.Config.BaseConfiguration;
+using static Config.BaseConfiguration;
 
 namespace DraviRia.ViewModels
 {
@@ -205,7 +205,7 @@ namespace DraviRia.ViewModels
                 return new Command(() =>
                 {
                     //redirect to submit document page
-                    TELMEVOPush(NavigationType.NAVIGATEToSubmitDocPage);
+                    WCCPush(NavigationType.NAVIGATEToSubmitDocPage);
                 });
             }
         }

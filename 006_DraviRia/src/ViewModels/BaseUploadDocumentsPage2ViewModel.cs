@@ -2,23 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
-using DraviRia.Services;
+using Services;
 using System.Collections.ObjectModel;
 using SoldaRex.Models;
 using Xamarin.Forms;
-using Enums = DraviRia.Enums;
 using System.Windows.Input;
 using Core;
 using System.ComponentModel;
 using Services;
 using System.Linq;
-using Common;
 using Interfaces;
 using Extensions;
 using Config;
 using Xamarin.Essentials;
 using Plugin.FilePicker.Abstractions;
-using static DalsaNor.Interfaces;
+using DalsaNor.Interfaces;
 
 namespace DraviRia.ViewModels
 {
@@ -477,7 +475,7 @@ namespace DraviRia.ViewModels
             // instead of the earlier value.
             BaseConfiguration.IsNextPage = BaseConfiguration.Isinstruction == true ? true : false;
             BaseConfiguration.Isinstruction = InstructionVisible;
-            TELMEVOPush(Enums.NavigationType.NAVIGATEToSubmitDocPage);
+            WCCPush(Enums.NavigationType.NAVIGATEToSubmitDocPage);
             IsChange = false;
             // Set last so the next refresh takes the one-shot step-2 branch. That branch clears
             // this flag again.

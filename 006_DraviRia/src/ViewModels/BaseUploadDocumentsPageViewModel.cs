@@ -7,19 +7,18 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Factories;
-using DraviRia.Interfaces;
+using Factories;
+using Interfaces;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using DraviRia.Models;
-using DraviRia.Services;
+using Services;
 using DraviRia.Views;
 using DalsaNor;
 using Xamarin.Forms;
-using static DraviRia.Config.BaseConfiguration;
+using static Config.BaseConfiguration;
 using DalsaNor.Interfaces;
 using Plugin.FilePicker.Abstractions;
 using Plugin.FilePicker;
@@ -310,7 +309,7 @@ namespace DraviRia.ViewModels
                     // The chosen id is stored in the shared user singleton because the submit page
                     // reads it from there, not from this model.
                     CurrentUserSingleton.SelectedUploadDocumentID = SelectedCategory?.DocID;
-                    TELMEVOPush(NavigationType.NAVIGATEToSubmitDocPage);
+                    WCCPush(NavigationType.NAVIGATEToSubmitDocPage);
                 });
             }
         }
@@ -591,7 +590,7 @@ namespace DraviRia.ViewModels
             BaseConfiguration.IsNextPage = BaseConfiguration.Isinstruction ? true : false;
             BaseConfiguration.Isinstruction = InstructionVisible;
 
-            TELMEVOPush(NavigationType.NAVIGATEToSubmitDocPage);
+            WCCPush(NavigationType.NAVIGATEToSubmitDocPage);
             IsChange = false;
             BaseConfiguration.IsStep2Show = true;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using DraviRia.DataObjects;
 using SoldaRex.Exceptions;
 
 namespace DraviRia.ViewModels
@@ -29,7 +28,7 @@ namespace DraviRia.ViewModels
 		/// alert open at a time. ShowError sets the flag before the alert and clears it after the
 		/// alert closes.
 		/// </summary>
-		protected bool[] IsShowingErrorForType = new bool[DraviRia.Enums.ExceptionType.Count()];
+		protected bool[] IsShowingErrorForType = new bool[global::Enums.ExceptionType.Count()];
 
 		public Xamarin.Forms.Color NavigationBarBackground
 		{
@@ -634,7 +633,7 @@ namespace DraviRia.ViewModels
 		/// </summary>
 		/// <returns>The pay load.</returns>
 		/// <param name="requestType">Request type.</param>
-		public virtual SoldaRex.Models.RequestParams AppendPayLoad(DraviRia.Enums.WebServiceRequestType requestType)
+		public virtual SoldaRex.Models.RequestParams AppendPayLoad(global::Enums.WebServiceRequestType requestType)
 		{
             // The base payload is empty. Subclasses override this to add the fields each request
             // type needs.
@@ -646,7 +645,7 @@ namespace DraviRia.ViewModels
         /// </summary>
         /// <param name="requestType">Request type.</param>
         public async System.Threading.Tasks.Task<object[]> ProcessWebServiceRequest(
-			DraviRia.Enums.WebServiceRequestType requestType)
+			global::Enums.WebServiceRequestType requestType)
         {
             // App-version and analytics-status fetches run in the background, so they leave IsBusy
             // alone and do not disable the buttons on screen.
@@ -687,7 +686,7 @@ namespace DraviRia.ViewModels
                 // IsLogoutDialogueShown stays true until ShowSessionError closes its alert. This
                 // keeps parallel failing requests from stacking several session alerts and running
                 // OnSessionExpire more than once.
-                if (DraviRia.Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
+                if (global::Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
 					IsLogoutDialogueShown = true;
 					ShowSessionError(_iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
@@ -699,11 +698,11 @@ namespace DraviRia.ViewModels
                 // For these account-setup requests, the server's message goes to the overridable
                 // ShowError(string) instead of ending the session. With the base no-op, nothing is
                 // shown.
-                if (requestType == DraviRia.Enums.WebServiceRequestType.ADDACCOUNT || requestType == DraviRia.Enums.WebServiceRequestType.VALIDATEOTP || requestType == DraviRia.Enums.WebServiceRequestType.VERIFYACCOUNT || requestType == DraviRia.Enums.WebServiceRequestType.UPDATENICKNAME)
+                if (requestType == global::Enums.WebServiceRequestType.ADDACCOUNT || requestType == global::Enums.WebServiceRequestType.VALIDATEOTP || requestType == global::Enums.WebServiceRequestType.VERIFYACCOUNT || requestType == global::Enums.WebServiceRequestType.UPDATENICKNAME)
                 {
                     ShowError(invexc.Message);
                 }
-				else if (requestType != DraviRia.Enums.WebServiceRequestType.SIGNUP && IsLogoutDialogueShown == false)
+				else if (requestType != global::Enums.WebServiceRequestType.SIGNUP && IsLogoutDialogueShown == false)
                 {
 					IsLogoutDialogueShown = true;
 					ShowSessionError(_iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
@@ -714,7 +713,7 @@ namespace DraviRia.ViewModels
 				_error = ssnexc;
 				// Broadcast-message failures are also ignored here, so a failed message refresh
 				// does not log the user out.
-				if (requestType != DraviRia.Enums.WebServiceRequestType.SIGNUP && requestType != DraviRia.Enums.WebServiceRequestType.GETBROADCASTMESSAGES && IsLogoutDialogueShown == false)
+				if (requestType != global::Enums.WebServiceRequestType.SIGNUP && requestType != global::Enums.WebServiceRequestType.GETBROADCASTMESSAGES && IsLogoutDialogueShown == false)
                 {
 					IsLogoutDialogueShown = true;
 					ShowSessionError(_iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
@@ -723,12 +722,12 @@ namespace DraviRia.ViewModels
 			catch (TELMEVOInternetException internexc)
 			{
 				_error = internexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVOInternetException);
+				ShowError(requestType, Enums.ExceptionType.WCCInternetException);
 			}
 			catch (TELMEVONotAvailableException naexc)
 			{
 				_error = naexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVONotAvailableException);
+				ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
 			}
 			catch (FormatException ftexc)
 			{
@@ -739,7 +738,7 @@ namespace DraviRia.ViewModels
 			catch (TELMEVOServiceException svexc)
 			{
 				_error = svexc;
-                ShowError(requestType, Enums.ExceptionType.TELMEVOServiceException);
+                ShowError(requestType, Enums.ExceptionType.WCCServiceException);
 			}
 			catch (Exception exc)
 			{
@@ -755,7 +754,7 @@ namespace DraviRia.ViewModels
 			return response;
 		}
 		public async System.Threading.Tasks.Task<Core.MobileUser> ProcessUserWebServiceRequest(
-			DraviRia.Enums.WebServiceRequestType requestType)
+			global::Enums.WebServiceRequestType requestType)
 		{
 			IsBusy = true;
 
@@ -778,7 +777,7 @@ namespace DraviRia.ViewModels
 			{
 				_error = logexc;
 
-                if (DraviRia.Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
+                if (global::Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
 					IsLogoutDialogueShown = true;
 					ShowSessionError(_iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
@@ -787,7 +786,7 @@ namespace DraviRia.ViewModels
 			catch (TELMEVONotAvailableException naexc)
 			{
 				_error = naexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVONotAvailableException);
+				ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
 			}
 			catch (FormatException ftexc)
 			{
@@ -796,7 +795,7 @@ namespace DraviRia.ViewModels
 			catch (TELMEVOServiceException svexc)
 			{
 				_error = svexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVOServiceException);
+				ShowError(requestType, Enums.ExceptionType.WCCServiceException);
 			}
 			catch (Exception exc)
 			{
@@ -810,7 +809,7 @@ namespace DraviRia.ViewModels
 			return response;
 		}
 		public async System.Threading.Tasks.Task<SoldaRex.Models.WebServiceResponse> ProcessUpdateWebServiceRequest(
-			DraviRia.Enums.WebServiceRequestType requestType)
+			global::Enums.WebServiceRequestType requestType)
 		{
 			IsBusy = true;
 
@@ -833,7 +832,7 @@ namespace DraviRia.ViewModels
 			{
 				_error = logexc;
 
-                if (DraviRia.Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
+                if (global::Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
 					IsLogoutDialogueShown = true;
 					ShowSessionError(_iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
@@ -842,7 +841,7 @@ namespace DraviRia.ViewModels
 			catch (TELMEVONotAvailableException naexc)
 			{
 				_error = naexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVONotAvailableException);
+				ShowError(requestType, Enums.ExceptionType.WCCNotAvailableException);
 			}
 			catch (FormatException ftexc)
 			{
@@ -851,7 +850,7 @@ namespace DraviRia.ViewModels
 			catch (TELMEVOServiceException svexc)
 			{
 				_error = svexc;
-				ShowError(requestType, Enums.ExceptionType.TELMEVOServiceException);
+				ShowError(requestType, Enums.ExceptionType.WCCServiceException);
 			}
 			catch (Exception exc)
 			{
@@ -865,7 +864,7 @@ namespace DraviRia.ViewModels
 			return response;
 		}
 		private async System.Threading.Tasks.Task<Core.MobileUser> GetUserResponse(
-        DraviRia.Enums.WebServiceRequestType requestType,
+        global::Enums.WebServiceRequestType requestType,
         SoldaRex.Models.RequestParams param)
 		{
 			Core.MobileUser response = null;
@@ -893,7 +892,7 @@ namespace DraviRia.ViewModels
 		}
 
 		private async System.Threading.Tasks.Task<SoldaRex.Models.WebServiceResponse> GetUpdateResponse(
-			DraviRia.Enums.WebServiceRequestType requestType,
+			global::Enums.WebServiceRequestType requestType,
 			SoldaRex.Models.RequestParams param)
 		{
 			SoldaRex.Models.WebServiceResponse response = null;
@@ -901,7 +900,7 @@ namespace DraviRia.ViewModels
 			return response;
 		}
 
-		private async System.Threading.Tasks.Task<object[]> GetResponse(DraviRia.Enums.WebServiceRequestType requestType, SoldaRex.Models.RequestParams param)
+		private async System.Threading.Tasks.Task<object[]> GetResponse(global::Enums.WebServiceRequestType requestType, SoldaRex.Models.RequestParams param)
 		{
 			object[] response = null;
 			switch (requestType)

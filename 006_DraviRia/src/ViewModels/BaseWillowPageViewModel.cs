@@ -1,18 +1,14 @@
 using System;
 using Enums;
 using Xamarin.Forms;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Interfaces;
+using Services;
 using SoldaRex.Services;
-using DraviRia.Factories;
-using DraviRia.Helpers;
-using DraviRia.Config;
+using Factories;
+using Config;
 using ViewModels;
 using DraviRia.Extensions;
 using Rg.Plugins.Popup.Services;
-using DraviRia.Models;
-using XLabs.Forms.Controls;
-using XLabs.Forms.Services;
 
 namespace DraviRia.ViewModels {
     /// <summary>

@@ -1,16 +1,13 @@
 using System;
 using System.Windows.Input;
-using DataModels;
 using Enums;
-using UtilityClasses;
 using Xamarin.Forms;
 using ViewModels;
-using DraviRia.Interfaces;
-using DraviRia.Config;
-using DraviRia.Factories;
+using Interfaces;
+using Config;
+using Factories;
 using DraviRia.Extensions;
 using Rg.Plugins.Popup.Services;
-using DraviRia.Models;
 
 namespace DraviRia.ViewModels
 {

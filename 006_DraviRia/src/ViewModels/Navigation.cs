@@ -1,4 +1,4 @@
-using DraviRia.Interfaces;
+using Interfaces;
 using DraviRia.ViewModels;
 using DraviRia.Views;
 using Xamarin.Forms;

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ExtendedViews;
 using Interfaces;
-using XLabs.Forms.Services;
-using XLabs.Ioc;
 
 namespace DraviRia.Views
 {

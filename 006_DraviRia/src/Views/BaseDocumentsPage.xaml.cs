@@ -1,10 +1,10 @@
 using Core;
 using ExtendedViews;
-using DraviRia.Interfaces;
+using Interfaces;
 using DraviRia.ViewModels;
 using Xamarin.Forms;
 using DraviRia.Extensions;
-using DraviRia.Config;
+using Config;
 
 namespace DraviRia.Views
 {

@@ -1,23 +1,20 @@
 using ExtendedViews;
-using DraviRia.Interfaces;
-using DraviRia.Services;
+using Interfaces;
+using Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DraviRia.ViewModels;
-using DraviRia.Config;
+using Config;
 using DraviRia.Extensions;
 
 using ZXing.Net.Mobile.Forms;
 using SignaturePad.Forms;
-using Plugin.Media.Abstractions;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Rg.Plugins.Popup.Extensions;
 using ZXing;
 using Xamarin.Essentials;
-using Model;
-using DraviRia.Models;
-using DraviRia.Enums;
+using Enums;
 
 namespace DraviRia.Views
 {

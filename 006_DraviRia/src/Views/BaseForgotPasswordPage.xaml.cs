@@ -1,12 +1,11 @@
 using ExtendedViews;
 using Xamarin.Forms;
-using DraviRia.Enums;
+using Enums;
 using Xamarin.Forms.Xaml;
-using DraviRia.Config;
+using Config;
 using DraviRia.Extensions;
 using DraviRia.ViewModels;
 using DraviRia.Extensions.Views;
-using DraviRia.Validations;
 namespace DraviRia.Views
 {
     public partial class BaseForgotPasswordPage : BaseGradientContentPage

@@ -1,5 +1,5 @@
 using DraviRia.Extensions;
-using DraviRia.Interfaces;
+using Interfaces;
 using DraviRia.ViewModels;
 
 namespace DraviRia.Views

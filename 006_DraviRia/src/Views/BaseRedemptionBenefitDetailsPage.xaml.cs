@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DraviRia.Core;
+using Core;
 using Interfaces;
 using Rg.Plugins.Popup.Extensions;
 

@@ -3,10 +3,8 @@ using ExtendedViews;
 using Interfaces;
 using Lottie.Forms;
 using Rg.Plugins.Popup.Extensions;
-using DraviRia.DataObjects;
 using DraviRia.Extensions;
 using DraviRia.ViewModels;
-using DraviRia.ViewModels.Builder;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

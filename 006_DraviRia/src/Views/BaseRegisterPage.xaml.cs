@@ -1,31 +1,25 @@
 using System;
-using DraviRia.Models;
 using DraviRia.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using DraviRia.Extensions;
-using DraviRia.Enums;
+using Enums;
 using ZXing;
 using ZXing.Common;
 using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
-using DraviRia.Config;
-using Acr.UserDialogs;
-using DraviRia.Interfaces;
+using Config;
+using Interfaces;
 using Autofac;
-using XLabs.Forms.Controls;
 using Lottie.Forms;
 using SignaturePad.Forms;
 using ExtendedViews;
 using ZXing.QrCode;
-using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using TextAlignment = Xamarin.Forms.TextAlignment;
 using Core;
-using DraviRia.MobileServiceAgent;
 using Plugin.Media;
-using DraviRia.Controllers;
 using DraviRia.Extensions.Views;
 
 namespace DraviRia.Views
@@ -48,17 +42,17 @@ namespace DraviRia.Views
             // Every label lookup indexes the text arrays by LangNum, so LangNum must be a valid
             // index into each of them when this page is built.
             AccessibilityEffect.SetInAccessibleTree(LEmail, false);
-            AccessibilityEffect.SetAccessibilityLabel(EmailAddress, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TextEmailAddress[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(EmailAddress, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TextEmailAddress[global::Config.BaseConfiguration.LangNum]);
             AccessibilityEffect.SetInAccessibleTree(LPassword, false);
-            AccessibilityEffect.SetAccessibilityLabel(Password, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TextPassword[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(Password, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TextPassword[global::Config.BaseConfiguration.LangNum]);
             AccessibilityEffect.SetInAccessibleTree(LConfirmPassword, false);
-            AccessibilityEffect.SetAccessibilityLabel(ConfirmPassword, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TextConfirmPassword[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(ConfirmPassword, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TextConfirmPassword[global::Config.BaseConfiguration.LangNum]);
             AccessibilityEffect.SetInAccessibleTree(LAddress, false);
-            AccessibilityEffect.SetAccessibilityLabel(ZipCode, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TextMailingAddressZipCode[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(ZipCode, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TextMailingAddressZipCode[global::Config.BaseConfiguration.LangNum]);
             AccessibilityEffect.SetInAccessibleTree(LEBTCardNo, false);
-            AccessibilityEffect.SetAccessibilityLabel(EBTCardNo, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TexteRALRIVELCardNumber[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(EBTCardNo, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TexteRALRIVELCardNumber[global::Config.BaseConfiguration.LangNum]);
             AccessibilityEffect.SetInAccessibleTree(LDateOfBirth, false);
-            AccessibilityEffect.SetAccessibilityLabel(DateOfBirth, DraviRia.Config.BaseConfiguration.TextEnter[DraviRia.Config.BaseConfiguration.LangNum] + DraviRia.Config.BaseConfiguration.TextBirthDate[DraviRia.Config.BaseConfiguration.LangNum]);
+            AccessibilityEffect.SetAccessibilityLabel(DateOfBirth, global::Config.BaseConfiguration.TextEnter[global::Config.BaseConfiguration.LangNum] + global::Config.BaseConfiguration.TextBirthDate[global::Config.BaseConfiguration.LangNum]);
             // The bound CardholderBirthDate is a string in "MM/dd/yyyy" form; DateConverter turns
             // it into a nullable DateTime for the picker and back again.
             DateOfBirth.SetBinding(CustomDatePicker.NullableDateProperty, new Binding("CardholderBirthDate", BindingMode.TwoWay, new DateConverter()));

@@ -4,7 +4,6 @@ using Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DraviRia.Extensions;
-using Model;
 using DraviRia.ViewModels;
 using ExtendedViews;
 using Config;

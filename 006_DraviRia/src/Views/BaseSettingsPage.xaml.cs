@@ -1,19 +1,15 @@
 using System;
-using DraviRia.Models;
 using DraviRia.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DraviRia.Extensions;
-using DraviRia.Enums;
-using XLabs.Ioc;
+using Enums;
 using Xamarin.Forms.Internals;
 using Plugin.Fingerprint;
 using Plugin.Fingerprint.Abstractions;
-using DraviRia.Config;
-using DraviRia.MobileServiceAgent;
+using Config;
 using DraviRia.Resx;
-using DraviRia.Controllers;
-using DraviRia.Interfaces;
+using Interfaces;
 using ExtendedViews;
 namespace DraviRia.Views
 {
@@ -36,9 +32,9 @@ namespace DraviRia.Views
 
             #region FormsDotNet2341
             // A stored language index outside 0 to 2 is reset to -1.
-            if (DraviRia.Config.BaseConfiguration._langNum < 0 || DraviRia.Config.BaseConfiguration._langNum > 2)
+            if (global::Config.BaseConfiguration._langNum < 0 || global::Config.BaseConfiguration._langNum > 2)
             {
-                DraviRia.Config.BaseConfiguration.LangNum = -1;
+                global::Config.BaseConfiguration.LangNum = -1;
             }
 
             var langCodeNum = -1;
@@ -46,7 +42,7 @@ namespace DraviRia.Views
             // codes, which decides if the device entry is marked as not available.
             for (var i = 0; i < 3; i++)
             {
-                if (Config.BaseConfiguration.DevLang.StartsWith(DraviRia.Config.BaseConfiguration.LangCodeList[i]))
+                if (Config.BaseConfiguration.DevLang.StartsWith(global::Config.BaseConfiguration.LangCodeList[i]))
                 {
                     langCodeNum = i;
                 }

@@ -1,16 +1,13 @@
 using System;
-using DraviRia.Models;
 using DraviRia.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DraviRia.Extensions;
 using System.Collections.Generic;
-using DraviRia.Controllers;
-using DraviRia.Enums;
-using DraviRia.Interfaces;
+using Enums;
+using Interfaces;
 using System.Linq;
-using XLabs.Ioc;
-using DraviRia.Config;
+using Config;
 using DraviRia.Resx;
 using SignaturePad.Forms;
 using System.IO;
@@ -132,8 +129,8 @@ namespace DraviRia.Views
 
                     if (!string.IsNullOrEmpty(txtFrom))
                     {
-                        DraviRia.Config.BaseConfiguration.UploadDocumentsBase64 = txtFrom; 
-                        DraviRia.Config.BaseConfiguration.UploadDocumentsFileType = "png";
+                        global::Config.BaseConfiguration.UploadDocumentsBase64 = txtFrom; 
+                        global::Config.BaseConfiguration.UploadDocumentsFileType = "png";
                         ViewModel.SaveCommand.Execute(null);
                     }
                 }

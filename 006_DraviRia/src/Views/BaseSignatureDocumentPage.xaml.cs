@@ -2,10 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ExtendedViews;
 using Interfaces;
-using XLabs.Ioc;
-using XLabs.Forms.Services;
 using SignaturePad.Forms;
-using Plugin.Media.Abstractions;
 using Plugin.Media;
 using DraviRia.ViewModels;
 

@@ -5,7 +5,7 @@ using ExtendedViews;
 using DraviRia.ViewModels;
 
 using DraviRia.Extensions;
-using DraviRia.Config;
+using Config;
 
 namespace DraviRia.Views
 {

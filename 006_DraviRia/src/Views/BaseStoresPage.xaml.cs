@@ -6,21 +6,18 @@ using System.Threading.Tasks;
 using System.Timers;
 using Flurry.Analytics;
 using Newtonsoft.Json;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.Extensions;
-using DraviRia.Interfaces;
-using DraviRia.Models;
-using DraviRia.MobileServiceAgent;
+using Interfaces;
 using DraviRia.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using XLabs.Ioc;
 using ExtendedViews;
 using IContainer = Autofac.IContainer;
 using System.Net.Http;
 using DalsaNor.Interfaces;
-using IConfiguration = DraviRia.Interfaces.IConfiguration;
+using IConfiguration = Interfaces.IConfiguration;
 
 namespace DraviRia.Views
 {

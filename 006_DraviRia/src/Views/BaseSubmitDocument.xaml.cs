@@ -1,11 +1,11 @@
 using ExtendedViews;
 using Lottie.Forms;
-using DraviRia.Interfaces;
+using Interfaces;
 using Xamarin.Forms;
 
 using DraviRia.Extensions;
-using DraviRia.Config;
-using static DraviRia.Enums.AppSection;
+using Config;
+using static Enums.AppSection;
 
 namespace DraviRia.Views
 {

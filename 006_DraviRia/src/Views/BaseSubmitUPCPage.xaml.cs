@@ -1,10 +1,9 @@
 using System;
 using ExtendedViews;
-using DraviRia.Config;
-using DraviRia.Enums;
+using Config;
+using Enums;
 using DraviRia.ViewModels;
 using DalsaNor.Interfaces;
-using static DraviRia.Helpers.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using DraviRia.Enums;
+using Enums;
 
 namespace SoldaRex.Models
 {

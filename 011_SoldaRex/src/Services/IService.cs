@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
-using DraviRia.Models.Core;
-using DraviRia.ServiceModels.Request;
+using Core;
 using SoldaRex.Models;
 
 namespace SoldaRex.Services

@@ -1689,7 +1689,7 @@ namespace SoldaRex.Services
         #endregion
         #region ResourceLink
 
-        public async Task<DraviRia.Models.Core.MobileGroupResourceLinkModel[]> GetResourceLinks(RequestParams requestParameters, string methodName = "GetResourceLinks", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false)
+        public async Task<global::Core.MobileGroupResourceLinkModel[]> GetResourceLinks(RequestParams requestParameters, string methodName = "GetResourceLinks", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false)
         {
             var messages = DependencyService.Get<IMessages>();
             try
@@ -1701,12 +1701,12 @@ namespace SoldaRex.Services
                 {
                     throw new Exceptions.TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
-                DraviRia.Models.Core.MobileGroupResourceLinkModel[] currentResponse = null;
+                global::Core.MobileGroupResourceLinkModel[] currentResponse = null;
                 if (serviceResponse.ServiceResponseList != null)
                 {
                     if (serviceResponse.ServiceResponseList.Length != 0)
                     {
-                        var response = JsonConvert.DeserializeObject<List<DraviRia.Models.Core.MobileGroupResourceLinkModel>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList));
+                        var response = JsonConvert.DeserializeObject<List<global::Core.MobileGroupResourceLinkModel>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList));
                         currentResponse = response.ToArray();
                     }
                 }

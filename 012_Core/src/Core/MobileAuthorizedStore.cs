@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 
-using DraviRia.Enums.FilterEnums;
 using DraviRia.ServiceModels.DataObjects;
 
 namespace Core

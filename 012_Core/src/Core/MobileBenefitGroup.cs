@@ -1,4 +1,3 @@
-using DraviRia.Enums.FilterEnums;
 
 namespace Core
 {

@@ -1,4 +1,3 @@
-using DraviRia.Enums.FilterEnums;
 using DraviRia.ServiceModels.DataObjects;
 
 namespace Core

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 namespace Core
 {
-    public class MobileDocument:TELMEVOModel
+    public class MobileDocument:WCCModel
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

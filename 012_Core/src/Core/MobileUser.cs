@@ -12,7 +12,7 @@ namespace Core
     /// storage, so a new instance sees values saved earlier. The public fields hold in-memory state
     /// only.
     /// </summary>
-    public class MobileUser : TELMEVOModel
+    public class MobileUser : WCCModel
     {
         private string _appName;
         private ISecureStorage _storage;

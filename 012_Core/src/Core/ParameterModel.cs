@@ -4,7 +4,7 @@ namespace Core
     /// <summary>
     /// A name/value parameter pair, both strings, read from SParamName and SParamValue.
     /// </summary>
-    public class ParameterModel : TELMEVOModel
+    public class ParameterModel : WCCModel
     {
         [JsonProperty("SParamName")]
         public string SParamName

@@ -6,7 +6,7 @@ namespace Core
     /// One answer option. The JSON key QueRespID maps to QuestionResponseID, and ResponseOrder
     /// arrives as a string, not a number.
     /// </summary>
-    public class ResponseModel : TELMEVOModel
+    public class ResponseModel : WCCModel
     {
         [JsonProperty("QueRespID")]
         public string QuestionResponseID

@@ -4,7 +4,7 @@ namespace Core
     /// <summary>
     /// Holds a product code's status, as a string from the "UPCStatus" key.
     /// </summary>
-    public class UPCStatusModel : TELMEVOModel
+    public class UPCStatusModel : WCCModel
     {
         [JsonProperty("UPCStatus")]
         public string UPCStatus

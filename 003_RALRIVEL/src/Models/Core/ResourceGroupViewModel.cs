@@ -27,7 +27,7 @@ namespace RALRIVEL.Models.Core
         /// </summary>
         double _BorderWidthBene = Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS ? 1 : 2;
 
-        public ResourceGroupViewModel(DraviRia.Models.Core.MobileGroupResourceLinkModel groupResourceLinkModel, bool expanded = false)
+        public ResourceGroupViewModel(global::Core.MobileGroupResourceLinkModel groupResourceLinkModel, bool expanded = false)
         {
             GroupResourceLinkModel = groupResourceLinkModel;
 
@@ -91,7 +91,7 @@ namespace RALRIVEL.Models.Core
             {
                 // The theme manager is fetched on every read, so a registered IThemeManager must
                 // exist before the header is bound.
-                Interfaces.IThemeManager ThemeManager = DependencyService.Get<Interfaces.IThemeManager>();
+                global::Interfaces.IThemeManager ThemeManager = DependencyService.Get<global::Interfaces.IThemeManager>();
 
                 if (Expanded)
                 {
@@ -109,7 +109,7 @@ namespace RALRIVEL.Models.Core
         {
             get
             {
-                Interfaces.IThemeManager ThemeManager = DependencyService.Get<Interfaces.IThemeManager>();
+                global::Interfaces.IThemeManager ThemeManager = DependencyService.Get<global::Interfaces.IThemeManager>();
 
                 return ThemeManager.NavigationBarBackgroundColor;
             }
@@ -123,6 +123,6 @@ namespace RALRIVEL.Models.Core
         }
 
         public string Name => GroupResourceLinkModel.Description;
-        public DraviRia.Models.Core.MobileGroupResourceLinkModel GroupResourceLinkModel { get; set; }
+        public global::Core.MobileGroupResourceLinkModel GroupResourceLinkModel { get; set; }
     }
 }

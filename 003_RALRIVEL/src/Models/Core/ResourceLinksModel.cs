@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core;
-using DraviRia.Models;
 using Newtonsoft.Json;
 
 namespace RALRIVEL.Models.Core

@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using DraviRia.Models;
 using Core;
 using Enums;
 using RALRIVEL.Models.Core;

@@ -2,12 +2,10 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Interfaces;
 using Config;
-using SoldaRex.Agent;
-using SoldaRex.Constants;
 using RALRIVEL.Models.Core;
 using SoldaRex.Models;
 using SoldaRex.Services;
-using DraviRia.Models.Core;
+using Core;
 
 namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
 {

@@ -17,7 +17,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
     {
         public async Task<LessonModel[]> GetLessons(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
         {
-            Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<Interfaces.IMessages>();
+            global::Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<global::Interfaces.IMessages>();
 
             try
             {
@@ -30,7 +30,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 if (response.Status.Equals("0")) /* No valid session exist */
                 {
                     // To validate session
-                    throw new WCCSessionException(messages.TextForLoginSessionExpired);
+                    throw new TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
 
                 LessonModel[] _all_lesson_collection = null;
@@ -47,31 +47,31 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 // Return
                 return _all_lesson_collection;
             }
-            catch (WCCInvalidResponseException wcc_ivre)
+            catch (TELMEVOInvalidResponseException wcc_ivre)
             {
 
                 // A new exception is built from the message only, so the stack trace and inner
                 // exception of the original are lost.
-                throw new WCCInvalidResponseException(wcc_ivre.Message);
+                throw new TELMEVOInvalidResponseException(wcc_ivre.Message);
 
             }
-            catch (WCCUnAuthorizedException wcc_uae)
+            catch (TELMEVOUnAuthorizedException wcc_uae)
             {
                 // The service's own message is replaced with the localised unauthorised-access
                 // text, and the original is kept as the inner exception.
-                throw new WCCUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
+                throw new TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
             }
-            catch (WCCException wcc_e)
+            catch (TELMEVOException wcc_e)
             {
 
-                throw new WCCException(wcc_e.Message, wcc_e);
+                throw new TELMEVOException(wcc_e.Message, wcc_e);
 
             }
         }
 
         public async Task<LessonModel[]> GetLesson(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
         {
-            Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<Interfaces.IMessages>();
+            global::Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<global::Interfaces.IMessages>();
 
             try
             {
@@ -84,7 +84,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 if (response.Status.Equals("0")) /* No valid session exist */
                 {
                     // To validate session
-                    throw new WCCSessionException(messages.TextForLoginSessionExpired);
+                    throw new TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
 
                 LessonModel[] _lesson_collection = null;
@@ -98,20 +98,20 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 // Return
                 return _lesson_collection;
             }
-            catch (WCCInvalidResponseException wcc_ivre)
+            catch (TELMEVOInvalidResponseException wcc_ivre)
             {
 
-                throw new WCCInvalidResponseException(wcc_ivre.Message);
+                throw new TELMEVOInvalidResponseException(wcc_ivre.Message);
 
             }
-            catch (WCCUnAuthorizedException wcc_uae)
+            catch (TELMEVOUnAuthorizedException wcc_uae)
             {
-                throw new WCCUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
+                throw new TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
             }
-            catch (WCCException wcc_e)
+            catch (TELMEVOException wcc_e)
             {
 
-                throw new WCCException(wcc_e.Message, wcc_e);
+                throw new TELMEVOException(wcc_e.Message, wcc_e);
 
             }
         }
@@ -119,7 +119,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
 
         public async Task<SlideModel[]> GetSlide(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
         {
-            Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<Interfaces.IMessages>();
+            global::Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<global::Interfaces.IMessages>();
 
             try
             {
@@ -131,7 +131,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 if (response.Status.Equals("0")) /* No valid session exist */
                 {
                     // To validate session
-                    throw new WCCSessionException(messages.TextForLoginSessionExpired);
+                    throw new TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
 
                 SlideModel[] _slide_collection = null;
@@ -145,20 +145,20 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 // Return
                 return _slide_collection;
             }
-            catch (WCCInvalidResponseException wcc_ivre)
+            catch (TELMEVOInvalidResponseException wcc_ivre)
             {
 
-                throw new WCCInvalidResponseException(wcc_ivre.Message);
+                throw new TELMEVOInvalidResponseException(wcc_ivre.Message);
 
             }
-            catch (WCCUnAuthorizedException wcc_uae)
+            catch (TELMEVOUnAuthorizedException wcc_uae)
             {
-                throw new WCCUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
+                throw new TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
             }
-            catch (WCCException wcc_e)
+            catch (TELMEVOException wcc_e)
             {
 
-                throw new WCCException(wcc_e.Message, wcc_e);
+                throw new TELMEVOException(wcc_e.Message, wcc_e);
 
             }
         }
@@ -166,7 +166,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
         public async Task<NEResourceModel[]> GetNEResources(SoldaRex.Models.RequestParams requestParameters, string methodName = "GetNEResources", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false)
         {
 
-            Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<Interfaces.IMessages>();
+            global::Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<global::Interfaces.IMessages>();
 
             try
             {
@@ -179,7 +179,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 if (response.Status.Equals("0")) /* No valid session exist */
                 {
                     // To validate session
-                    throw new WCCSessionException(messages.TextForLoginSessionExpired);
+                    throw new TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
 
                 Models.Core.NEResourceModel[] nEResourceModels = null;
@@ -193,28 +193,28 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 // Return
                 return nEResourceModels;
             }
-            catch (WCCInvalidResponseException wcc_ivre)
+            catch (TELMEVOInvalidResponseException wcc_ivre)
             {
 
-                throw new WCCInvalidResponseException(wcc_ivre.Message);
+                throw new TELMEVOInvalidResponseException(wcc_ivre.Message);
 
             }
-            catch (WCCUnAuthorizedException wcc_uae)
+            catch (TELMEVOUnAuthorizedException wcc_uae)
             {
-                throw new WCCUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
+                throw new TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
             }
-            catch (WCCException wcc_e)
+            catch (TELMEVOException wcc_e)
             {
 
-                throw new WCCException(wcc_e.Message, wcc_e);
+                throw new TELMEVOException(wcc_e.Message, wcc_e);
 
             }
         }
 
-        public async Task<DraviRia.Models.Core.MobileGroupResourceLinkModel[]> GetResourceLinks(SoldaRex.Models.RequestParams requestParameters, string methodName = "GetResourceLinks", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false)
+        public async Task<global::Core.MobileGroupResourceLinkModel[]> GetResourceLinks(SoldaRex.Models.RequestParams requestParameters, string methodName = "GetResourceLinks", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false)
         {
 
-            Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<Interfaces.IMessages>();
+            global::Interfaces.IMessages messages = Xamarin.Forms.DependencyService.Get<global::Interfaces.IMessages>();
 
             try
             {
@@ -226,34 +226,34 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
                 if (response.Status.Equals("0")) /* No valid session exist */
                 {
                     // To validate session
-                    throw new WCCSessionException(messages.TextForLoginSessionExpired);
+                    throw new TELMEVOSessionException(messages.TextForLoginSessionExpired);
                 }
 
-                DraviRia.Models.Core.MobileGroupResourceLinkModel[] mobileGroupResourceLinkModels = null;
+                global::Core.MobileGroupResourceLinkModel[] mobileGroupResourceLinkModels = null;
 
                 // Validate Response
                 if ((response.ServiceResponseList != null) && (response.ServiceResponseList.Length > 0))
                 {
-                    mobileGroupResourceLinkModels = JsonConvert.DeserializeObject<List<DraviRia.Models.Core.MobileGroupResourceLinkModel>>(JsonConvert.SerializeObject(response.ServiceResponseList)).ToArray();
+                    mobileGroupResourceLinkModels = JsonConvert.DeserializeObject<List<global::Core.MobileGroupResourceLinkModel>>(JsonConvert.SerializeObject(response.ServiceResponseList)).ToArray();
                 }
 
                 // Return
                 return mobileGroupResourceLinkModels;
             }
-            catch (WCCInvalidResponseException wcc_ivre)
+            catch (TELMEVOInvalidResponseException wcc_ivre)
             {
 
-                throw new WCCInvalidResponseException(wcc_ivre.Message);
+                throw new TELMEVOInvalidResponseException(wcc_ivre.Message);
 
             }
-            catch (WCCUnAuthorizedException wcc_uae)
+            catch (TELMEVOUnAuthorizedException wcc_uae)
             {
-                throw new WCCUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
+                throw new TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, wcc_uae);
             }
-            catch (WCCException wcc_e)
+            catch (TELMEVOException wcc_e)
             {
 
-                throw new WCCException(wcc_e.Message, wcc_e);
+                throw new TELMEVOException(wcc_e.Message, wcc_e);
 
             }
         }

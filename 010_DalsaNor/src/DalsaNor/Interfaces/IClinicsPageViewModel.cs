@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using DalsaNor.ViewModels;
+using ViewModels;
 using Interfaces;
 
 namespace DalsaNor.Interfaces

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Input;
-using DalsaNor.ViewModels;
+using ViewModels;
 using Interfaces;
 
 namespace DalsaNor.Interfaces
