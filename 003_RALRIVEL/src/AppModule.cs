@@ -11,6 +11,8 @@ namespace RALRIVEL
     using RALRIVEL.Config;
     using System;
     using Xamarin.Forms;
+    using Xamarin.Forms.Internals;
+    using Services;
 
     /// <summary>
     /// App module.

@@ -2,7 +2,8 @@ namespace RALRIVEL
 {
     using Xamarin.Forms;
     using DraviRia;
-    using Interfaces;
+    using global::Interfaces;
+    using Factories;
     using DalsaNor.Interfaces;
     using Autofac;
     using RALRIVEL.ViewModels;
@@ -229,7 +230,7 @@ namespace RALRIVEL
                 // This is the signed-in path. RootPage is a single instance, so the same page
                 // becomes MainPage on each sign-in.
                 var rootPage = _viewFactory.Resolve<RootPageViewModel>();
-                var viewModel = ((RootPage)rootPage).ConfigureDetailPageAsync();
+                ((RootPage)rootPage).ConfigureDetailPageAsync();
                 _application.MainPage = rootPage;
             }
         }

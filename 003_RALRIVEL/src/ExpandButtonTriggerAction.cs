@@ -1,6 +1,7 @@
 namespace RALRIVEL
 {
     using Xamarin.Forms;
+    using Xamarin.Forms.Internals;
 
     /// <summary>
     /// Expand button trigger action.

@@ -25,6 +25,10 @@ namespace RALRIVEL
 		bool _isAlertShown;
 
 		public static Bootstrapper _bootStraper;
+		/// <summary>
+		/// Set when the biometric sign-in prompt has been answered.
+		/// </summary>
+		public static bool IsBiometricAuthPageDismissed { get; set; }
 		Page _rootpage;
 		NavigationPage _rootNavigation;
 		bool _isSocialLoginProcess;

@@ -4,6 +4,8 @@ using Xamarin.Forms;
 using Config;
 using Enums;
 
+[assembly: Dependency(typeof(RALRIVEL.MobileAppContext))]
+
 namespace RALRIVEL
 {
     /// <summary>

@@ -3,7 +3,7 @@ namespace RALRIVEL
     /// <summary>
     /// Resource video source.
     /// </summary>
-    [Xamarin.Forms.Preserve(AllMembers = true)]
+    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
     public class ResourceVideoSource : VideoSource
     {
         /// <summary>

@@ -2,6 +2,7 @@ namespace RALRIVEL
 {
     using System.ComponentModel;
     using Xamarin.Forms;
+    using Xamarin.Forms.Internals;
 
     /// <summary>
     /// Show password trigger action.

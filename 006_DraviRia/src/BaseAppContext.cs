@@ -115,7 +115,7 @@ namespace DraviRia
             }
         }
 
-        private MenuType _defaultMenuType = MenuType.HomePage;
+        private MenuType _defaultMenuType = MenuType.HOME;
         public MenuType DefaultMenuType
         {
             get

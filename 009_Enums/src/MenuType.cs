@@ -2,7 +2,7 @@ using System.Collections.Generic;
 namespace Enums
 {
 	/// <summary>
-	/// Menu entries numbered 0 to 21, one for each screen or action reachable from the menu.
+	/// Menu entries numbered 0 to 24, one for each screen or action reachable from the menu.
 	/// </summary>
 	public class MenuType : WCCEnum
 	{
@@ -28,6 +28,9 @@ namespace Enums
 		public static MenuType SELECTAPLTYPE { get; } = new MenuType(19, "SELECTAPLTYPE");
 		public static MenuType UploadDocuments { get; } = new MenuType(20, "UploadDocuments");
 		public static MenuType REPORTISSUES { get; } = new MenuType(21, "ReportIssues");
+		public static MenuType WILLOW { get; } = new MenuType(22, "Willow");
+		public static MenuType SIGNATURES { get; } = new MenuType(23, "Signatures");
+		public static MenuType Documents { get; } = new MenuType(24, "Documents");
 		public MenuType(int val, string name): base(val, name) {
 			Value = val;
 			Name = name;

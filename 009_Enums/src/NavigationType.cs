@@ -61,6 +61,10 @@ namespace Enums
 		/// The name string is not the same as the property name.
 		/// </summary>
 		public static NavigationType CLINICSINFO { get; } = new NavigationType(39, "CLINICINFO");
+		public static NavigationType BIOMETRICAUTHNAVIGATION { get; } = new NavigationType(40, "BIOMETRICAUTHNAVIGATION");
+		public static NavigationType EDITNICKNAMENAVIGATION { get; } = new NavigationType(41, "EDITNICKNAMENAVIGATION");
+		public static NavigationType SHOWDOCUMENTNAVIGATION { get; } = new NavigationType(42, "SHOWDOCUMENTNAVIGATION");
+		public static NavigationType WILLOWNAVIGATION { get; } = new NavigationType(43, "WILLOWNAVIGATION");
 		
 		public NavigationType(int val, string name): base(val, name) {
 			Value = val;

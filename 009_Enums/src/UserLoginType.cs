@@ -11,6 +11,7 @@ namespace Enums
 		public static UserLoginType GOOGLE { get; } = new UserLoginType(3, "Google");
 		public static UserLoginType TWITTER { get; } = new UserLoginType(4, "Twitter");
 		public static UserLoginType APPLE { get; } = new UserLoginType(5, "Apple");
+		public static UserLoginType ENROLLEE { get; } = new UserLoginType(6, "Enrollee");
 		public UserLoginType(int val, string name): base(val, name) {
 			Value = val;
 			Name = name;
@@ -21,7 +22,7 @@ namespace Enums
 		/// </summary>
 		public new static IEnumerable<UserLoginType> All()
 		{
-			return new[] { WCCMOBILE, FACEBOOK, GOOGLE, TWITTER, APPLE };
+			return new[] { WCCMOBILE, FACEBOOK, GOOGLE, TWITTER, APPLE, ENROLLEE };
 		}
 	}
 }

@@ -8,7 +8,7 @@ namespace Enums
 	public class WebServiceRequestType : WCCEnum
 	{
 		/// <summary>
-		/// Numbers run from 0 to 23 and then from 25 to 41; 24 is not used.
+		/// Numbers run from 0 to 23 and then from 25 to 54; 24 is not used.
 		/// </summary>
 		public static WebServiceRequestType LOGIN { get; } = new WebServiceRequestType(0, "Login");
 		public static WebServiceRequestType SIGNUP { get; } = new WebServiceRequestType(1, "Signup");
@@ -62,6 +62,19 @@ namespace Enums
 		/// entries.
 		/// </summary>
 		public static WebServiceRequestType GETUSERID { get; } = new WebServiceRequestType(41, "ChangePassword");
+		public static WebServiceRequestType GETPROFILEINFO { get; } = new WebServiceRequestType(42, "GETPROFILEINFO");
+		public static WebServiceRequestType GETBROADCASTLIST { get; } = new WebServiceRequestType(43, "GETBROADCASTLIST");
+		public static WebServiceRequestType UPDATENICKNAME { get; } = new WebServiceRequestType(44, "UPDATENICKNAME");
+		public static WebServiceRequestType GETUPCCATEGORIES { get; } = new WebServiceRequestType(45, "GETUPCCATEGORIES");
+		public static WebServiceRequestType GETUPLOADDOCTYPE { get; } = new WebServiceRequestType(46, "GETUPLOADDOCTYPE");
+		public static WebServiceRequestType GETDOCUMENTS { get; } = new WebServiceRequestType(47, "GETDOCUMENTS");
+		public static WebServiceRequestType GETDOCUMENT { get; } = new WebServiceRequestType(48, "GETDOCUMENT");
+		public static WebServiceRequestType GETSIGNATURES { get; } = new WebServiceRequestType(49, "GETSIGNATURES");
+		public static WebServiceRequestType GETSIGNATURE { get; } = new WebServiceRequestType(50, "GETSIGNATURE");
+		public static WebServiceRequestType SUBMITSIGNATURE { get; } = new WebServiceRequestType(51, "SUBMITSIGNATURE");
+		public static WebServiceRequestType GETWILLOWTOKEN { get; } = new WebServiceRequestType(52, "GETWILLOWTOKEN");
+		public static WebServiceRequestType GETBENEFITREDEMPTIONSUMMARY { get; } = new WebServiceRequestType(53, "GETBENEFITREDEMPTIONSUMMARY");
+		public static WebServiceRequestType GETBENEFITREDEMPTIONDETAILS { get; } = new WebServiceRequestType(54, "GETBENEFITREDEMPTIONDETAILS");
 
 		public WebServiceRequestType(int val, string name): base(val, name) {
 			Value = val;

@@ -3,14 +3,13 @@ using Android.Content;
 using Android.OS;
 using Android.Content.PM;
 using Android.Runtime;
-using Plugin.CurrentActivity;
 using BralaNia.Extensions;
 using DalsaNor.Interfaces;
-using ZXing.Net.Mobile.Forms.Android;
 using Android;
 using DraviRia.Extensions;
-using DraviRia.Droid.Renderers;
+using BralaNia.Renderers;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Droid.GetMyLocation))]
 namespace RALRIVEL.Droid
 {
     public class Menu : BralaNia.Renderers.NativeMenuGradientContentPageRenderer
@@ -32,7 +31,7 @@ namespace RALRIVEL.Droid
 
     public class BorderlessEntryRenderer : BralaNia.Renderers.NativeBorderlessEntryRenderer { }
 
-    public class CustomPickerRenderer : BralaNia.Renderers.NativeCustomEntryRenderer
+    public class CustomPickerRenderer : BralaNia.Renderers.NativeCustomPicker
     {
         /// <summary>
         /// Xamarin.Forms builds renderers through this Context constructor.

@@ -17,10 +17,10 @@ using Xamarin.Essentials;
 using System.Net;
 using NetworkAccess = Xamarin.Essentials.NetworkAccess;
 using Android.Graphics;
-using DraviRia.Config;
+using Config;
 using Flurry.Analytics.Portable;
 using Android.Net;
-using DraviRia.Core;
+using Core;
 using ZXing.Net.Mobile.Forms;
 
 namespace RALRIVEL.Droid
@@ -29,7 +29,7 @@ namespace RALRIVEL.Droid
         ConfigurationChanges = global::Android.Content.PM.ConfigChanges.ScreenSize | global::Android.Content.PM.ConfigChanges.Orientation, LaunchMode=global::Android.Content.PM.LaunchMode.SingleTop, NoHistory = false, ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class MainActivity : global::Xamarin.Forms.Platform.Android.FormsAppCompatActivity
     {
-        public static LoginGradientContentPageRenderer loginGradientContentRenderer;
+        public static BralaNia.Renderers.NativeLoginGradientContentPageRenderer loginGradientContentRenderer;
         public static Activity activity;
         readonly string[] PermissionsLocation =
         {

@@ -3,6 +3,7 @@ using Android.Webkit;
 using RALRIVEL.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using WebView = Xamarin.Forms.WebView;
 
 [assembly: ExportRenderer(typeof(WebView), typeof(MyWebviewRenderer))]
 namespace RALRIVEL.Droid

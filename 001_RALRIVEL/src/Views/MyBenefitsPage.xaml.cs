@@ -7,6 +7,7 @@ using DraviRia.Extensions.Views;
 using DraviRia.Views;
 using DalsaNor.Helpers;
 using RALRIVEL.Interfaces;
+using Interfaces;
 using Xamarin.Forms;
 
 namespace RALRIVEL.Views
@@ -19,7 +20,7 @@ namespace RALRIVEL.Views
         /// they show no alert.
         /// </summary>
         public static readonly BindableProperty ViewModelStringProperty =
-      BindableProperty.Create("ViewModelString", typeof(string), typeof(BaseMyAppointmentsPage), "");
+      BindableProperty.Create("ViewModelString", typeof(string), typeof(MyBenefitsPage), "");
 
         private ScrollView scrollView;
         private ScrollView scrollView1;

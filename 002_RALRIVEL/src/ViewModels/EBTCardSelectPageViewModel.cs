@@ -59,7 +59,7 @@ namespace RALRIVEL.ViewModels
             set { _dynamicRowNumberNickName = value; OnPropertyChanged("DynamicRowNumberNickName"); }
         }
 
-        public EBTCardSelectPageViewModel(RALRIVEL.Services.INavigator navigator, SoldaRex.Services.IService service,
+        public EBTCardSelectPageViewModel(Services.INavigator navigator, SoldaRex.Services.IService service,
        global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory,
        global::Interfaces.IThemeManager themeManager, DalsaNor.Interfaces.IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {

@@ -10,7 +10,6 @@ using DraviRia.ServiceModels;
 
 using DraviRia.ViewModels;
 
-using RALRIVELConstants = DraviRia.Constants;
 using RALRIVELEnums = Enums;
 using Microsoft.AppCenter.Analytics;
 

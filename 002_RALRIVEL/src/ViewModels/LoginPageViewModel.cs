@@ -18,10 +18,11 @@ using DalsaNor.Interfaces;
 using Config;
 using DraviRia.Extensions;
 using DraviRia.Views;
+using RALRIVEL.ViewModels;
 
-namespace RALRIVEL.ViewModels
+namespace DraviRia.ViewModels
 {
-	public class LoginPageViewModel : DraviRia.ViewModels.BaseViewModel, DalsaNor.Interfaces.ILoginPageViewModel
+	public class BaseLoginPageViewModel : DraviRia.ViewModels.BaseViewModel
     {
         //region variables
         protected bool _isFacebookSignup;
@@ -339,7 +340,7 @@ namespace RALRIVEL.ViewModels
             }
         }
         //constructor
-        public LoginPageViewModel(INavigator navigator, SoldaRex.Services.IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext)
+        public BaseLoginPageViewModel(INavigator navigator, SoldaRex.Services.IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext)
             : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
 
@@ -1181,7 +1182,7 @@ namespace RALRIVEL.ViewModels
 
         //region commands
         public Command UpdateUI { get; set; }
-        public LoginPageViewModel()
+        public BaseLoginPageViewModel()
         {
         }
         public ICommand LoginCommand
@@ -1521,10 +1522,10 @@ namespace RALRIVEL.ViewModels
                 return;
             }
 
-            if (message.Equals(Config.Configuration.EmailNotVerifiedCode[0]) || message.Equals(Config.Configuration.EmailNotVerified[0]))
+            if (message.Equals(RALRIVEL.Config.Configuration.EmailNotVerifiedCode[0]) || message.Equals(RALRIVEL.Config.Configuration.EmailNotVerified[0]))
             {
-                bool verify = await _dialogProvider.DisplayAlert(TextFailure[LangNum], Config.Configuration.EmailOPTCodeisNoVerified[LangNum], TextVerify[LangNum], TextOK[LangNum]);
-                _iAnalyticsReport.LogMethodEvent(Config.Configuration.EmailNotVerified[0], "Verify email to Validate OPT");
+                bool verify = await _dialogProvider.DisplayAlert(TextFailure[LangNum], RALRIVEL.Config.Configuration.EmailOPTCodeisNoVerified[LangNum], TextVerify[LangNum], TextOK[LangNum]);
+                _iAnalyticsReport.LogMethodEvent(RALRIVEL.Config.Configuration.EmailNotVerified[0], "Verify email to Validate OPT");
 
 
                 if (verify)

@@ -4,6 +4,7 @@ using DraviRia.Extensions;
 using DraviRia.Extensions.Views;
 using RALRIVEL.Config;
 using RALRIVEL.Interfaces;
+using Interfaces;
 using RALRIVEL.ViewModels;
 using RALRIVEL.Views;
 using Enums;

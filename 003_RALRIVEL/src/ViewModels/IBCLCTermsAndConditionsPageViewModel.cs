@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Input;
 using DraviRia.Extensions;
+using Enums;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using RALRIVEL.ViewModels;

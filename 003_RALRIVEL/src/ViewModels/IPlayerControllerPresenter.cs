@@ -1,4 +1,6 @@
 
+using Enums;
+
 namespace RALRIVEL.ViewModels
 {
     public delegate void OnPlayPause(bool play);

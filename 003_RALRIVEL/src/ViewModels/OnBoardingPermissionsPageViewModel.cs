@@ -4,6 +4,7 @@ using Factories;
 using Interfaces;
 using DalsaNor.Interfaces;
 using DraviRia.ViewModels;
+using Enums;
 using Services;
 using Xamarin.Forms;
 

@@ -32,9 +32,6 @@ namespace RALRIVEL.ViewModels
             {
                 _isUserLogin = value;
                 OnPropertyChanged(nameof(IsUserLogin));
-                // TextUserSelectedAppIssueType is raised here as well, so bindings to it refresh
-                // when sign-in state changes.
-                OnPropertyChanged(nameof(TextUserSelectedAppIssueType));
             }
         }
 
@@ -46,6 +43,17 @@ namespace RALRIVEL.ViewModels
             {
                 showCachedClinicInfo = value;
                 OnPropertyChanged(nameof(ShowCachedClinicInfo));
+            }
+        }
+
+        bool showClinicInfo;
+        public bool ShowClinicInfo
+        {
+            get { return showClinicInfo; }
+            set
+            {
+                showClinicInfo = value;
+                OnPropertyChanged(nameof(ShowClinicInfo));
             }
         }
 

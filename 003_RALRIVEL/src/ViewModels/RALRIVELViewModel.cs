@@ -9,6 +9,7 @@ using DraviRia.Extensions;
 using SoldaRex.Exceptions;
 using SoldaRex.Models;
 using Xamarin.Forms;
+using Core;
 
 namespace RALRIVEL.ViewModels
 {
@@ -81,62 +82,62 @@ namespace RALRIVEL.ViewModels
         /// <summary>
         /// Text fields use a font two points larger than normal text.
         /// </summary>
-        public int FontSizeTextField => Config.BaseThemeManager.FontNormalD + 2;
-        public int FontSize => Config.BaseThemeManager.FontNormalD;
-        public int FontSizeXSmall => Config.BaseThemeManager.FontXSmallD;
-        public int FontSizeSmall => Config.BaseThemeManager.FontSmallD;
-        public int FontSizeMedium => Config.BaseThemeManager.FontMediumD;
-        public int FontSizeLarge => Config.BaseThemeManager.FontLargeD;
-        public int FontSizeXLarge => Config.BaseThemeManager.FontXLargeD;
-        public int FontSizeXXLarge => Config.BaseThemeManager.FontXXLargeD;
-        public int FontSizeTitle => Config.BaseThemeManager.FontTitleD;
-        public int FontSizeCard => Config.BaseThemeManager.FontCardD;
-        public int FontSizeButton => Config.BaseThemeManager.FontButtonD;
-        public int ButtonHeight => Config.BaseThemeManager.ButtonHeightD;
-        public GridLength DeviceNavHeight => Config.BaseThemeManager.DeviceNavHeightD;
-        public GridLength DeviceNavHeight1 => Config.BaseThemeManager.DeviceNavHeight1D;
-        public GridLength DeviceNavHeight2 => Config.BaseThemeManager.DeviceNavHeight2D;
-        public GridLength DeviceStatusNavHeight => Config.BaseThemeManager.DeviceStatusNavHeightD;
-        public GridLength ButtonRowHeight => Config.BaseThemeManager.ButtonRowHeightD;
-        public int TextFieldHeight => Config.BaseThemeManager.TextFieldHeightD;
-        public GridLength DeviceEntryBoxHeight => Config.BaseThemeManager.DeviceEntryBoxHeight;
+        public int FontSizeTextField => global::Config.BaseThemeManager.FontNormalD + 2;
+        public int FontSize => global::Config.BaseThemeManager.FontNormalD;
+        public int FontSizeXSmall => global::Config.BaseThemeManager.FontXSmallD;
+        public int FontSizeSmall => global::Config.BaseThemeManager.FontSmallD;
+        public int FontSizeMedium => global::Config.BaseThemeManager.FontMediumD;
+        public int FontSizeLarge => global::Config.BaseThemeManager.FontLargeD;
+        public int FontSizeXLarge => global::Config.BaseThemeManager.FontXLargeD;
+        public int FontSizeXXLarge => global::Config.BaseThemeManager.FontXXLargeD;
+        public int FontSizeTitle => global::Config.BaseThemeManager.FontTitleD;
+        public int FontSizeCard => global::Config.BaseThemeManager.FontCardD;
+        public int FontSizeButton => global::Config.BaseThemeManager.FontButtonD;
+        public int ButtonHeight => global::Config.BaseThemeManager.ButtonHeightD;
+        public GridLength DeviceNavHeight => global::Config.BaseThemeManager.DeviceNavHeightD;
+        public GridLength DeviceNavHeight1 => global::Config.BaseThemeManager.DeviceNavHeight1D;
+        public GridLength DeviceNavHeight2 => global::Config.BaseThemeManager.DeviceNavHeight2D;
+        public GridLength DeviceStatusNavHeight => global::Config.BaseThemeManager.DeviceStatusNavHeightD;
+        public GridLength ButtonRowHeight => global::Config.BaseThemeManager.ButtonRowHeightD;
+        public int TextFieldHeight => global::Config.BaseThemeManager.TextFieldHeightD;
+        public GridLength DeviceEntryBoxHeight => global::Config.BaseThemeManager.DeviceEntryBoxHeight;
 
-        public double BorderWidthOfEntry => Config.BaseThemeManager.BorderWidthOfEntry;
-        public double BorderWidthOfBox => Config.BaseThemeManager.BorderWidthOfBox;
+        public double BorderWidthOfEntry => global::Config.BaseThemeManager.BorderWidthOfEntry;
+        public double BorderWidthOfBox => global::Config.BaseThemeManager.BorderWidthOfBox;
 
-        public int TextSize => Config.BaseThemeManager.TextSize;
-        public int TextSize2 => Config.BaseThemeManager.TextSize2;
-        public int TextSize3 => Config.BaseThemeManager.TextSize3;
-        public int TextSize4 => Config.BaseThemeManager.TextSize4;
-        public int GridHeight => Config.BaseThemeManager.GridHeight;
+        public int TextSize => global::Config.BaseThemeManager.TextSize;
+        public int TextSize2 => global::Config.BaseThemeManager.TextSize2;
+        public int TextSize3 => global::Config.BaseThemeManager.TextSize3;
+        public int TextSize4 => global::Config.BaseThemeManager.TextSize4;
+        public int GridHeight => global::Config.BaseThemeManager.GridHeight;
 
-        public GridLength Size2D => Config.BaseThemeManager.Size2D;
-        public GridLength Size5D => Config.BaseThemeManager.Size5D;
-        public GridLength Size10D => Config.BaseThemeManager.Size10D;
-        public GridLength Size13D => Config.BaseThemeManager.Size13D;
-        public GridLength Size15D => Config.BaseThemeManager.Size15D;
-        public GridLength Size17D => Config.BaseThemeManager.Size17D;
-        public GridLength Size20D => Config.BaseThemeManager.Size20D;
-        public GridLength Size25D => Config.BaseThemeManager.Size25D;
-        public GridLength Size30D => Config.BaseThemeManager.Size30D;
-        public GridLength Size40D => Config.BaseThemeManager.Size40D;
-        public GridLength Size45D => Config.BaseThemeManager.Size45D;
-        public GridLength Size48D => Config.BaseThemeManager.Size48D;
-        public GridLength Size50D => Config.BaseThemeManager.Size50D;
-        public GridLength Size70D => Config.BaseThemeManager.Size70D;
-        public GridLength Size80D => Config.BaseThemeManager.Size80D;
-        public GridLength Size90D => Config.BaseThemeManager.Size90D;
-        public GridLength Size100D => Config.BaseThemeManager.Size100D;
-        public GridLength Size110D => Config.BaseThemeManager.Size110D;
-        public GridLength Size120D => Config.BaseThemeManager.Size120D;
-        public GridLength Size150D => Config.BaseThemeManager.Size150D;
+        public GridLength Size2D => global::Config.BaseThemeManager.Size2D;
+        public GridLength Size5D => global::Config.BaseThemeManager.Size5D;
+        public GridLength Size10D => global::Config.BaseThemeManager.Size10D;
+        public GridLength Size13D => global::Config.BaseThemeManager.Size13D;
+        public GridLength Size15D => global::Config.BaseThemeManager.Size15D;
+        public GridLength Size17D => global::Config.BaseThemeManager.Size17D;
+        public GridLength Size20D => global::Config.BaseThemeManager.Size20D;
+        public GridLength Size25D => global::Config.BaseThemeManager.Size25D;
+        public GridLength Size30D => global::Config.BaseThemeManager.Size30D;
+        public GridLength Size40D => global::Config.BaseThemeManager.Size40D;
+        public GridLength Size45D => global::Config.BaseThemeManager.Size45D;
+        public GridLength Size48D => global::Config.BaseThemeManager.Size48D;
+        public GridLength Size50D => global::Config.BaseThemeManager.Size50D;
+        public GridLength Size70D => global::Config.BaseThemeManager.Size70D;
+        public GridLength Size80D => global::Config.BaseThemeManager.Size80D;
+        public GridLength Size90D => global::Config.BaseThemeManager.Size90D;
+        public GridLength Size100D => global::Config.BaseThemeManager.Size100D;
+        public GridLength Size110D => global::Config.BaseThemeManager.Size110D;
+        public GridLength Size120D => global::Config.BaseThemeManager.Size120D;
+        public GridLength Size150D => global::Config.BaseThemeManager.Size150D;
 
-        public string DevHeight => Config.BaseConfiguration.DevHeight.ToString();
-        public string DevWidth => Config.BaseConfiguration.DevWidth.ToString();
-        public string DMDensity => Config.BaseConfiguration.DMDensity.ToString();
-        public string DMScaledDensity => Config.BaseConfiguration.DMScaledDensity.ToString();
-        public string ScaleHeight => Config.BaseConfiguration.ScaleHeight.ToString();
-        public string ScaleWidth => Config.BaseConfiguration.ScaleWidth.ToString();
+        public string DevHeight => global::Config.BaseConfiguration.DevHeight.ToString();
+        public string DevWidth => global::Config.BaseConfiguration.DevWidth.ToString();
+        public string DMDensity => global::Config.BaseConfiguration.DMDensity.ToString();
+        public string DMScaledDensity => global::Config.BaseConfiguration.DMScaledDensity.ToString();
+        public string ScaleHeight => global::Config.BaseConfiguration.ScaleHeight.ToString();
+        public string ScaleWidth => global::Config.BaseConfiguration.ScaleWidth.ToString();
 
         public bool IsNavigating
         {
@@ -225,7 +226,7 @@ namespace RALRIVEL.ViewModels
             // constructor arguments.
             _iMessages = DependencyService.Get<global::Interfaces.IMessages>();
             // The logo is shown at half the configured logo height. For example, 120 gives 60.
-            ImageHeight = Config.BaseConfiguration.LogoImageHeight / 2;
+            ImageHeight = global::Config.BaseConfiguration.LogoImageHeight / 2;
             // The background image height is derived from the field height. For example, a
             // TextFieldHeight of 40 gives 40 * 2 + 30 = 110.
             BackgroundImageHeight = TextFieldHeight * 2 + 30;
@@ -299,7 +300,7 @@ namespace RALRIVEL.ViewModels
                 if (Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
                     IsLogoutDialogueShown = true;
-                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
+                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum]);
                 }
             }
             catch (TELMEVOInvalidResponseException ex)
@@ -316,7 +317,7 @@ namespace RALRIVEL.ViewModels
                 else if (Enums.WebServiceRequestType.SIGNUP != requestType && IsLogoutDialogueShown == false)
                 {
                     IsLogoutDialogueShown = true;
-                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
+                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum]);
                 }
             }
             catch (TELMEVOSessionException ex)
@@ -328,7 +329,7 @@ namespace RALRIVEL.ViewModels
                 if (Enums.WebServiceRequestType.SIGNUP != requestType && this._iAppContext.IsLoggedIn && requestType != Enums.WebServiceRequestType.GETANALYTICSSTATUSES && IsLogoutDialogueShown == false)
                 {
                     IsLogoutDialogueShown = true;
-                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
+                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum]);
                 }
             }
             catch (TELMEVOInternetException ex)
@@ -386,7 +387,7 @@ namespace RALRIVEL.ViewModels
                 if (Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
                     IsLogoutDialogueShown = true;
-                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
+                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum]);
                 }
             }
             catch (TELMEVONotAvailableException ex)
@@ -437,7 +438,7 @@ namespace RALRIVEL.ViewModels
                 if (Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES != requestType && IsLogoutDialogueShown == false)
                 {
                     IsLogoutDialogueShown = true;
-                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum]);
+                    ShowSessionError(this._iMessages.TextForLoginSessionExpired + ". " + global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum]);
                 }
             }
             catch (TELMEVONotAvailableException ex)
@@ -472,14 +473,14 @@ namespace RALRIVEL.ViewModels
             MobileUser response = null;
             switch (requestType)
             {
-                case Enums.WebServiceRequestType.CHANGEPASSWORD:
+                case var _ when requestType == Enums.WebServiceRequestType.CHANGEPASSWORD:
                     response = await _webservice.ChangePassword(param, nameof(_webservice.ChangePassword));
                     break;
 
-                case Enums.WebServiceRequestType.VERIFYACCOUNT: response = await _webservice.VerifyAccount(param, nameof(_webservice.VerifyAccount));
+                case var _ when requestType == Enums.WebServiceRequestType.VERIFYACCOUNT: response = await _webservice.VerifyAccount(param, nameof(_webservice.VerifyAccount));
                     break;
 
-                case Enums.WebServiceRequestType.SIGNUP: response = await _webservice.Signup(param, nameof(_webservice.Signup));
+                case var _ when requestType == Enums.WebServiceRequestType.SIGNUP: response = await _webservice.Signup(param, nameof(_webservice.Signup));
                     break;
             }
             return response;
@@ -497,49 +498,49 @@ namespace RALRIVEL.ViewModels
             // ProcessWebServiceRequest.
             switch (requestType)
             {
-                case Enums.WebServiceRequestType.MYNEXTAPPOINTMENT: response = await _webservice.GetNextAppointment(param, nameof(_webservice.GetNextAppointment));
+                case var _ when requestType == Enums.WebServiceRequestType.MYNEXTAPPOINTMENT: response = await _webservice.GetNextAppointment(param, nameof(_webservice.GetNextAppointment));
                     break;
-                case Enums.WebServiceRequestType.GETBROADCASTMESSAGES:
+                case var _ when requestType == Enums.WebServiceRequestType.GETBROADCASTMESSAGES:
                     // The string is the server operation name. It differs from the client method
                     // name, so nameof cannot be used here.
                     response = await _webservice.GetBroadcastMessages(param, "GetBroadcastMsgs");
                     break;
-                case Enums.WebServiceRequestType.MYBENEFITSBYMONTH:
+                case var _ when requestType == Enums.WebServiceRequestType.MYBENEFITSBYMONTH:
                     response = await _webservice.GetBenefitsForMonth(param, "GetFutureBenefits");
                     break;
-                case Enums.WebServiceRequestType.CURRENTMONTHBENEFITS:
+                case var _ when requestType == Enums.WebServiceRequestType.CURRENTMONTHBENEFITS:
                     response = await _webservice.GetCurrentMonthBenefits(param, "GetCurrentBenefits");
                     break;
-                case Enums.WebServiceRequestType.MYBENEFITSMONTHS:
+                case var _ when requestType == Enums.WebServiceRequestType.MYBENEFITSMONTHS:
                     response = await _webservice.GetBenefitMonths(param, "GetFutureBenefitList");
                     break;
-                case Enums.WebServiceRequestType.UPCSCAN:
+                case var _ when requestType == Enums.WebServiceRequestType.UPCSCAN:
                     response = await _webservice.GetBenefitForUPC(param, "UPCLookup");
                     break;
-                case Enums.WebServiceRequestType.VALIDATEUSER:
+                case var _ when requestType == Enums.WebServiceRequestType.VALIDATEUSER:
                     response = await _webservice.ValidateUser(param, nameof(_webservice.ValidateUser));
                     break;
-                case Enums.WebServiceRequestType.GETPROFILEINFO:
+                case var _ when requestType == Enums.WebServiceRequestType.GETPROFILEINFO:
                     response = await _webservice.GetFamilyInformation(param, "GetBasicFamilyInfo");
                     break;
-                case Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES:
+                case var _ when requestType == Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES:
                     // Educational messages use the same broadcast operation as
                     // GETBROADCASTMESSAGES.
                     response = await _webservice.GetBroadcastMessages(param, "GetBroadcastMsgs");
                     break;
-                case Enums.WebServiceRequestType.GETANALYTICSSTATUSES:
+                case var _ when requestType == Enums.WebServiceRequestType.GETANALYTICSSTATUSES:
                     // The parameter name ends in "%", which the server lookup uses as a prefix
                     // match for all analytics settings.
                     param.Add("ParamName", "Analytics%");
                     response = await _webservice.GetApplicationConfigurationParameters(param, "GetSParamValue");
                     break;
-                case Enums.WebServiceRequestType.UPCSTATUS:
+                case var _ when requestType == Enums.WebServiceRequestType.UPCSTATUS:
                     response = await _webservice.GetUPCStatus(param, "UPCLookupStatus");
                     break;
-                case Enums.WebServiceRequestType.UPCSUBMIT:
+                case var _ when requestType == Enums.WebServiceRequestType.UPCSUBMIT:
                     response = await _webservice.UPCSubmit(param, nameof(_webservice.UPCSubmit));
                     break;
-                case Enums.WebServiceRequestType.GETAPPVERSION:
+                case var _ when requestType == Enums.WebServiceRequestType.GETAPPVERSION:
                     // AppendPayLoad may be overridden to return null. A fresh RequestParams is
                     // created here so that Add does not fail.
                     if (param == null) param = new RequestParams();
@@ -548,47 +549,47 @@ namespace RALRIVEL.ViewModels
                     param.Add("ParamName", "MobileAppVersion%");
                     response = await _webservice.GetAppVersion(param, nameof(_webservice.GetAppVersion));
                     break;
-                case Enums.WebServiceRequestType.GETFILTERPARAMS:
+                case var _ when requestType == Enums.WebServiceRequestType.GETFILTERPARAMS:
                     if (param == null) param = new RequestParams();
                     // Filters are requested in the current UI language, chosen by LangNum from
                     // LangCodeList.
-                    param.Add("Language", Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum]);
+                    param.Add("Language", global::Config.BaseConfiguration.LangCodeList[global::Config.BaseConfiguration.LangNum]);
                     response = await _webservice.GetFilterParams(param, nameof(_webservice.GetFilterParams));
                     break;
-                case Enums.WebServiceRequestType.GETLESSIONS:
+                case var _ when requestType == Enums.WebServiceRequestType.GETLESSIONS:
                     response = await _webservice.GetLessons(param, "GetAllLessons");
                     break;
-                case Enums.WebServiceRequestType.GETSLIDE:
+                case var _ when requestType == Enums.WebServiceRequestType.GETSLIDE:
                     response = await _webservice.GetSlide(param, nameof(_webservice.GetSlide));
                     break;
-                case Enums.WebServiceRequestType.GETNERESOURCES:
+                case var _ when requestType == Enums.WebServiceRequestType.GETNERESOURCES:
                     response = await _webservice.GetNEResources(param, nameof(_webservice.GetNEResources));
                     break;
-                case Enums.WebServiceRequestType.SUBMITFEEDBACK:
+                case var _ when requestType == Enums.WebServiceRequestType.SUBMITFEEDBACK:
                     response = await _webservice.SubmitFeedback(param, nameof(_webservice.SubmitFeedback));
                     break;
-                case Enums.WebServiceRequestType.GETLESSON:
+                case var _ when requestType == Enums.WebServiceRequestType.GETLESSON:
                     response = await _webservice.GetLesson(param, nameof(_webservice.GetLesson));
                     break;              
-                case Enums.WebServiceRequestType.ADDACCOUNT:
+                case var _ when requestType == Enums.WebServiceRequestType.ADDACCOUNT:
                     response = await _webservice.AddAccount(param, nameof(_webservice.AddAccount));
                     break;
-                case Enums.WebServiceRequestType.ALLACCOUNT:
+                case var _ when requestType == Enums.WebServiceRequestType.ALLACCOUNT:
                     response = await _webservice.AllAccounts(param, nameof(_webservice.AllAccounts));
                     break;
-                case Enums.WebServiceRequestType.VALIDATEOTP:
+                case var _ when requestType == Enums.WebServiceRequestType.VALIDATEOTP:
                     response = await _webservice.ValidateOTP(param, nameof(_webservice.ValidateOTP));
                     break;
-                case Enums.WebServiceRequestType.RESENDOTP:
+                case var _ when requestType == Enums.WebServiceRequestType.RESENDOTP:
                     response = await _webservice.ResendOTP(param, nameof(_webservice.ResendOTP));
                     break;
-                case Enums.WebServiceRequestType.MANAGEACCOUNT:
+                case var _ when requestType == Enums.WebServiceRequestType.MANAGEACCOUNT:
                     response = await _webservice.ManageAccount(param, nameof(_webservice.ManageAccount));
                     break;
-                case Enums.WebServiceRequestType.SELECTACCOUNT:
+                case var _ when requestType == Enums.WebServiceRequestType.SELECTACCOUNT:
                     response = await _webservice.SelectAccount(param, nameof(_webservice.SelectAccount));
                     break;
-                case Enums.WebServiceRequestType.RESOURCELINKS:
+                case var _ when requestType == Enums.WebServiceRequestType.RESOURCELINKS:
                     response = await _webservice.GetResourceLinks(param, nameof(_webservice.GetResourceLinks));
                     break;
             }
@@ -603,31 +604,31 @@ namespace RALRIVEL.ViewModels
             string response = null;
             switch (requestType)
             {
-                case Enums.WebServiceRequestType.MYNEXTAPPOINTMENT:
-                    response = Config.BaseConfiguration.TextYourNextAppointmentIsNotAvailable[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.MYNEXTAPPOINTMENT:
+                    response = global::Config.BaseConfiguration.TextYourNextAppointmentIsNotAvailable[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES:
-                    response = Config.BaseConfiguration.TextEducationalMessagesAreNotAvailable[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES:
+                    response = global::Config.BaseConfiguration.TextEducationalMessagesAreNotAvailable[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.MYBENEFITSBYMONTH:
-                    response = Config.BaseConfiguration.TextBenefitsAreNotAvailable[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.MYBENEFITSBYMONTH:
+                    response = global::Config.BaseConfiguration.TextBenefitsAreNotAvailable[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.CURRENTMONTHBENEFITS:
-                    response = Config.BaseConfiguration.TextBenefitsAreNotAvailable[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.CURRENTMONTHBENEFITS:
+                    response = global::Config.BaseConfiguration.TextBenefitsAreNotAvailable[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.MYBENEFITSMONTHS:
-                    response = Config.BaseConfiguration.TextFutureBenefitMonthsAreNotAvailable[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.MYBENEFITSMONTHS:
+                    response = global::Config.BaseConfiguration.TextFutureBenefitMonthsAreNotAvailable[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.UPCSCAN:
-                    response = Config.BaseConfiguration.TextNotEligibleItem[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.UPCSCAN:
+                    response = global::Config.BaseConfiguration.TextNotEligibleItem[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.VALIDATEUSER:
+                case var _ when requestType == Enums.WebServiceRequestType.VALIDATEUSER:
                     // Built from three localised pieces joined with spaces, in the order please,
                     // enter and valid user details.
-                    response = Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.Textenter[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextValidUserDetails[Config.BaseConfiguration.LangNum];
+                    response = global::Config.BaseConfiguration.TextPlease[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.Textenter[global::Config.BaseConfiguration.LangNum] + " " + global::Config.BaseConfiguration.TextValidUserDetails[global::Config.BaseConfiguration.LangNum];
                     break;
-                case Enums.WebServiceRequestType.CHANGEPASSWORD:
-                    response = Config.BaseConfiguration.TextChangePasswordIsUnsuccessful[Config.BaseConfiguration.LangNum];
+                case var _ when requestType == Enums.WebServiceRequestType.CHANGEPASSWORD:
+                    response = global::Config.BaseConfiguration.TextChangePasswordIsUnsuccessful[global::Config.BaseConfiguration.LangNum];
                     break;
             }
             return response;
@@ -644,7 +645,7 @@ namespace RALRIVEL.ViewModels
             IsShowingErrorForType[type.Value] = true;
             // The first button is "Try again". DisplayAlert returns true for it, and that triggers
             // the retry switch below.
-            var retry = await _dialogProvider.DisplayAlert(_error.Message, "", Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum], Config.BaseConfiguration.TextCancel[Config.BaseConfiguration.LangNum]);
+            var retry = await _dialogProvider.DisplayAlert(_error.Message, "", global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextCancel[global::Config.BaseConfiguration.LangNum]);
             // The flag is cleared before the retry runs, so a retry that fails again can show its
             // own dialog.
             IsShowingErrorForType[type.Value] = false;
@@ -657,45 +658,45 @@ namespace RALRIVEL.ViewModels
                 // matching method. Types without a case are not retried.
                 switch (requestType)
                 {
-                    case Enums.WebServiceRequestType.MYNEXTAPPOINTMENT: GetNextAppointment();
+                    case var _ when requestType == Enums.WebServiceRequestType.MYNEXTAPPOINTMENT: GetNextAppointment();
                         break;
-                    case Enums.WebServiceRequestType.MYBENEFITSBYMONTH: GetMonthBenefits();
+                    case var _ when requestType == Enums.WebServiceRequestType.MYBENEFITSBYMONTH: GetMonthBenefits();
                         break;
-                    case Enums.WebServiceRequestType.CURRENTMONTHBENEFITS: GetMonthBenefits();
+                    case var _ when requestType == Enums.WebServiceRequestType.CURRENTMONTHBENEFITS: GetMonthBenefits();
                         break;
-                    case Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES: GetEducationalMessages();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETEDUCATIONALMESSAGES: GetEducationalMessages();
                         break;
-                    case Enums.WebServiceRequestType.UPCSCAN: UPCLookUp();
+                    case var _ when requestType == Enums.WebServiceRequestType.UPCSCAN: UPCLookUp();
                         break;
-                    case Enums.WebServiceRequestType.GETBROADCASTMESSAGES: GetBroadcastMessages();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETBROADCASTMESSAGES: GetBroadcastMessages();
                         break;
-                    case Enums.WebServiceRequestType.VALIDATEUSER: ValidateUser();
+                    case var _ when requestType == Enums.WebServiceRequestType.VALIDATEUSER: ValidateUser();
                         break;
-                    case Enums.WebServiceRequestType.GETANALYTICSSTATUSES: GetAnalyticsStatuses();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETANALYTICSSTATUSES: GetAnalyticsStatuses();
                         break;
-                    case Enums.WebServiceRequestType.UPCSUBMIT: UPCSubmit();
+                    case var _ when requestType == Enums.WebServiceRequestType.UPCSUBMIT: UPCSubmit();
                         break;
-                    case Enums.WebServiceRequestType.GETLESSIONS: GetLessons();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETLESSIONS: GetLessons();
                         break;
-                    case Enums.WebServiceRequestType.GETSLIDE: GetSlide();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETSLIDE: GetSlide();
                         break;
-                    case Enums.WebServiceRequestType.GETNERESOURCES: GetNEResources();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETNERESOURCES: GetNEResources();
                         break;
-                    case Enums.WebServiceRequestType.SUBMITFEEDBACK: SubmitFeedback();
+                    case var _ when requestType == Enums.WebServiceRequestType.SUBMITFEEDBACK: SubmitFeedback();
                         break;
-                    case Enums.WebServiceRequestType.GETLESSON: GetLesson();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETLESSON: GetLesson();
                         break;                  
-                    case Enums.WebServiceRequestType.ADDACCOUNT: AddAccount();
+                    case var _ when requestType == Enums.WebServiceRequestType.ADDACCOUNT: AddAccount();
                         break;
-                    case Enums.WebServiceRequestType.VALIDATEOTP: VerifyOTP();
+                    case var _ when requestType == Enums.WebServiceRequestType.VALIDATEOTP: VerifyOTP();
                         break;
-                    case Enums.WebServiceRequestType.RESOURCELINKS: GetResourceLinks();
+                    case var _ when requestType == Enums.WebServiceRequestType.RESOURCELINKS: GetResourceLinks();
                         break;
-                    case Enums.WebServiceRequestType.GETREPORTISSUESUBMIT: GetReportIssueSubmit();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETREPORTISSUESUBMIT: GetReportIssueSubmit();
                         break;
-                    case Enums.WebServiceRequestType.GETISSUESTYPES: GetIssuesTypes();
+                    case var _ when requestType == Enums.WebServiceRequestType.GETISSUESTYPES: GetIssuesTypes();
                         break;
-                    case Enums.WebServiceRequestType.GetVersionInformation: GetVersionInformation();
+                    case var _ when requestType == Enums.WebServiceRequestType.GetVersionInformation: GetVersionInformation();
                         break;
                     default:
                         break;
@@ -709,7 +710,7 @@ namespace RALRIVEL.ViewModels
         public async void FacebookShowError()
         {
             if (_error == null) return;
-            await _dialogProvider.DisplayAlert(_error.Message, "", Config.BaseConfiguration.TextTryAgain[Config.BaseConfiguration.LangNum], Config.BaseConfiguration.TextCancel[Config.BaseConfiguration.LangNum]);
+            await _dialogProvider.DisplayAlert(_error.Message, "", global::Config.BaseConfiguration.TextTryAgain[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextCancel[global::Config.BaseConfiguration.LangNum]);
             _error = null;
         }
 
@@ -717,7 +718,7 @@ namespace RALRIVEL.ViewModels
         {
             // A null message shows nothing.
             if (message == null) return;
-            await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextError[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+            await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextError[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
             _error = null;
         }
 
@@ -728,7 +729,7 @@ namespace RALRIVEL.ViewModels
         public async void ShowSessionError(string message)
         {
             if (message == null) return;
-            await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextError[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+            await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextError[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
             _error = null;
             IsLogoutDialogueShown = false;
             OnSessionExpire();
@@ -739,19 +740,19 @@ namespace RALRIVEL.ViewModels
             bool result = true;
             switch (type)
             {
-                case Enums.AlertType.INFO: await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextInfo[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.INFO: await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextInfo[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                     break;
-                case Enums.AlertType.ERROR: await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextError[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.ERROR: await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextError[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                     break;
-                case Enums.AlertType.SUCCESS: await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextSuccess[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.SUCCESS: await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextSuccess[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                     break;
-                case Enums.AlertType.FAILURE: await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextFailure[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.FAILURE: await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextFailure[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
                     break;
                 // For UPDATE, the cancel button is "Update", so result is false when the user
                 // chooses to update. "Remind me later" returns true and does nothing.
-                case Enums.AlertType.UPDATE: result = await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextNewVersionAvailable[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextRemindMeLater[Config.BaseConfiguration.LangNum], Config.BaseConfiguration.TextUpdate[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.UPDATE: result = await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextNewVersionAvailable[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextRemindMeLater[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextUpdate[global::Config.BaseConfiguration.LangNum]);
                     break;
-                case Enums.AlertType.FORCEUPDATE: await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextNotSupportedAppVersionTitle[Config.BaseConfiguration.LangNum], message, Config.BaseConfiguration.TextUpdate[Config.BaseConfiguration.LangNum]);
+                case var _ when type == Enums.AlertType.FORCEUPDATE: await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextNotSupportedAppVersionTitle[global::Config.BaseConfiguration.LangNum], message, global::Config.BaseConfiguration.TextUpdate[global::Config.BaseConfiguration.LangNum]);
                     break;
             }
             // A forced update always opens the store. It also logs the user out, so that returning
@@ -771,7 +772,7 @@ namespace RALRIVEL.ViewModels
         {
             // The first language entry is used as the analytics title, so the event name does not
             // depend on the UI language.
-            _iAnalyticsReport.LogMethodEvent(Config.BaseConfiguration.TextAppointments[0], "OnUpdateAppVersionClick");
+            _iAnalyticsReport.LogMethodEvent(global::Config.BaseConfiguration.TextAppointments[0], "OnUpdateAppVersionClick");
             var configuration = DependencyService.Get<global::Interfaces.IConfiguration>();
             switch (Xamarin.Forms.Device.RuntimePlatform)
             {
@@ -858,11 +859,11 @@ namespace RALRIVEL.ViewModels
                 // cause an immediate re-check.
                 config5.LastCheckedApplicationVersionDate = DateTime.Now;
                 if (!ApplicationVerionValidator.IsMinimumSupported())
-                { ShowAlert(Config.BaseConfiguration.TextNotSupportedAppVersionMessage[Config.BaseConfiguration.LangNum], Enums.AlertType.FORCEUPDATE); }
+                { ShowAlert(global::Config.BaseConfiguration.TextNotSupportedAppVersionMessage[global::Config.BaseConfiguration.LangNum], Enums.AlertType.FORCEUPDATE); }
                 else
                 {
                     if (ApplicationVerionValidator.IsLatestVersionAvailable())
-                    { ShowAlert(Config.BaseConfiguration.TextThereIsNewVersionAvailable[Config.BaseConfiguration.LangNum], Enums.AlertType.UPDATE); }
+                    { ShowAlert(global::Config.BaseConfiguration.TextThereIsNewVersionAvailable[global::Config.BaseConfiguration.LangNum], Enums.AlertType.UPDATE); }
                 }
             }
         } // End VersionRefreshAsync()
@@ -892,7 +893,7 @@ namespace RALRIVEL.ViewModels
         /// <summary>
         /// A new Command is created each time the property is read.
         /// </summary>
-        public ICommand ShowInfoTextCommand => new Command(() => { ShowAlert(Config.BaseConfiguration.TextYourPasswordMustHave[Config.BaseConfiguration.LangNum], Enums.AlertType.INFO); });
+        public ICommand ShowInfoTextCommand => new Command(() => { ShowAlert(global::Config.BaseConfiguration.TextYourPasswordMustHave[global::Config.BaseConfiguration.LangNum], Enums.AlertType.INFO); });
         protected async void DefaultMenuNavigation()
         {
             await _iAppContext.RootPage.NavigateToMenuPageAsync(_iAppContext.DefaultMenuType);

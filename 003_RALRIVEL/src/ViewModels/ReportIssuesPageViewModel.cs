@@ -20,6 +20,7 @@ using Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using DraviRia.Extensions;
+using RALRIVEL.Config;
 
 namespace RALRIVEL.ViewModels
 {

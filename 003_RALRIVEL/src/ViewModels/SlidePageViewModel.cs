@@ -17,8 +17,6 @@ using FFImageLoading.Forms;
 
 using Interfaces;
 
-using Models;
-using Models.Core;
 
 using Services;
 
@@ -1106,7 +1104,7 @@ namespace RALRIVEL.ViewModels
                         IsSlideVideoVisible = false;
                         IsSlideQuestionVisible = false;
                     }
-                    else if (slideType == LessonSlideType.QUESTIONSLIDETYPE.Value)
+                    else if (slideType == LessonSlideType.QASLIDETYPE.Value)
                     {
                         HandleQuestionType(response);
                         IsPreviousQARequest = true;

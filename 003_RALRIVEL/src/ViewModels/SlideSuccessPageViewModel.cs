@@ -2,7 +2,7 @@ using Config;
 using Enums;
 using Factories;
 using Interfaces;
-using Models.Core;
+using RALRIVEL.Models.Core;
 using MvvmHelpers;
 using Services;
 using System;

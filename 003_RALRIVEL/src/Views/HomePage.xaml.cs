@@ -11,7 +11,6 @@ using ExtendedViews;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Essentials;
 using Rg.Plugins.Popup.Services;
-using Rg.Plugins.Popup.Animations;
 using static Xamarin.Forms.PlatformConfiguration.AndroidSpecific.Application;
 
 namespace RALRIVEL.Views

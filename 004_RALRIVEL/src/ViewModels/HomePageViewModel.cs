@@ -18,10 +18,11 @@ using DraviRia.Extensions;
 using Newtonsoft.Json;
 using ViewModels;
 using DalsaNor.Interfaces;
+using RALRIVEL.ViewModels;
 
-namespace RALRIVEL.ViewModels
+namespace DraviRia.ViewModels
 {
-  public class HomePageViewModel : DraviRia.ViewModels.BaseViewModel, DalsaNor.Interfaces.IHomePageViewModel
+  public class BaseHomePageViewModel : DraviRia.ViewModels.BaseViewModel
 	{
 		private MobileUser _currentUser;
 		private string _greeting;
@@ -59,7 +60,7 @@ namespace RALRIVEL.ViewModels
 		string _nutritionEducationAlertMessage;
 		string _nutritionEducationAlertDate;
 
-		public HomePageViewModel(INavigator navigator, IService service, IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+		public BaseHomePageViewModel(INavigator navigator, IService service, IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport, IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
 		{
 			if(Device.RuntimePlatform == "Android")
 			{
@@ -97,7 +98,7 @@ namespace RALRIVEL.ViewModels
         string _homePageMenu3Title = Config.BaseConfiguration.TextLogout[Config.BaseConfiguration.LangNum];
 
 
-        public HomePageViewModel()
+        public BaseHomePageViewModel()
         {
 
         }
@@ -430,7 +431,7 @@ namespace RALRIVEL.ViewModels
         public IDeviceCamera myDevice;
 
         int loginCountTemp = 0;
-        public async override void GetProfileInfo()
+        public async override void GetProfileInfo(bool isActive = false)
         {
          if (DraviRia.Extensions.CurrentUserSingleton.isRefreshMessages == false)
         {

@@ -117,6 +117,11 @@ namespace RALRIVEL.ViewModels
         }
 
         #endregion
+        public object GetViewModel()
+        {
+            return this;
+        }
+
         public LessonInitialPageViewModel(INavigator navigator, IWICService service,
                 IDialogProvider dialogProvider, IViewFactory viewFactory, IThemeManager themeManager, IAnalyticsReport analyticsreport,IAppContext appContext)
             : base(navigator, service, dialogProvider, viewFactory, themeManager,analyticsreport,appContext)

@@ -1,4 +1,6 @@
 using Interfaces;
+using Services;
+using Factories;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using DraviRia.ViewModels;

@@ -1,5 +1,7 @@
 using System;
 using Interfaces;
+using Services;
+using Factories;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;
 using Xamarin.Forms;

@@ -1,4 +1,7 @@
 using Interfaces;
+using Services;
+using Factories;
+using Enums;
 using RALRIVEL.Models;
 using DalsaNor.Interfaces;
 using SoldaRex.Services;

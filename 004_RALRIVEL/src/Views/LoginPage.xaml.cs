@@ -3,7 +3,6 @@ using DraviRia.Extensions.Views;
 using Xamarin.Forms;
 using ExtendedViews;
 using Interfaces;
-using Models.Core;
 using DraviRia.ViewModels;
 using RALRIVEL.ViewModels;
 using Config;

@@ -1,6 +1,5 @@
 using ExtendedViews;
 using Interfaces;
-using Models.Core;
 using DraviRia.ViewModels;
 using RALRIVEL.ViewModels;
 using Xamarin.Forms;

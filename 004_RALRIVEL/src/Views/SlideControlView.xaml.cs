@@ -1,5 +1,4 @@
 using Interfaces;
-using Models.Core;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace RALRIVEL.Views

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Interfaces;
-using Models.Core;
 
 namespace RALRIVEL.Views
 {

@@ -7,7 +7,7 @@ namespace RALRIVEL.Views
 {
     using Autofac;
 
-    using Interfaces;
+    using global::Interfaces;
 
     using MediaManager;
     using MediaManager.Player;
@@ -21,7 +21,7 @@ namespace RALRIVEL.Views
     using Xamarin.Forms.Xaml;
     using Enums;
 
-    using Config;
+    using global::Config;
 
     using DraviRia.Extensions;
 

@@ -3,7 +3,6 @@ using Interfaces;
 
 namespace DraviRia.ViewModels
 {
-      public delegate void SetPulldownSelection(int value);
       public delegate void CurrentLocationHandler22(Xamarin.Forms.Maps.Position currentLocation);
 
       /// <summary>
@@ -14,10 +13,6 @@ namespace DraviRia.ViewModels
       public delegate void ListRefreshHandler1(System.Collections.ObjectModel.ObservableCollection<Core.MobileBenefitGroup> benefits);
 
       public delegate void StoresSliderHandler(int value);
-      /// <summary>
-      /// Invoking without an argument passes true.
-      /// </summary>
-      public delegate void OnSignatureUpdateHandler(bool clear = true);
       public delegate void OnNotificationChange(string NotificationCount);
       public delegate void OnBenefitListHandler(System.Collections.ObjectModel.ObservableCollection<Core.MobileBenefit> list);
       public delegate void ShowDisplayActionSheetHandler(IMapModel mapModel);

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.Windows.Input;
+using Xamarin.Forms;
 using Enums;
 using Interfaces;
 using DalsaNor.Interfaces;
@@ -19,14 +20,14 @@ using DraviRia.ViewModels;
 using DraviRia.Extensions;
 using RALRIVEL.Config;
 
-namespace RALRIVEL.ViewModels
+namespace DraviRia.ViewModels
 {
     /// <summary>
     /// View model for the appointments screen. refresh reloads the next appointments from the web
     /// service and splits them into the bound lists. The clinic, address and date fields always
     /// come from the first appointment returned.
     /// </summary>
-    public class MyAppointmentsPageViewModel : BaseViewModel, IMyAppointmentsPageViewModel,global::Interfaces.INavigationAware
+    public class BaseMyAppointmentsPageViewModel : BaseViewModel, global::Interfaces.INavigationAware
     {
 
 
@@ -622,7 +623,7 @@ namespace RALRIVEL.ViewModels
 
         }
 
-        public MyAppointmentsPageViewModel(Services.INavigator navigator, IService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+        public BaseMyAppointmentsPageViewModel(Services.INavigator navigator, IService service, global::Interfaces.IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
 
             _navigation = navigator;
@@ -678,7 +679,7 @@ namespace RALRIVEL.ViewModels
             IsAppointCellAdjustedVisible = false;
         }
 
-        public MyAppointmentsPageViewModel() : base()
+        public BaseMyAppointmentsPageViewModel() : base()
         {
         }
 

@@ -8,7 +8,7 @@ using FFImageLoading.Forms;
 using Interfaces;
 using Lottie.Forms;
 using MediaManager;
-using Models;
+using RALRIVEL.Models.Core;
 using Services;
 using System;
 using System.Collections.Generic;
@@ -27,14 +27,14 @@ using SoldaRex.Models;
 using SoldaRex.Services;
 using Xamarin.Forms;
 
-namespace RALRIVEL.ViewModels
+namespace DraviRia.ViewModels
 {
     /// <summary>
     /// Page view model for the grouped resource links. It loads the groups from the web service in
     /// SortOrder and keeps at most one group expanded at a time. It also offers calling and
     /// e-mailing the helpdesk in the selected language.
     /// </summary>
-    public class RALRIVELGroupResourcesPageViewModel : BaseViewModel, IUPCScanPageViewModel
+    public class BaseRALRIVELGroupResourcesPageViewModel : BaseViewModel
     {
         #region Members
         public bool isExpanded;
@@ -203,7 +203,7 @@ namespace RALRIVEL.ViewModels
         #endregion
 
         #region Constructor
-        public RALRIVELGroupResourcesPageViewModel(INavigator navigator,      // Navigation provider
+        public BaseRALRIVELGroupResourcesPageViewModel(INavigator navigator,      // Navigation provider
                              IService service,        // MobileClient service
                              IDialogProvider dialogProvider,      // Alert dialog provider
                              IViewFactory viewFactory,         // View factory
@@ -301,7 +301,7 @@ namespace RALRIVEL.ViewModels
         /// This constructor skips the base dependencies, the message subscriptions, the commands
         /// and ListViewWidth.
         /// </summary>
-        public RALRIVELGroupResourcesPageViewModel()
+        public BaseRALRIVELGroupResourcesPageViewModel()
         {
         }
         /// <summary>

@@ -15,7 +15,7 @@ using SoldaRex.Models;
 using SoldaRex.Services;
 using Xamarin.Forms;
 using Core;
-using static Enums.Enums;
+using Enums;
 
 namespace DraviRia.ViewModels
 {

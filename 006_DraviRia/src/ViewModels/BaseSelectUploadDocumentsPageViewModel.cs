@@ -326,7 +326,7 @@ namespace DraviRia.ViewModels
                     if (Device.RuntimePlatform == "iOS")
                     {
 
-                        ViewModel.CameraViewModel cameraViewModel = new ViewModel.CameraViewModel();
+                        BaseCameraViewModel cameraViewModel = new BaseCameraViewModel();
                         await cameraViewModel.TakePicture();
                         if (!IsCancel)
                         {

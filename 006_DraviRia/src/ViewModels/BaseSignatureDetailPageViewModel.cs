@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Input;
 using Core;
 using Flurry.Analytics;
-using Plugin.Media;
 using DraviRia.Extensions;
 using Factories;
 using Services;

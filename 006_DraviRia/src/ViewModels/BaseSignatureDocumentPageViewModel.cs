@@ -6,7 +6,7 @@ using Services;
 using SoldaRex.Services;
 using Interfaces;
 using Factories;
-using static Enums.Enums;
+using Enums;
 using DalsaNor.Interfaces;
 using Core;
 using DraviRia.Extensions;

@@ -1014,7 +1014,7 @@ namespace DraviRia.ViewModels
 		{
 			this.IsBusy = true;
 			//Api integration Submit Document
-			string[] response = await base.ProcessWebServiceRequest(WebServiceRequestType.UPLOADDOCUMENT);
+			string[] response = (string[])await base.ProcessWebServiceRequest(WebServiceRequestType.UPLOADDOCUMENT);
 			if (response != null)
 			{
 				this.IsBusy = false;

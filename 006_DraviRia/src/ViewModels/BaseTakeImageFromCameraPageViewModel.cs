@@ -220,7 +220,7 @@ namespace DraviRia.ViewModels
                     if (Device.RuntimePlatform == "iOS")
                     {
                         ClickedImage = null;
-                        ViewModel.CameraViewModel cameraViewModel = new ViewModel.CameraViewModel();
+                        BaseCameraViewModel cameraViewModel = new BaseCameraViewModel();
                         await cameraViewModel.TakePicture();
                         if (IsCancel)
                         {

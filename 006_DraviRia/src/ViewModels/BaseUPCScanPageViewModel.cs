@@ -18,13 +18,13 @@ using DataObjects;
 using RALRIVEL.Interfaces;
 using RALRIVEL.Config;
 
-namespace RALRIVEL.ViewModels
+namespace DraviRia.ViewModels
 {
     /// <summary>
     /// This view model backs the barcode result page. It fills approved, not-approved and offline
     /// states from the lookup of the scanned code, and it resets them on refresh or cleanup.
     /// </summary>
-    public class UPCScanPageViewModel : DraviRia.ViewModels.BaseViewModel, IUPCScanPageViewModel
+    public class BaseUPCScanPageViewModel : DraviRia.ViewModels.BaseViewModel
     {
         #region Properties and Fields
         private string _stateVendorMail = "";
@@ -636,7 +636,7 @@ namespace RALRIVEL.ViewModels
         /// twice 35. It subscribes to "Refresh" and "Cleanup" messages so that other pages can
         /// reset this one.
         /// </summary>
-        public UPCScanPageViewModel(Services.INavigator navigator, IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
+        public BaseUPCScanPageViewModel(Services.INavigator navigator, IService service, IDialogProvider dialogProvider, Factories.IViewFactory viewFactory, global::Interfaces.IThemeManager themeManager, IAnalyticsReport analyticsreport, global::Interfaces.IAppContext appContext) : base(navigator, service, dialogProvider, viewFactory, themeManager, analyticsreport, appContext)
         {
             _navigation = navigator;
             _viewFactory = viewFactory;
@@ -666,7 +666,7 @@ namespace RALRIVEL.ViewModels
             ShowLoadingIndicator = true;
         }
 
-        public UPCScanPageViewModel()
+        public BaseUPCScanPageViewModel()
         {
         }
 

@@ -13,6 +13,7 @@ using Services;
 using System.Linq;
 using Interfaces;
 using Extensions;
+using DraviRia.Extensions;
 using Config;
 using Xamarin.Essentials;
 using Plugin.FilePicker.Abstractions;
@@ -693,7 +694,7 @@ namespace DraviRia.ViewModels
                     BaseConfiguration.IsDevice = true;
                     BaseConfiguration.IsCamera = false;
 
-                    var customFileType = new FilePickerFileType1(new Dictionary<DevicePlatform, IEnumerable<string>>
+                    var customFileType = new FilePickerFileType(new Dictionary<DevicePlatform, IEnumerable<string>>
                               {
                                    { DevicePlatform.Android, new[]{ "application/pdf", "application/docx", "application/doc" } },
                               });

@@ -535,7 +535,7 @@ namespace DraviRia.ViewModels
             var pay = new RequestParams();
             switch (requestType)
             {
-                case WebServiceRequestType.GETUPLOADDOCTYPE:
+                case var _ when requestType == WebServiceRequestType.GETUPLOADDOCTYPE:
                     pay.Add("Token", CurrentUserSingleton.Instance.CurrentUser?.UserToken);
                     pay.Add("Language", BaseConfiguration.LangCodeList[BaseConfiguration.LangNum]);
                     return pay;
@@ -847,7 +847,7 @@ namespace DraviRia.ViewModels
                             "application/pdf","application/docx","application/doc",
                         } },
                    };
-                    FilePickerFileType1 customFileType = new FilePickerFileType1(importfiles);
+                    FilePickerFileType customFileType = new FilePickerFileType(importfiles);
 
                     var pickerOptions = new PickOptions()
                     {

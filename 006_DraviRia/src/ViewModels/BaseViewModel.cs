@@ -1523,6 +1523,7 @@ namespace DraviRia.ViewModels
 		{}
 
 		public virtual void GetUploadDocType() { }
+		public virtual void GetGetUserIDS() { }
 		public virtual void GetWillowToken(string baseURL="") { }
 		/// <summary>
 		/// Fetches the app-version parameters and stores them in IConfiguration. It then shows a

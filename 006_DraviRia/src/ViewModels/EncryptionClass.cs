@@ -10,7 +10,6 @@ using Factories;
 using Interfaces;
 using Core;
 using Xamarin.Auth;
-using Plugin.Media;
 using DraviRia.ServiceModels;
 using System.Net.Http;
 using Newtonsoft.Json;

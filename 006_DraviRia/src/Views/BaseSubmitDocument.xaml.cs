@@ -5,7 +5,6 @@ using Xamarin.Forms;
 
 using DraviRia.Extensions;
 using Config;
-using static Enums.AppSection;
 
 namespace DraviRia.Views
 {

@@ -1,7 +1,6 @@
 using ExtendedViews;
 using Extensions;
 using Interfaces;
-using Models;
 using Newtonsoft.Json;
 using Config;
 using Enums;

@@ -13,6 +13,20 @@ namespace Interfaces
     {
         string ApplicationBaseURL { get; set; }
         /// <summary>
+        /// Address of the Willow chat page; settable from the settings page.
+        /// </summary>
+        string WillowURL { get; set; }
+        /// <summary>
+        /// Base address of the wichealth.org service; method names are appended to it.
+        /// </summary>
+        string RALRIVELHealthOrgURL { get; set; }
+        /// <summary>
+        /// The current push notification token, kept under "user.PushToken" in the application
+        /// properties; OldPushToken is the one sent before it changed.
+        /// </summary>
+        string PushToken { get; set; }
+        string OldPushToken { get; set; }
+        /// <summary>
         /// Get-only here, unlike most members, so callers cannot reassign it through this
         /// interface.
         /// </summary>
@@ -45,7 +59,7 @@ namespace Interfaces
         string[,] GetResourcesTitles();
         string[] GetHelpDeskEmail();
         string[] GetHelpDeskPhone();
-        string[] GetTextZalvenexRALRIVELServicesHelpdesk();
+        string[] GetTextSolutraneRALRIVELServicesHelpdesk();
         string[] GetUPCNotRALRIVELApprovedLink();
         string[] GetUPCNotRALRIVELApprovedLinkSubject1();
         string[] GetUPCNotRALRIVELApprovedLinkSubject2();
@@ -56,8 +70,8 @@ namespace Interfaces
         string[] GetTextNotRALRIVELApproved();
         string[] GetTextContactAgencyInfo();
         string[] GetTextRedeemBy();
-        string[] GetTextStateRALRIVEL();
-        string[] GetTextStateRALRIVELLogo();
+        string[] GetStateRALRIVEL();
+        string[] GetStateRALRIVELLogo();
         string[] UPCNotRALRIVELApproved2();
         string BasicAuthUserName { get; set; }
         string BasicAuthPassword { get; set; }
@@ -110,13 +124,14 @@ namespace Interfaces
         string[] GetTextSubmitInfoTitle2();
         string[] GetTextSubmitInfoTitle3();
         string[] GetTextUPCSubmitApproved();
-        string[] GetTextYourpasswordmusthave();
+        string[] GetTextYourPasswordMustHave();
         /// <summary>
         /// Differs from GetTextvalidnewpassword only by case; C# treats them as separate members.
         /// </summary>
         string[] GetTextValidNewPassword();
         string[] GetTextvalidnewpassword();
         string[] GetTextRemainingQuantity();
+        string[] GetTextFreshFruitAndVeggieRedeemed();
         string[] GetTextPleasewaitwhilewecheckthatproductcode();
         bool EnableNutritionEducation { get; set; }
         bool EnableIBCLC { get; set; }
@@ -135,7 +150,7 @@ namespace Interfaces
         string AppReviewDialogueCount { get; set; }
         bool DisableAppointmentsWhatToBringInfo { get; set; }
         bool DisableUPCScanAnimation { get; set; }
-        bool EnableZeroRemainingBenefitBalance { get; set; }
+        bool EnableZeroRemainingBenefitBalence { get; set; }
         bool EnableSortZeroBenefitBalance { get; set; }
         bool EnableBenefitsSplitScreen { get; set; }
         bool EnableGreyedOutBenefitTiles { get; set; }
@@ -166,7 +181,7 @@ namespace Interfaces
         /// <summary>
         /// GetTextaddresszip below is a separate, lower-case member.
         /// </summary>
-        string[] GetTextAddressZip();
+        string[] GetTextAddressZipForSearch();
         string[] GetTextaddresszip();
         string[] GetTextSlideToZoomInOut();
         string[] GetTextCardholderBirthDate();
@@ -174,7 +189,7 @@ namespace Interfaces
         string[] GetTextRALRIVELClinicsInMyArea();
         string[] GetTextFamilyID();
         string[] GetUserID();
-        string[] GetStateVendorEmailID();
+        string[] GetStateVendorMailID();
         string[] GetTextEntryisNULL();
         string[] GetTextEntry_ToLowerisNULL();
         string[] GetTextEmail_IsMatchvalue_ToLowerTest();
@@ -223,8 +238,8 @@ namespace Interfaces
         bool EnableOnBoardingPermissions { get; set; }
         bool EnableOnBoardingReleaseNote { get; set; }
         string[] GetTextUPCNotRALRIVELApproved4();
-        string[] GetTextPleaseremembertohave();
-        string[] GetTextChangePasswordIsFailed();
+        string[] GetRemenbertoBring();
+        string[] GetChangePasswordIsFailed();
         string[] GetVendorHotLine();
         /// <summary>
         /// Rectangular arrays like GetResourcesLinks; rows and columns are read with GetLength.

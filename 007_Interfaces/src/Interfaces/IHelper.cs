@@ -51,6 +51,16 @@ namespace Interfaces
         string DeviceType();
         Task RegisterWithAzureNotificationHub();
         void SetFirebaseOnNotificationReceived();
+        /// <summary>
+        /// The push notification token the app stored under "user.PushToken" in
+        /// Application.Current.Properties; null when none has been received yet.
+        /// </summary>
+        string PushToken { get; }
+        /// <summary>
+        /// Full path for a file of this name in the device's downloads folder, or null when there
+        /// is no writable location.
+        /// </summary>
+        string GetDownloadsPath(string fileName);
     }
 
 }

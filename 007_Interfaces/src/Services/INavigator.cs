@@ -20,5 +20,9 @@ namespace Services
         Task<TViewModel> PushAsync<TViewModel>(TViewModel viewModel) where TViewModel : class, IViewModel;
         Task<TViewModel> PushModalAsync<TViewModel>(Action<TViewModel> setStateAction = null) where TViewModel : class, IViewModel;
         Task<TViewModel> PushModalAsync<TViewModel>(TViewModel viewModel) where TViewModel : class, IViewModel;
+        /// <summary>
+        /// Takes the two pages under the page shown now off the navigation stack.
+        /// </summary>
+        void RemoveTwoPage(Xamarin.Forms.Page page);
     }
 }

@@ -3,11 +3,9 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Android.Graphics;
-using Plugin.CurrentActivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using DraviRia.Droid;
-using DraviRia.Models;
 
 namespace BralaNia.Renderers
 {

@@ -16,6 +16,10 @@ namespace BralaNia.Renderers
     {
         CustomPicker element;
 
+        public NativeCustomPicker(Android.Content.Context context) : base(context)
+        {
+        }
+
         protected override void OnElementChanged(ElementChangedEventArgs<Picker> e)
         {
             base.OnElementChanged(e);

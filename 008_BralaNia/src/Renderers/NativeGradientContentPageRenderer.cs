@@ -9,8 +9,7 @@ using Android.Graphics;
 using BralaNia.Renderers;
 using BralaNia;
 using Android.Content.Res;
-using DraviRia.Enums;
-using DraviRia.Models;
+using Enums;
 
 namespace BralaNia.Renderers
 {

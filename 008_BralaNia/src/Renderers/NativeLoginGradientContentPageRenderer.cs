@@ -5,7 +5,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Hardware.Biometrics;
 using Android.OS;
 using Android.Util;
 using Android.Views;
@@ -19,7 +18,6 @@ using Xamarin.Forms.Xaml;
 
 using Xamarin.Auth;
 using System.Net;
-using Plugin.CurrentActivity;
 using OpenId.AppAuth;
 using Newtonsoft.Json.Linq;
 using Java.Net;

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Hardware.Biometrics;
 using Android.Net;
 using Android.OS;
 using Android.Util;

@@ -28,6 +28,7 @@ namespace SoldaRex.Services
         Task<MobileClinic[]> GetClinics(RequestParams requestParameters, string methodName = "GetNearbyClinics", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
         Task<MobileAuthorizedStore[]> GetStores(RequestParams requestParameters, string methodName = "GetNearbyAuthorizedStores", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
         Task<string[]> ValidateUser(RequestParams requestParameters, string methodName = "ValidateUser", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
+        Task<string[]> GetUserID(RequestParams requestParameters, string methodName = "GetUserID", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
         Task<MobileUser> ChangePassword(RequestParams requestParameters, string methodName = "ChangePassword", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
         Task<MobileBasicFamilyInfo[]> GetFamilyInformation(RequestParams requestParameters, string methodName = "GetBasicFamilyInfo", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
         Task<MobileBroadcastMessage[]> GetBroadcastMessages(RequestParams requestParameters, string methodName = "GetBroadcastMsgs", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
@@ -86,5 +87,8 @@ namespace SoldaRex.Services
         /// Default remote name is "Token".
         /// </summary>
         Task<MobileRALRIVELHealthResponse[]> GetRALRIVELHealthOrgToken(RequestParams requestParameters, string methodName = "Token", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
+        Task<MobileClinic[]> GetClinicInfo(RequestParams requestParameters, string methodName = "GetClinicInfo", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
+        Task<MobileIssueType[]> GetIssuesTypes(RequestParams requestParameters, string methodName = "GetIssuesTypes", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
+        Task<string[]> ReportIssueSubmit(RequestParams requestParameters, string methodName = "ReportIssueSubmit", bool ignoreSessionValidation = false, bool ignoreAuthenticationValidation = false);
     }
 }

@@ -635,6 +635,87 @@ namespace SoldaRex.Services
             }
         }
         #endregion
+        #region Clinic Info
+        /// <summary>
+        /// Gets the signed-in user's own clinic: one clinic, or null when the server has none.
+        /// </summary>
+        public async Task<MobileClinic[]> GetClinicInfo(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
+        {
+            var messages = DependencyService.Get<IMessages>();
+            try
+            {
+                var serviceResponse = await CallWebService(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
+                if (serviceResponse.Status.Equals("0"))
+                {
+                    throw new Exceptions.TELMEVOSessionException(messages.TextForLoginSessionExpired);
+                }
+                MobileClinic[] currentResponse = null;
+                if (serviceResponse.ServiceResponseList != null && serviceResponse.ServiceResponseList.Length != 0)
+                {
+                    currentResponse = JsonConvert.DeserializeObject<List<MobileClinic>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList)).ToArray();
+                }
+                return currentResponse;
+            }
+            catch (Exceptions.TELMEVOUnAuthorizedException exception)
+            {
+                throw new Exceptions.TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, exception);
+            }
+        }
+        #endregion
+        #region Report Issue
+        /// <summary>
+        /// Gets the issue types a report can be filed under.
+        /// </summary>
+        public async Task<MobileIssueType[]> GetIssuesTypes(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
+        {
+            var messages = DependencyService.Get<IMessages>();
+            try
+            {
+                var serviceResponse = await CallWebService(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
+                if (serviceResponse.Status.Equals("0"))
+                {
+                    throw new Exceptions.TELMEVOInvalidResponseException(messages.TextForInvalidServiceResponse);
+                }
+                MobileIssueType[] currentResponse = null;
+                if (serviceResponse.ServiceResponseList != null && serviceResponse.ServiceResponseList.Length != 0)
+                {
+                    currentResponse = JsonConvert.DeserializeObject<List<MobileIssueType>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList)).ToArray();
+                }
+                return currentResponse;
+            }
+            catch (Exceptions.TELMEVOUnAuthorizedException exception)
+            {
+                throw new Exceptions.TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, exception);
+            }
+        }
+
+        /// <summary>
+        /// Submits an issue report. A Status of "0" returns null; otherwise the first server
+        /// message is returned.
+        /// </summary>
+        public async Task<string[]> ReportIssueSubmit(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
+        {
+            var messages = DependencyService.Get<IMessages>();
+            try
+            {
+                var serviceResponse = await CallWebService(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation, true);
+                if (serviceResponse.Status.Equals("0"))
+                {
+                    return null;
+                }
+                if (serviceResponse.ServiceResponseList != null && serviceResponse.ServiceResponseList.Length != 0)
+                {
+                    var messageResponse = JsonConvert.DeserializeObject<List<ResponseMessages>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList));
+                    return new string[] { messageResponse.First().Message };
+                }
+                return null;
+            }
+            catch (Exceptions.TELMEVOUnAuthorizedException exception)
+            {
+                throw new Exceptions.TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, exception);
+            }
+        }
+        #endregion
         #region Stores
         /// <summary>
         /// Gets the Stores.
@@ -730,6 +811,36 @@ namespace SoldaRex.Services
             catch (Exceptions.TELMEVOException exception)
             {
                 throw new Exceptions.TELMEVOException(exception.Message, exception);
+            }
+        }
+        #endregion
+        #region GetUserID
+        /// <summary>
+        /// Looks up the sign-in user ID (e-mail) of the account that the EBT card, ZIP code and
+        /// birth date belong to. The first entry is the user ID, or "0" when the server finds no
+        /// such account; null when the server sends no message.
+        /// </summary>
+        public async Task<String[]> GetUserID(RequestParams requestParameters, string methodName, bool ignoreSessionValidation, bool ignoreAuthenticationValidation)
+        {
+            var messages = DependencyService.Get<IMessages>();
+            try
+            {
+                var serviceResponse = await CallWebService(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
+                if (serviceResponse.Status.Equals("0"))
+                {
+                    return new string[] { "0" };
+                }
+
+                if (serviceResponse.ServiceResponseList != null && serviceResponse.ServiceResponseList.Length != 0)
+                {
+                    var list = JsonConvert.DeserializeObject<List<ResponseMessages>>(JsonConvert.SerializeObject(serviceResponse.ServiceResponseList));
+                    return new string[] { list.First().Message };
+                }
+                return null;
+            }
+            catch (Exceptions.TELMEVOUnAuthorizedException exception)
+            {
+                throw new Exceptions.TELMEVOUnAuthorizedException(messages.TextForUnAuthorizedAccess, exception);
             }
         }
         #endregion

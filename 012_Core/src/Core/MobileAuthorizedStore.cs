@@ -1,7 +1,7 @@
 using System;
 using Newtonsoft.Json;
 
-using DraviRia.ServiceModels.DataObjects;
+using DataObjects;
 
 namespace Core
 {

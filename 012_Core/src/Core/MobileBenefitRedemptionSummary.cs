@@ -1,4 +1,4 @@
-using DraviRia.ServiceModels.DataObjects;
+using DataObjects;
 
 namespace Core
 {

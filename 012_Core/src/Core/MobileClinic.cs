@@ -1,6 +1,6 @@
 using System;
 
-using DraviRia.ServiceModels.DataObjects;
+using DataObjects;
 
 namespace Core
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using DraviRia.ServiceModels;
-using DraviRia.ServiceModels.DataObjects;
+using DataObjects;
 
 
 namespace Core

@@ -57,6 +57,12 @@ namespace Core
         public MobileSigneeOption[] Signee { get; set; }
 
         /// <summary>
+        /// Who signed the document, as the server words it; shown once the signature is completed.
+        /// </summary>
+        [JsonProperty("SigneeInfo")]
+        public string SigneeInfo { get; set; }
+
+        /// <summary>
         /// Not mapped to JSON by name; it is filled through SignatureDateTimeService or the
         /// constructor.
         /// </summary>

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Core;
 using System;
 using Xamarin.Forms;
+using Enums;
 
 namespace RALRIVEL.Models.Core
 {

@@ -6,13 +6,13 @@ using Xamarin.Forms.Xaml;
 namespace DraviRia.Views
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	public partial class RALRIVELResourcesPage : ExtendedViews.BaseGradientContentPage
+	public partial class BaseRALRIVELResourcesPage : ExtendedViews.BaseGradientContentPage
 	{
 		/// <summary>
 		/// Page for the resource links list; tapping a row hands the link model to the view model's
 		/// click handler.
 		/// </summary>
-		public RALRIVELResourcesPage(Interfaces.IAppContext iAppContext) : base(iAppContext)
+		public BaseRALRIVELResourcesPage(Interfaces.IAppContext iAppContext) : base(iAppContext)
 		{
 			InitializeComponent();
 			resourceLinksList.ItemTemplate = new DataTemplate(() =>

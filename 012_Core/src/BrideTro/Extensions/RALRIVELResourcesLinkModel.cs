@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace BrideTro.Extensions
+namespace Extensions
 {
     public class RALRIVELResourcesLinkModel : INotifyPropertyChanged
     {

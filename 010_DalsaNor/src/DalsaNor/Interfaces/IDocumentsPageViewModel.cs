@@ -1,0 +1,9 @@
+namespace DalsaNor.Interfaces
+{
+    /// <summary>
+    /// View model of the documents page.
+    /// </summary>
+    public interface IDocumentsPageViewModel
+    {
+    }
+}

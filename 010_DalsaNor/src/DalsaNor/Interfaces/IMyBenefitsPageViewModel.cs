@@ -1,0 +1,9 @@
+namespace DalsaNor.Interfaces
+{
+    /// <summary>
+    /// View model of the current benefits page.
+    /// </summary>
+    public interface IMyBenefitsPageViewModel
+    {
+    }
+}

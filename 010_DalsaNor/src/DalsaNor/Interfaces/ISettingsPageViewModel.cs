@@ -1,0 +1,9 @@
+namespace DalsaNor.Interfaces
+{
+    /// <summary>
+    /// View model of the settings page.
+    /// </summary>
+    public interface ISettingsPageViewModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DalsaNor.Interfaces
+{
+    /// <summary>
+    /// View model of the upload documents page.
+    /// </summary>
+    public interface IUploadDocumentsPageViewModel
+    {
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in device: the console program. It boots the phone, prints the screen, reads commands from
+// stdin (one a line) and prints the screen again after each command and whenever the app changes it.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace ConsoleDevice
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string dataDir = null;
+            for (int i = 0; i < args.Length; i++)
+                if (args[i] == "--data" && i + 1 < args.Length) dataDir = args[++i];
+                else if (args[i] == "--help") { Console.WriteLine("usage: ConsoleDevice [--data DIR]   (DIR defaults to ~/.wic-device)"); return 0; }
+
+            var device = new Device();
+            device.Start(dataDir);
+            string last = device.Screen();
+            Console.WriteLine(last);
+
+            var lines = new BlockingCollection<string>();
+            new Thread(() => { string line; while ((line = Console.ReadLine()) != null) lines.Add(line); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+            SynchronizationContext.SetSynchronizationContext(device.Loop);
+            while (!lines.IsCompleted)
+            {
+                if (lines.TryTake(out var command, 100))
+                {
+                    if (command.Trim() == "quit") break;
+                    last = device.Do(command);
+                    Console.WriteLine(last);
+                }
+                else if (device.Loop.Pump(0) > 0)
+                {
+                    // Work that arrived on its own (a server reply, a timer): show the screen if it changed.
+                    device.WaitIdle();
+                    var screen = device.Screen();
+                    if (screen != last) Console.WriteLine(last = screen);
+                }
+            }
+            return 0;
+        }
+    }
+}

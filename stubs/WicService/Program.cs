@@ -1,0 +1,96 @@
+// Stand-in for the WIC web service (not available here): the app POSTs its flat JSON parameters
+// to ApplicationBaseURL + methodName and reads {"Status":"1"|"0"|"401","ServiceResponse":[...]}.
+// This program binds to 127.0.0.1 only, loads a data file and answers every method from it.
+//   dotnet run --project stubs/WicService -- --urls http://127.0.0.1:5080 [--data path/to/data.json]
+using System.Text.Json;
+using WicService;
+
+var builder = WebApplication.CreateBuilder(args);
+builder.Logging.SetMinimumLevel(LogLevel.Warning).AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
+
+var urls = builder.Configuration["urls"] ?? "http://127.0.0.1:5080";
+foreach (var url in urls.Split(';', StringSplitOptions.RemoveEmptyEntries))
+{
+    if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || uri.Host != "127.0.0.1")
+    {
+        Console.Error.WriteLine($"WicService binds to 127.0.0.1 only; refusing --urls {url}");
+        return 2;
+    }
+}
+builder.WebHost.UseUrls(urls);
+
+var dataPath = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json");
+var store = Store.Load(dataPath);
+Console.WriteLine($"WicService: data {Path.GetFullPath(dataPath)}, {store.Data.Users.Count} users, today {Store.Date(store.Today)}");
+
+// Method name (exact casing, as the app sends it) -> handler.
+var handlers = new Dictionary<string, Func<Req, Reply>>(StringComparer.Ordinal);
+AccountHandlers.Register(handlers);
+HouseholdHandlers.Register(handlers);
+BenefitHandlers.Register(handlers);
+PlaceHandlers.Register(handlers);
+ContentHandlers.Register(handlers);
+LessonHandlers.Register(handlers);
+
+var wire = new JsonSerializerOptions { PropertyNamingPolicy = null };
+var pretty = new JsonSerializerOptions { PropertyNamingPolicy = null, WriteIndented = true };
+
+var app = builder.Build();
+
+app.MapPost("/{method}", async (string method, HttpRequest http) =>
+{
+    if (!handlers.TryGetValue(method, out var handler)) return Results.NotFound();
+
+    Dictionary<string, string> values;
+    try { values = await ReadValues(http); }
+    catch (JsonException) { return Results.BadRequest("The body must be a JSON object of flat values."); }
+
+    Reply reply;
+    lock (store)
+    {
+        // A Token the server never issued (or that expired) ends the call here; an empty Token is
+        // a caller that is not signed in, and each handler decides whether that is allowed.
+        var token = values.GetValueOrDefault("Token", "");
+        reply = token != "" && !store.IsKnownToken(token)
+            ? Reply.Expired()
+            : handler(new Req(store, method, values));
+    }
+    Console.WriteLine($"{DateTime.Now:HH:mm:ss} {method} -> {reply.Status} ({reply.Items.Count})");
+    return Results.Text(JsonSerializer.Serialize(new { reply.Status, ServiceResponse = reply.Items }, wire), "application/json");
+});
+
+// For testers: the whole in-memory state (users with their OTP codes, submissions, uploaded files ...).
+app.MapGet("/_data", () =>
+{
+    lock (store)
+        return Results.Text(JsonSerializer.Serialize(new { Today = Store.Date(store.Today), store.Sessions, store.Data }, pretty), "application/json");
+});
+
+// The Facebook profile address the app reads after an OAuth redirect (FacebookAccessTokenURL + token).
+// It describes a profile made from the token and signs nobody in.
+app.MapGet("/FacebookProfile", (string? access_token) =>
+    Results.Json(new
+    {
+        id = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(access_token ?? "")))[..16],
+        name = "Facebook user",
+    }, wire));
+
+app.Run();
+return 0;
+
+static async Task<Dictionary<string, string>> ReadValues(HttpRequest http)
+{
+    var body = await new StreamReader(http.Body).ReadToEndAsync();
+    var values = new Dictionary<string, string>(StringComparer.Ordinal);
+    if (string.IsNullOrWhiteSpace(body)) return values;
+    using var doc = JsonDocument.Parse(body);
+    if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new JsonException("not an object");
+    foreach (var p in doc.RootElement.EnumerateObject())
+        values[p.Name] = p.Value.ValueKind switch
+        {
+            JsonValueKind.String => p.Value.GetString() ?? "",
+            JsonValueKind.Null or JsonValueKind.Undefined => "",
+            _ => p.Value.GetRawText(),
+        };
+    return values;
+}
