@@ -2,13 +2,17 @@
 // to ApplicationBaseURL + methodName and reads {"Status":"1"|"0"|"401","ServiceResponse":[...]}.
 // This program binds to 127.0.0.1 only, loads a data file and answers every method from it.
 //   dotnet run --project stubs/WicService -- --urls http://127.0.0.1:5080 [--data path/to/data.json]
+using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using WicService;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning).AddFilter("Microsoft.Hosting.Lifetime", LogLevel.Information);
 
-var urls = builder.Configuration["urls"] ?? "http://127.0.0.1:5080";
+// Only the command line decides the address and the data file (an ASPNETCORE_URLS of the machine does not).
+var commandLine = new ConfigurationBuilder().AddCommandLine(args).Build();
+var urls = commandLine["urls"] ?? "http://127.0.0.1:5080";
 foreach (var url in urls.Split(';', StringSplitOptions.RemoveEmptyEntries))
 {
     if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || uri.Host != "127.0.0.1")
@@ -19,7 +23,7 @@ foreach (var url in urls.Split(';', StringSplitOptions.RemoveEmptyEntries))
 }
 builder.WebHost.UseUrls(urls);
 
-var dataPath = builder.Configuration["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json");
+var dataPath = commandLine["data"] ?? Path.Combine(AppContext.BaseDirectory, "data.json");
 var store = Store.Load(dataPath);
 Console.WriteLine($"WicService: data {Path.GetFullPath(dataPath)}, {store.Data.Users.Count} users, today {Store.Date(store.Today)}");
 
@@ -32,8 +36,9 @@ PlaceHandlers.Register(handlers);
 ContentHandlers.Register(handlers);
 LessonHandlers.Register(handlers);
 
-var wire = new JsonSerializerOptions { PropertyNamingPolicy = null };
-var pretty = new JsonSerializerOptions { PropertyNamingPolicy = null, WriteIndented = true };
+// Property names as written (no camelCase); accents and '+' left readable (the body is JSON, not HTML).
+var wire = new JsonSerializerOptions { PropertyNamingPolicy = null, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+var pretty = new JsonSerializerOptions(wire) { WriteIndented = true };
 
 var app = builder.Build();
 
@@ -56,14 +61,14 @@ app.MapPost("/{method}", async (string method, HttpRequest http) =>
             : handler(new Req(store, method, values));
     }
     Console.WriteLine($"{DateTime.Now:HH:mm:ss} {method} -> {reply.Status} ({reply.Items.Count})");
-    return Results.Text(JsonSerializer.Serialize(new { reply.Status, ServiceResponse = reply.Items }, wire), "application/json");
+    return Results.Text(JsonSerializer.Serialize(new { reply.Status, ServiceResponse = reply.Items }, wire), "application/json", Encoding.UTF8);
 });
 
 // For testers: the whole in-memory state (users with their OTP codes, submissions, uploaded files ...).
 app.MapGet("/_data", () =>
 {
     lock (store)
-        return Results.Text(JsonSerializer.Serialize(new { Today = Store.Date(store.Today), store.Sessions, store.Data }, pretty), "application/json");
+        return Results.Text(JsonSerializer.Serialize(new { Today = Store.Date(store.Today), store.Sessions, store.Data }, pretty), "application/json", Encoding.UTF8);
 });
 
 // The Facebook profile address the app reads after an OAuth redirect (FacebookAccessTokenURL + token).
@@ -71,7 +76,7 @@ app.MapGet("/_data", () =>
 app.MapGet("/FacebookProfile", (string? access_token) =>
     Results.Json(new
     {
-        id = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(access_token ?? "")))[..16],
+        id = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(access_token ?? "")))[..16],
         name = "Facebook user",
     }, wire));
 

@@ -158,9 +158,9 @@ public static class AccountHandlers
         return Reply.Msg(T(r, $"A new confirmation code was sent to {user.Email}.", $"Se envió un nuevo código de confirmación a {user.Email}."));
     }
 
-    /// <summary>A user owning the card, with the ZIP code and birth date they registered.</summary>
+    /// <summary>A user owning the card (an enrollee: the Family ID), with the ZIP code and birth date they registered.</summary>
     static bool Owns(User u, Req r) =>
-        u.Cards.Any(c => c.EBTCard == Store.Digits(r["EBTCard"]))
+        (u.Cards.Any(c => c.EBTCard == Store.Digits(r["EBTCard"])) || (u.AccountType == 0 && u.HouseholdId == Store.Digits(r["EBTCard"])))
         && Store.SameZip(u.ZipCode, r["ZipCode"])
         && Store.SameDate(u.BirthDate, r["BirthDate"]);
 

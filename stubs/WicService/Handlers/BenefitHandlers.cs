@@ -30,6 +30,9 @@ public static class BenefitHandlers
 
     static string Num(decimal d) => d.ToString("0.##", CultureInfo.InvariantCulture);
 
+    /// <summary>Two decimals on the wire (0.00, 2.50), the form the app's zero-balance test looks for.</summary>
+    static decimal TwoPlaces(decimal d) => decimal.Parse(d.ToString("0.00", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+
     static object BenefitReply(Store store, int offset, BenefitItem b)
     {
         var start = store.MonthStart(offset);
@@ -45,7 +48,7 @@ public static class BenefitHandlers
             BenefitStartDate = Store.Date(start),
             BenefitEndDate = Store.Date(start.AddMonths(1).AddDays(-1)),
             IssuedQuantity = Num(b.Issued),
-            RemainingQuantity = offset > 0 ? b.Issued : b.Remaining ?? b.Issued,
+            RemainingQuantity = TwoPlaces(offset > 0 ? b.Issued : b.Remaining ?? b.Issued),
             IconImage = $"benefit_{b.CategoryCode}.png",
             b.CapCheckFlag,
             OnStoreAPL = "1",
@@ -114,7 +117,7 @@ public static class BenefitHandlers
             FoodDescription = item.Description,
             FoodShoppingListDescription = item.Description,
             IssuedQuantity = "0",
-            RemainingQuantity = 0,
+            RemainingQuantity = TwoPlaces(0),
             IconImage = $"benefit_{item.CategoryCode}.png",
             CapCheckFlag = "N",
             OnAPL = "1",

@@ -41,7 +41,7 @@ public static class HouseholdHandlers
         });
     }
 
-    /// <summary>The family's appointments by date; StartTime is "M/d/yyyy h:mm:ss AM", P = past, F = future.</summary>
+    /// <summary>The family's appointments, coming ones first; StartTime is "M/d/yyyy h:mm:ss AM", P = past, F = future.</summary>
     static Reply GetNextAppointment(Req r)
     {
         if (r.User == null) return Reply.Expired();
@@ -49,7 +49,8 @@ public static class HouseholdHandlers
         if (hh == null) return Reply.Empty();
         return Reply.Ok(hh.Appointments
             .Select(a => (Appt: a, Start: r.Store.Today.AddDays(a.DayOffset) + TimeOfDay(a.Time)))
-            .OrderBy(x => x.Start)
+            .OrderBy(x => x.Start < DateTime.Now)                       // coming ones first, soonest first;
+            .ThenBy(x => x.Start < DateTime.Now ? -x.Start.Ticks : x.Start.Ticks)   // then past ones, latest first
             .Select(x =>
             {
                 var clinic = r.Store.ClinicById(x.Appt.ClinicId);
