@@ -22,9 +22,13 @@ using Flurry.Analytics.Portable;
 using Android.Net;
 using Core;
 using ZXing.Net.Mobile.Forms;
+using BralaNia.Extensions;
 
 namespace RALRIVEL.Droid
 {
+    using Config = global::Config;
+    using Interfaces = global::Interfaces;
+
     [Activity(Icon = "@drawable/icon", Theme = "@style/MainTheme", MainLauncher = true,
         ConfigurationChanges = global::Android.Content.PM.ConfigChanges.ScreenSize | global::Android.Content.PM.ConfigChanges.Orientation, LaunchMode=global::Android.Content.PM.LaunchMode.SingleTop, NoHistory = false, ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class MainActivity : global::Xamarin.Forms.Platform.Android.FormsAppCompatActivity

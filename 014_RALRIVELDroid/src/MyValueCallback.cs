@@ -14,5 +14,9 @@ namespace RALRIVEL.Droid
         {
             this.webView = webView;
         }
+
+        public void OnReceiveValue(Java.Lang.Object value)
+        {
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android's application side (Android.App, Android.Content, Android.Content.PM,
 // Android.Content.Res, Android.OS, Android.Net, Android.Util, Android.Locations, Android.Manifest): what
-// MainActivity.OnCreate and the platform services call, answering as a phone would (1080x1920 px at
+// MainActivity.OnCreate and the platform services call (with Android.Provider and Android.Telephony),
+// answering as a phone would (1080x1920 px at
 // density 3, the locale of the machine, the package and version of the app's AndroidManifest.xml, a
 // connected network). ActivityThread stands in for the part of Android that starts the launcher activity.
 using System;
@@ -123,6 +124,7 @@ namespace Android.App
             if (!channels.ContainsKey(channel.Id)) channels[channel.Id] = channel;
         }
         public NotificationChannel GetNotificationChannel(string id) => channels.TryGetValue(id, out var c) ? c : null;
+        public bool AreNotificationsEnabled() => true;
     }
 }
 
@@ -142,6 +144,7 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string InputMethodService = "input_method";
         public const string LocationService = "location";
+        public const string TelephonyService = "phone";
 
         readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
         internal PackageInfo PackageInfo { get; set; } = new PackageInfo();
@@ -170,6 +173,7 @@ namespace Android.Content
                     case NotificationService: service = new Android.App.NotificationManager(); break;
                     case InputMethodService: service = new Android.Views.InputMethods.InputMethodManager(); break;
                     case LocationService: service = new Android.Locations.LocationManager(); break;
+                    case TelephonyService: service = new Android.Telephony.TelephonyManager(); break;
                 }
                 services[name] = service;
             }
@@ -306,10 +310,14 @@ namespace Android.OS
         public ICollection<string> KeySet() => values.Keys;
     }
 
+    /// <summary>The phone's shared storage: the user's home folder of the machine.</summary>
     public static class Environment
     {
+        public const string DirectoryDownloads = "Download";
         public static Java.IO.File ExternalStorageDirectory =>
             new Java.IO.File(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
+        public static Java.IO.File GetExternalStoragePublicDirectory(string type) =>
+            new Java.IO.File(System.IO.Path.Combine(ExternalStorageDirectory.Path, type));
     }
 }
 
@@ -342,6 +350,23 @@ namespace Android.Net
         /// <summary>The device's network (null: none).</summary>
         public static Func<NetworkInfo> Network { get; set; } = () => new NetworkInfo();
         public NetworkInfo ActiveNetworkInfo => Network();
+    }
+}
+
+namespace Android.Provider
+{
+    public static class Settings
+    {
+        public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+    }
+}
+
+namespace Android.Telephony
+{
+    public class TelephonyManager : Java.Lang.Object
+    {
+        /// <summary>The carrier's name, as the Android emulator reports it.</summary>
+        public string NetworkOperatorName => "Android";
     }
 }
 

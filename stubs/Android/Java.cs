@@ -56,6 +56,7 @@ namespace Android.Runtime
         public static IntPtr CallNonvirtualObjectMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod) => throw NoVm("CallNonvirtualObjectMethod");
         public static IntPtr CallNonvirtualObjectMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod, JValue* parms) => throw NoVm("CallNonvirtualObjectMethod");
         public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, JValue* parms) => throw NoVm("CallStaticObjectMethod");
+        public static IntPtr CallStaticObjectMethod(IntPtr jclass, IntPtr jmethod, params JValue[] parms) => throw NoVm("CallStaticObjectMethod");
         public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod) => throw NoVm("CallBooleanMethod");
         public static bool CallNonvirtualBooleanMethod(IntPtr jobject, IntPtr jclass, IntPtr jmethod) => throw NoVm("CallNonvirtualBooleanMethod");
         public static IntPtr StartCreateInstance(Type type, string jniCtorSignature, JValue* parms) => throw NoVm("StartCreateInstance");
@@ -64,8 +65,8 @@ namespace Android.Runtime
         public static void FinishCreateInstance(IntPtr instance, IntPtr jclass, IntPtr constructorId, JValue* parms) => throw NoVm("FinishCreateInstance");
         public static IntPtr NewString(string text) => text == null ? IntPtr.Zero : throw NoVm("NewString");
         public static string GetString(IntPtr value, JniHandleOwnership transfer) => value == IntPtr.Zero ? null : throw NoVm("GetString");
-        public static IntPtr NewArray(string[] array) => array == null ? IntPtr.Zero : throw NoVm("NewArray");
-        public static void CopyArray(IntPtr src, string[] dest) => throw NoVm("CopyArray");
+        public static IntPtr NewArray<T>(T[] array) => array == null ? IntPtr.Zero : throw NoVm("NewArray");
+        public static void CopyArray<T>(IntPtr src, T[] dest) => throw NoVm("CopyArray");
         public static IntPtr ToLocalJniHandle(IJavaObject value) => value == null ? IntPtr.Zero : throw NoVm("ToLocalJniHandle");
         public static void DeleteLocalRef(IntPtr jobject) { }
     }
@@ -91,6 +92,12 @@ namespace Android.Runtime
     {
         public static IList FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => handle == IntPtr.Zero ? null : throw new NotSupportedException("no Java VM");
         public static IntPtr ToLocalJniHandle(IList list) => list == null ? IntPtr.Zero : throw new NotSupportedException("no Java VM");
+    }
+
+    public class JavaSet<T>
+    {
+        public static ICollection<T> FromJniHandle(IntPtr handle, JniHandleOwnership transfer) => handle == IntPtr.Zero ? null : throw new NotSupportedException("no Java VM");
+        public static IntPtr ToLocalJniHandle(ICollection<T> set) => set == null ? IntPtr.Zero : throw new NotSupportedException("no Java VM");
     }
 
     public class JavaList<T>

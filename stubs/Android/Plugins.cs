@@ -1,7 +1,11 @@
 // Stand-in for the Android-side entry points of plugins the Android project starts (not served here):
 // Plugin.GoogleClient (GoogleClientManager.Initialize), Plugin.Permissions (result forwarding), Plugin.Media
 // (CrossMedia.Current.Initialize) and FFImageLoading.Forms.Droid (CachedImageRenderer.Init). Nothing to set up
-// on the stand-in device: each call records that it happened.
+// on the stand-in device: each call records that it happened. Also Xamarin.Auth's OAuth1Request, which only
+// the Android login renderer names (the rest of Xamarin.Auth stands in stubs/Plugins): no OAuth provider
+// answers on the stand-in device, so its request fails.
+using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.Content.PM;
 
@@ -43,5 +47,28 @@ namespace FFImageLoading.Forms.Droid
     {
         public static bool IsInitialized { get; private set; }
         public static void Init(bool? enableFastRenderer) => IsInitialized = true;
+    }
+}
+
+namespace Xamarin.Auth
+{
+    public class OAuth1Request
+    {
+        public OAuth1Request(string method, Uri url, IDictionary<string, string> parameters, Account account)
+        {
+            Method = method;
+            Url = url;
+        }
+
+        public string Method { get; }
+        public Uri Url { get; }
+
+        public Task<Response> GetResponseAsync() =>
+            Task.FromException<Response>(new System.Net.WebException("No OAuth provider answers " + Url));
+    }
+
+    public class Response
+    {
+        public string GetResponseText() => "";
     }
 }

@@ -39,7 +39,7 @@ namespace RALRIVEL.ViewModels
             
 
 
-            var menu = DependencyService.Get<IMenu>();
+            var menu = DependencyService.Get<global::Interfaces.IMenu>();
             CurrentUser = CurrentUserSingleton.Instance.CurrentUser;
             // Starts empty rather than null, so the bound label shows nothing until refresh fills
             // it.
@@ -59,7 +59,7 @@ namespace RALRIVEL.ViewModels
             FaTitle = BaseConfiguration.TextMenu[0];
             OnPropertyChanged("TextMenu");
 
-            var menu = DependencyService.Get<IMenu>();
+            var menu = DependencyService.Get<global::Interfaces.IMenu>();
 
             CurrentUser = CurrentUserSingleton.Instance.CurrentUser;
             // With no signed-in user, the greeting and the family line keep whatever the last

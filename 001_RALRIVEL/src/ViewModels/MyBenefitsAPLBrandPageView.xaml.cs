@@ -59,7 +59,7 @@ namespace RALRIVEL.ViewModels
             {
                 // The configuration is resolved on each call, so a changed EnableGroupResources
                 // takes effect on the next resources choice.
-                if (DependencyService.Get<RALRIVEL.Interfaces.IConfiguration>().EnableGroupResources)
+                if (DependencyService.Get<global::Interfaces.IConfiguration>().EnableGroupResources)
                 {
                     await _navigation.PushAsync<RALRIVELGroupResourcesPageViewModel>();
                 }

@@ -66,7 +66,7 @@ namespace RALRIVEL.ViewModels
             {
                 // Looked up on every call, so the grouped or flat resources page follows the
                 // current configuration.
-                if (DependencyService.Get<RALRIVEL.Interfaces.IConfiguration>().EnableGroupResources)
+                if (DependencyService.Get<global::Interfaces.IConfiguration>().EnableGroupResources)
                 {
                     await _navigation.PushAsync<RALRIVELGroupResourcesPageViewModel>();
                 }

@@ -41,6 +41,10 @@ namespace DraviRia.ViewModels
         private double _deviceLoginStatusNavHeight;
         private bool _enabledNotifications;
         private string _notificationImage;
+        /// <summary>
+        /// Set when the user leaves sign-in for the forgot-password page.
+        /// </summary>
+        public bool IsOTPRefresh { get; set; }
         public object GetViewModel()
         {
             return this;
@@ -473,7 +477,7 @@ namespace DraviRia.ViewModels
             if(config.EnablePushNotification)
             {
                 MessagingCenter.Unsubscribe<string, string>("BasePushNotification", "BasePushNotification");
-                MessagingCenter.Subscribe<string, Extensions.PushNotificationModel>("BasePushNotification", "BasePushNotification", (sender, model) =>
+                MessagingCenter.Subscribe<string, global::Extensions.PushNotificationModel>("BasePushNotification", "BasePushNotification", (sender, model) =>
                     {
                         PushNotificationModel m = model;
                         

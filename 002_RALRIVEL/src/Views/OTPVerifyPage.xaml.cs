@@ -7,6 +7,8 @@ using Interfaces;
 
 namespace RALRIVEL.Views
 {
+    using Config = global::Config;
+
     public partial class OTPVerifyPage : BaseGradientContentPage
     {
         public OTPVerifyPage(IAppContext appContext) : base(appContext)

@@ -3,7 +3,9 @@ using Config;
 using Xamarin.Forms;
 using Interfaces;
 using Extensions;
+using Enums;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Config.Menu))]
 namespace RALRIVEL.Config
 {
     public class Menu : BaseMenu, IMenu

@@ -1,6 +1,7 @@
 using Config;
 using Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Config.Messages))]
 namespace RALRIVEL.Config
 {
     public class Messages : BaseMessages, IMessages
@@ -34,7 +35,7 @@ namespace RALRIVEL.Config
         string IMessages.TextForUnableToParseResponse { get => base.TextForUnableToParseResponse; set => base.TextForUnableToParseResponse = value; }
         string IMessages.TextForInternetReachabilityVerificationUnAvailable { get => base.TextForInternetReachabilityVerificationUnAvailable; set => base.TextForInternetReachabilityVerificationUnAvailable = value; }
         string IMessages.TextForInvalidLoginCredentials { get => base.TextForInvalidLoginCredentials; set => base.TextForInvalidLoginCredentials = value; }
-        string IMessages.TextForInvalidLoginCredentialsMessage { get => base.TextForInvalidLoginCredentialsMessage; set => base.TextForInvalidLoginCredentialsMessage = value; }
+        string IMessages.TextForInvalidLoginCredentialsMessage { get => base.TextForInvalidLoginCredentials; set => base.TextForInvalidLoginCredentials = value; }
         string IMessages.TextForUnAuthorizedAccess { get => base.TextForUnAuthorizedAccess; set => base.TextForUnAuthorizedAccess = value; }
         string IMessages.TextForInvalidServiceResponse { get => base.TextForInvalidServiceResponse; set => base.TextForInvalidServiceResponse = value; }
         string IMessages.TextForInvalidRegistrationInformation { get => base.TextForInvalidRegistrationInformation; set => base.TextForInvalidRegistrationInformation = value; }

@@ -1,6 +1,7 @@
 using Config;
 using Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Config.SecureStorage))]
 namespace RALRIVEL.Config
 {
     /// <summary>

@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using Interfaces;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Config.ThemeManager))]
 namespace RALRIVEL.Config
 {
 	public class ThemeManager : BaseThemeManager, IThemeManager

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using Config;
+using RALRIVEL.Config;
 using Factories;
 using Interfaces;
 using DalsaNor.Interfaces;

@@ -11,6 +11,8 @@ using Xamarin.Forms.Xaml;
 
 namespace RALRIVEL.Views
 {
+    using Config = global::Config;
+
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RegisterPage : BaseGradientContentPage
     {

@@ -12,6 +12,8 @@ using Xamarin.Forms.Xaml;
 
 namespace RALRIVEL.Views
 {
+    using Config = global::Config;
+
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReportIssuesPage : BaseGradientContentPage
     {

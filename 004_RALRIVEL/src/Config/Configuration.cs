@@ -6,6 +6,7 @@ using RALRIVEL.Extensions;
 using System.Collections.Generic;
 using RALRIVEL.Models.Core;
 
+[assembly: Xamarin.Forms.Dependency(typeof(RALRIVEL.Config.Configuration))]
 namespace RALRIVEL.Config
 {
 
@@ -77,6 +78,45 @@ namespace RALRIVEL.Config
         public string[] UPCNotRALRIVELApprovedLinkBody = { "", "" };
 
         public static readonly string[] TextInprogress = { "In - Progress", "En curso" };
+        public static readonly string[] TextCovidUpdate = { "COVID-19 Update: Most RALRIVEL local agencies provide services by phone for appointments. On-site services may not be available. Please contact your RALRIVEL local agency if you have any questions.", "Actualización de COVID-19: La mayoría de las agencias locales de RALRIVEL proveer los servicios por telefono para citas. Es posible que los servicios in situ no estén disponibles. Contactar su agencia local de RALRIVEL si tiene alguna pregunta." };
+        public static readonly string[] TextVendorMail = { "ralrivel@stateagency.example", "ralrivel@stateagency.example" };
+        public static readonly string[] TextScanNewItem = { "Scan a New Item", "Escanear un artículo nuevo" };
+        public static readonly string[] TextFoodBalance = { "Food Balance", "Balance de Alimentos" };
+        public static readonly string[] TextFutureFoodBalance = { "Future Food Balance", "Balance Alimentario Futuro" };
+        public static readonly string[] TextUPCApprovedButNoBenefitsFamily = { "Your Family Was Not Issued Benefits for This Product", "Su familia no recibió beneficios para este producto" };
+        public static readonly string[] TextRALRIVELLocations = { "RALRIVEL Locations", "Ubicaciones de RALRIVEL" };
+        public static readonly string[] TextRALRIVELGrocers = { "RALRIVEL Grocers", "Tiendas de Comestibles RALRIVEL" };
+
+        public static readonly string[] EmailNotVerified = { "Email is not verified.", "El correo electrónico no está verificado." };
+        public static readonly string[] EmailNotVerifiedCode = { "1015", "1015" };
+        public static readonly string[] EmailOPTCodeisNoVerified = { "Your e-mail is not verified yet. Please verify it with the confirmation code sent to your e-mail.", "Su correo electrónico aún no está verificado. Verifíquelo con el código de confirmación enviado a su correo electrónico." };
+        public static readonly string[] ForgotPasswordPlaceholder = { "E-mail Address", "Dirección de correo electrónico" };
+        public static readonly string[] TextForgotUserIDSuccess = { "Your user ID is {0}", "Su ID de usuario es {0}" };
+        public static readonly string[] TextEnterEmail = { "Enter your e-mail address", "Ingrese su dirección de correo electrónico" };
+        public static readonly string[] TextAddressZipForSearch = { "Enter address or ZIP code", "Ingrese la dirección o el código postal" };
+        public static readonly string[] MissedApt = { "Missed Appointment", "Cita perdida" };
+        public static readonly string[] MissedAptText = { "You missed this appointment. Please call your RALRIVEL clinic to reschedule.", "Usted faltó a esta cita. Llame a su clínica RALRIVEL para reprogramarla." };
+        public static readonly string[] SeeDetails = { "See Details", "Ver detalles" };
+        public static readonly string[] ReportInfoText1 = { "Tell us about the problem you had. For questions about your benefits, please call your clinic or visit", "Cuéntenos sobre el problema que tuvo. Para preguntas sobre sus beneficios, llame a su clínica o visite" };
+        public static readonly string[] ReportInfoLinkText = { "the RALRIVEL website", "el sitio web de RALRIVEL" };
+        public static readonly string[] ReportInfoText2 = { "Add a screenshot if it helps to show the problem.", "Agregue una captura de pantalla si ayuda a mostrar el problema." };
+        public static readonly string[] Resources_Pharase1_Text1 = { "Find helpful links about", "Encuentre enlaces útiles sobre" };
+        public static readonly string[] Resources_Pharase1_Text2 = { "RALRIVEL", "RALRIVEL" };
+        public static readonly string[] Resources_Pharase1_Text3 = { "below.", "a continuación." };
+        public static readonly string[] Resources_Pharase2_Text1 = { "Questions? Call your", "¿Preguntas? Llame a su" };
+        public static readonly string[] Resources_Pharase2_Text2 = { "RALRIVEL clinic", "clínica RALRIVEL" };
+        public static readonly string[] Resources_Pharase2_Text3 = { "at", "al" };
+        public static readonly string[] Resources_Pharase2_Text33 = { "or visit the clinic.", "o visite la clínica." };
+        public static readonly string[] Resources_Pharase3_Text1 = { "For card questions, call", "Para preguntas sobre la tarjeta, llame al" };
+        public static readonly string[] Resources_Pharase3_Text2 = { "eRALRIVEL Customer Service", "Servicio al cliente de eRALRIVEL" };
+        public static readonly string[] Resources_Pharase3_Text3 = { "at", "al" };
+        public static readonly string[] Resources_Pharase3_Text33 = { "any time.", "a cualquier hora." };
+        /// <summary>
+        /// App links that open the state's companion app (Android and iOS); this state has none,
+        /// so they are empty.
+        /// </summary>
+        public static readonly string BelteLioAndroidURLScheme = "";
+        public static readonly string INGoviOSURLScheme = "";
         public static readonly string[] TextEmpty = { "", "" };
 
         public Configuration()
@@ -225,7 +265,7 @@ namespace RALRIVEL.Config
         {
             return TexteRALRIVELCustomerService;
         }
-        public string[] GetTexteRALRIVELCardNumber()
+        public override string[] GetTexteRALRIVELCardNumber()
         {
             return TexteRALRIVELCardNumber;
         }
@@ -244,6 +284,11 @@ namespace RALRIVEL.Config
             return TextFreshFruitAndVeggieRedeemed;
         }
 
+        public override string[] GetStateVendorMailID()
+        {
+            return TextVendorMail;
+        }
+
         private static string _applicationBaseURL
         {
             get
@@ -251,7 +296,7 @@ namespace RALRIVEL.Config
                 ISecureStorage storage = Xamarin.Forms.DependencyService.Get<ISecureStorage>();
                 IEncrypt encrypt = Xamarin.Forms.DependencyService.Get<IEncrypt>();
 
-                return "https://wicapp.health.example/MobilePublicService/WCCMobilePublicService.svc/json/";
+                return storage.GetValue("ApplicationBaseURL");
             }
             set
             {

@@ -923,7 +923,7 @@ namespace DraviRia.ViewModels
             this.IsBusy = true;
             if (type.Value == Enums.NavigationType.UPCSCANNAVIGATION.Value)
             {                
-                await this._navigation.PushAsync<UPCScanPageViewModel>(null);
+                await this._navigation.PushAsync<UPCScanPageViewModel>();
             }
             this.IsBusy = false;
         }

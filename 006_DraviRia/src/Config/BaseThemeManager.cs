@@ -560,7 +560,7 @@ namespace Config
         /// </summary>
         public static void SFSAndroid()
         {
-            int x = BaseConfiguration.ScaleHeight;
+            float x = BaseConfiguration.ScaleHeight;
             float y = BaseConfiguration.ScaleWidth;
 
             // SFSSize and SFSCommon must run before the assignments below. TextSize2, TextSize3,
@@ -627,7 +627,7 @@ namespace Config
         /// </summary>
         public static void SFSiOS()
         {
-            int x = BaseConfiguration.ScaleHeight;
+            float x = BaseConfiguration.ScaleHeight;
             float y = BaseConfiguration.ScaleWidth;
             float scale = BaseConfiguration.ScaleWidth;
             SFSSize(scale);
@@ -1138,6 +1138,14 @@ namespace Config
                 _lessonCellColor = value;
             }
         }
+
+        /// <summary>
+        /// Backgrounds of the strips above and below the page content (notch and home-bar areas),
+        /// and the colour used when a themed colour cannot be read.
+        /// </summary>
+        public Xamarin.Forms.Color HeaderOffsetBackground { get; set; } = Color.Transparent;
+        public Xamarin.Forms.Color FooterOffsetBackground { get; set; } = Color.Transparent;
+        public Xamarin.Forms.Color FallbackColor { get; set; } = Color.Gray;
 
     }
 }

@@ -135,7 +135,22 @@ namespace DraviRia.ViewModels
             {
                 _selectedIssueID = value;
                 OnPropertyChanged("SelectedIssueID");
+                OnPropertyChanged("SelectedCategoryIndex");
             }
+        }
+
+        /// <summary>
+        /// The category picker index, for a SelectedIndex binding; the same value as
+        /// SelectedIssueID.
+        /// </summary>
+        public int SelectedCategoryIndex
+        {
+            get
+            {
+                int index;
+                return int.TryParse(SelectedIssueID, out index) ? index : -1;
+            }
+            set { SelectedIssueID = value.ToString(); }
         }
 
         public string ItemDescription
@@ -179,10 +194,16 @@ namespace DraviRia.ViewModels
             IsPhotoConfirm = false;
             SelectedIssueID = "-1";
             ItemDescription = "";
+            // The camera session was stopped after the last photo of an earlier visit; it is
+            // started again for the first photo.
+            var restartCamera = !IsCameraStep;
             SetStep(1);
             OnPropertyChanged("ScannedUPCCode");
-            OnToggleCameraSession(true);
-            OnToggleCameraVisibilityChange(true);
+            if (restartCamera)
+            {
+                OnToggleCameraSession(true);
+                OnToggleCameraVisibilityChange(true);
+            }
         }
 
         private void SetStep(int step)

@@ -6,6 +6,7 @@ using DraviRia.ViewModels;
 using Xamarin.Forms;
 using ExtendedViews;
 using Xamarin.Forms.Xaml;
+using RALRIVEL.Models.Core;
 
 namespace DraviRia.Views
 {

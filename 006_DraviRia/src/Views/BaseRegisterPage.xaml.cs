@@ -19,7 +19,6 @@ using ZXing.QrCode;
 using Rg.Plugins.Popup.Pages;
 using TextAlignment = Xamarin.Forms.TextAlignment;
 using Core;
-using Plugin.Media;
 using DraviRia.Extensions.Views;
 
 namespace DraviRia.Views

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using ExtendedViews;
 using Interfaces;
 using SignaturePad.Forms;
-using Plugin.Media;
 using DraviRia.ViewModels;
 
 namespace DraviRia.Views

@@ -8,6 +8,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Application = Xamarin.Forms.Application;
+using Button = Xamarin.Forms.Button;
 using XFColor = Xamarin.Forms.Color;
 namespace DraviRia.Views
 {

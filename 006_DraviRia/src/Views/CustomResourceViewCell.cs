@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Extensions;
+using RALRIVEL.Models.Core;
 
 namespace DraviRia.Views
 {

@@ -9,6 +9,10 @@ namespace Interfaces
         string DialS(string number);
         bool OpenURL(string filename, string extension);
         bool OpenLink(string appScheme);
+        /// <summary>
+        /// Opens the web address in the device's browser; true when it could be opened.
+        /// </summary>
+        Task<bool> OpenNewUrl(string url);
         bool SetFontSize();
         /// <summary>
         /// The defaults mirror those of the Generate methods, so calls that omit the same arguments

@@ -6,29 +6,33 @@ namespace Interfaces
         /// Implementations return display text for each failure, so the wording can differ per
         /// platform or brand.
         /// </summary>
-        string TextForInternetConnectionisnotavailable { get; }
+        string TextForInternetConnectionIsNotAvailable { get; set; }
 
-        string TextForFailedToGetResponseFromTheServer { get; }
+        string TextForFailedToGetResponseFromTheServer { get; set; }
 
-        string TextForLoginSessionExpired { get; }
+        string TextForLoginSessionExpired { get; set; }
 
-        string TextForUnableToParseResponse { get; }
+        string TextForUnableToParseResponse { get; set; }
 
-        string TextForInternetReachabilityVerificationUnAvailable { get; }
+        string TextForInternetReachabilityVerificationUnAvailable { get; set; }
 
-        string TextForInvalidLoginCredentials { get; }
+        string TextForInvalidLoginCredentials { get; set; }
 
-        string TextForUnAuthorizedAccess { get; }
+        string TextForUnAuthorizedAccess { get; set; }
 
-        string TextForInvalidServiceResponse { get; }
+        string TextForInvalidServiceResponse { get; set; }
 
-        string TextForRegistrationFailed { get; }
+        string TextForInvalidRegistrationInformation { get; set; }
 
-        string TextForInfoImage { get; }
+        string TextForInfoImage { get; set; }
 
-        string TextAddEBTAccountFailed { get; }
+        string TextAddEBTAccountFailed { get; set; }
 
-        string TexVerifyEBTAccountFailed { get; }
+        string TexVerifyEBTAccountFailed { get; set; }
+
+        string TextForInvalidLoginCredentialsMessage { get; set; }
+
+        string TextForFamilyIDWithEBTCard { get; }
 
     }
 }

@@ -4,9 +4,10 @@ using System.Security.Cryptography;
 using System.Text;
 using BralaNia.Extensions;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NativeEncrypt))]
 namespace BralaNia.Extensions
 {
-    public class NativeEncrypt
+    public class NativeEncrypt : Interfaces.IEncrypt
     {
         private string plainText;
         private string passPhrase;

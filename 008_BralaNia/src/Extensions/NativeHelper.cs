@@ -20,9 +20,10 @@ using File = Java.IO.File;
 using Path = System.IO.Path;
 using Uri = Android.Net.Uri;
 
+[assembly: Dependency(typeof(BralaNia.Extensions.NativeHelper))]
 namespace BralaNia.Extensions
 {
-    public class NativeHelper
+    public class NativeHelper : Interfaces.IHelper
     {
         Intent intent = new Intent(Intent.ActionDial);
 
@@ -191,12 +192,12 @@ namespace BralaNia.Extensions
             }
         }
         //to get the device absolute path
-        public string GetPath(LessonSlideType slideType, ContentType contentType, string slideID, bool imageSlideWithAudio)
+        public string GetPath(LessonSlideType slideType, ContentType contentType, string slideID = "", bool imageSlideWithAudio = false, string audioExtension = ".mp3")
         {
             var fileExtension = "";
             if (contentType.Equals(ContentType.AUDIO))
             {
-                fileExtension = ".mp3";
+                fileExtension = audioExtension;
             }
             else if (contentType.Equals(ContentType.VIDEO))
             {
@@ -234,20 +235,20 @@ namespace BralaNia.Extensions
             {
                 if (DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID != null)
                 {
-                    file = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + ((string)DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID).ToString() + (slideID).ToString() + ".mp3";
+                    file = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + ((string)DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID).ToString() + (slideID).ToString() + audioExtension;
                 }
             }
             Uri uri = Uri.FromFile(new File(file));
             return uri.Path;
         }
-        public void GenerateAudioFile(string audioString, LessonSlideType slideType, string slideID)
+        public void GenerateAudioFile(string audioString, LessonSlideType slideType, string slideID = "", string audioExtension = ".mp3")
         {
             string fileStorePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             ClearTempFloder(fileStorePath);
-            var filePath = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + (slideID).ToString() + ".mp3";
+            var filePath = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + (slideID).ToString() + audioExtension;
             if (DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID != null)
             {
-                filePath = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + ((string)DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID).ToString() + (slideID).ToString() + ".mp3";
+                filePath = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + ((string)DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID).ToString() + (slideID).ToString() + audioExtension;
             }
             byte[] bytes = Convert.FromBase64String(audioString);
             using (Stream writer = System.IO.File.OpenWrite(filePath))
@@ -319,5 +320,152 @@ namespace BralaNia.Extensions
         }
 
         public bool DeviceNotchIsAvailable => false;
+
+        /// <summary>
+        /// Starts the dialer like Dial and returns the number it dialled as a tel: address, or null
+        /// when no dialer could be started.
+        /// </summary>
+        public string DialS(string number)
+        {
+            try
+            {
+                Android.Net.Uri uri = Android.Net.Uri.Parse("tel:" + number);
+                Forms.Context.StartActivity(new Intent(Intent.ActionDial, uri));
+                return uri.ToString();
+            }
+            catch (System.Exception ex)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Opens the app's Play Store page, where the user rates the app; the store's web page when
+        /// the Play Store app is missing.
+        /// </summary>
+        public void ShowUserRatingDialog()
+        {
+            var packageName = Forms.Context.PackageName;
+            try
+            {
+                Forms.Context.StartActivity(new Intent(Intent.ActionView, Uri.Parse("market://details?id=" + packageName)));
+            }
+            catch (ActivityNotFoundException)
+            {
+                Forms.Context.StartActivity(new Intent(Intent.ActionView, Uri.Parse("https://play.google.com/store/apps/details?id=" + packageName)));
+            }
+        }
+
+        /// <summary>
+        /// Links open in the phone's browser app, which the user leaves with back: nothing to close.
+        /// </summary>
+        public Task CloseBrowser()
+        {
+            return Task.CompletedTask;
+        }
+
+        public void DismissKeyboard()
+        {
+            var activity = (Android.App.Activity)Forms.Context;
+            var inputManager = (Android.Views.InputMethods.InputMethodManager)activity.GetSystemService(Context.InputMethodService);
+            inputManager.HideSoftInputFromWindow(activity.Window.DecorView.WindowToken, 0);
+        }
+
+        public string GetCellphoneProvider()
+        {
+            var telephonyManager = (Android.Telephony.TelephonyManager)Forms.Context.GetSystemService(Context.TelephonyService);
+            return telephonyManager.NetworkOperatorName;
+        }
+
+        /// <summary>
+        /// Android before 13 asks no permission for notifications: they are allowed unless the user
+        /// turned them off in the app's settings.
+        /// </summary>
+        public bool IsPushNotificationPermissionGranted
+        {
+            get
+            {
+                var notificationManager = (Android.App.NotificationManager)Forms.Context.GetSystemService(Context.NotificationService);
+                return notificationManager.AreNotificationsEnabled();
+            }
+        }
+
+        public void RequestPushNotificationPermission()
+        {
+        }
+
+        /// <summary>
+        /// There is no permission prompt to wait for, so the status is always settled.
+        /// </summary>
+        public Task<bool> CheckNotificationsAuthorizationStatus()
+        {
+            return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// Opens the app's page in the phone's settings (permissions, notifications).
+        /// </summary>
+        public void LaunchSettingsApp()
+        {
+            Intent settingsIntent = new Intent(Android.Provider.Settings.ActionApplicationDetailsSettings, Uri.Parse("package:" + Forms.Context.PackageName));
+            settingsIntent.SetFlags(ActivityFlags.NewTask);
+            Forms.Context.StartActivity(settingsIntent);
+        }
+
+        public bool IsPaddingNeeded => false;
+
+        public bool IsFooterNeeded => false;
+
+        public string DeviceType()
+        {
+            return Enums.DeviceType.ANDROID.Name;
+        }
+
+        /// <summary>
+        /// Android receives pushes through Firebase, not an Azure notification hub.
+        /// </summary>
+        public Task RegisterWithAzureNotificationHub()
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Logs the data of each push that arrives, key by key, as MainActivity does for the extras of
+        /// the intent that opened the app.
+        /// </summary>
+        public void SetFirebaseOnNotificationReceived()
+        {
+            Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current.OnNotificationReceived += (source, e) =>
+            {
+                foreach (var data in e.Data)
+                {
+                    Android.Util.Log.Debug("NativeHelper", "Key: {0} Value: {1}", data.Key, data.Value);
+                }
+            };
+        }
+
+        /// <summary>
+        /// The Firebase token the app stored under user.PushToken when Firebase handed it over.
+        /// </summary>
+        public string PushToken
+        {
+            get
+            {
+                object token = null;
+                Xamarin.Forms.Application.Current?.Properties.TryGetValue("user.PushToken", out token);
+                return token as string;
+            }
+        }
+
+        /// <summary>
+        /// The path of a file of this name in the phone's Downloads folder, which is created when
+        /// missing.
+        /// </summary>
+        public string GetDownloadsPath(string fileName)
+        {
+            var downloads = Environment.GetExternalStoragePublicDirectory(Environment.DirectoryDownloads).AbsolutePath;
+            Directory.CreateDirectory(downloads);
+            return Path.Combine(downloads, fileName);
+        }
     }
 }

@@ -3,10 +3,11 @@ using Enums;
 using BralaNia.Extensions;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(NativeReachability))]
 namespace BralaNia.Extensions
 {
     //Class to get internet connectivity status in android
-    public class NativeReachability
+    public class NativeReachability : Interfaces.IReachable
     {
         private ConnectivityManager connectivityManager;
         public NetworkStatusType RemoteHostStatus()

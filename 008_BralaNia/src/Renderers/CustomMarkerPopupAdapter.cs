@@ -48,7 +48,7 @@ namespace BralaNia.Renderers
 			String hoursOfOperation3 = String.Empty;
 
 			// Inflate the layout for this fragment.
-			View v = _layoutInflater.Inflate (Resource.Layout.MapInfoWindow, null);
+			Android.Views.View v = _layoutInflater.Inflate (Resource.Layout.MapInfoWindow, null);
 
 			// Set the title.
 			var tvMarkerTitle = v.FindViewById<TextView> (Resource.Id.tv_title);
@@ -298,7 +298,7 @@ namespace BralaNia.Renderers
 				}
 			}
 
-			var tvCallEmail = v.FindViewById<Button>(Resource.Id.tv_email);
+			var tvCallEmail = v.FindViewById<Android.Widget.Button>(Resource.Id.tv_email);
 			if (String.IsNullOrEmpty(emailAddress))
 			{
 				tvCallEmail.Visibility = ViewStates.Gone;
