@@ -47,3 +47,11 @@ namespace Xamarin.Essentials
         public FeatureNotSupportedException(string message) : base(message) { }
     }
 }
+
+namespace Xamarin.Essentials
+{
+    public class PermissionException : UnauthorizedAccessException
+    {
+        public PermissionException(string message) : base(message) { }
+    }
+}

@@ -40,6 +40,12 @@ namespace Xamarin.Essentials
             FileResult.AskAsync(options?.Title ?? "Take a photo (path of the picture)");
     }
 
+    public class FilePickerFileType
+    {
+        // The app builds one but never hands it to the picker.
+        public FilePickerFileType(IDictionary<DevicePlatform, IEnumerable<string>> fileTypes) { }
+    }
+
     public class PickOptions
     {
         public string PickerTitle { get; set; }
