@@ -65,6 +65,8 @@ namespace Android.App
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [Android.Runtime.GeneratedEnum] Permission[] grantResults) { }
         public virtual void Finish() { IsFinishing = true; }
+        /// <summary>Finishes this activity and those below it in the task: the app closes.</summary>
+        public void FinishAffinity() => Finish();
 
         /// <summary>No other app on the stand-in phone answers: the activity gets a cancelled result.</summary>
         public virtual void StartActivityForResult(Intent intent, int requestCode) =>

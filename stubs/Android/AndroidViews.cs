@@ -268,11 +268,38 @@ namespace Android.Graphics
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface { FamilyName = familyName };
     }
 
+    /// <summary>An image: without an image codec it keeps the encoded bytes it was decoded from.</summary>
     public class Bitmap : Java.Lang.Object
     {
+        internal byte[] Encoded = new byte[0];
         public int Width { get; private set; }
         public int Height { get; private set; }
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap { Width = dstWidth, Height = dstHeight };
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
+            new Bitmap { Width = dstWidth, Height = dstHeight, Encoded = src?.Encoded ?? new byte[0] };
+
+        /// <summary>Writes the image (its original bytes: nothing is re-encoded on the stand-in).</summary>
+        public bool Compress(CompressFormat format, int quality, System.IO.Stream stream)
+        {
+            stream.Write(Encoded, 0, Encoded.Length);
+            return true;
+        }
+
+        public sealed class CompressFormat
+        {
+            CompressFormat() { }
+            public static CompressFormat Jpeg { get; } = new CompressFormat();
+            public static CompressFormat Png { get; } = new CompressFormat();
+        }
+    }
+
+    public static class BitmapFactory
+    {
+        public static Bitmap DecodeStream(System.IO.Stream stream)
+        {
+            var bytes = new System.IO.MemoryStream();
+            stream.CopyTo(bytes);
+            return new Bitmap { Encoded = bytes.ToArray() };
+        }
     }
 
     public class Canvas : Java.Lang.Object { }
