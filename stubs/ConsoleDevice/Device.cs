@@ -94,7 +94,7 @@ namespace ConsoleDevice
         {
             string answer;
             try { Render(); answer = Run(command.Trim()); }
-            catch (Exception e) { answer = "error: " + e.Message; }
+            catch (Exception e) { answer = "error: " + Describe(e); }
             Settle(400, 20000);
             return (string.IsNullOrEmpty(answer) ? "" : "> " + answer + "\n") + Render();
         });

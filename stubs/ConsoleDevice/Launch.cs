@@ -1,6 +1,5 @@
 // Stand-in device: the single place where the device starts the app (what LoadApplication(new MobileApp())
-// does on the phone) and registers what the phone's platform project would (its location service).
-using System;
+// does on the phone) and registers the platform services that the app's Android project registers on a phone.
 using DalsaNor.Interfaces;
 using Xamarin.Forms;
 
@@ -14,37 +13,11 @@ namespace ConsoleDevice
         /// <summary>Platform services the app gets from DependencyService on a phone.</summary>
         public static void SetUpDevice(Device device)
         {
-            DeviceLocation.Device = device;
+            AppPlatform.Device = device;
             DependencyService.Register<IMyLocation, DeviceLocation>();
-        }
-    }
-
-    /// <summary>The phone's location service: reports the position the user gives with "location LAT LNG".</summary>
-    public class DeviceLocation : IMyLocation
-    {
-        internal static Device Device;
-        bool asked;
-
-        public DeviceLocation() => Device.LocationChanged += () => { if (asked) Report(); };
-
-        public event EventHandler<ILocationEventArgs> locationObtained;
-
-        public void ObtainMyLocation()
-        {
-            asked = true;
-            if (Device.Location != null) Xamarin.Forms.Device.BeginInvokeOnMainThread(Report);
-        }
-
-        void Report()
-        {
-            var (lat, lng) = Device.Location.Value;
-            locationObtained?.Invoke(this, new Fix { lat = lat, lng = lng });
-        }
-
-        class Fix : ILocationEventArgs
-        {
-            public double lat { get; set; }
-            public double lng { get; set; }
+            DependencyService.Register<Interfaces.IBiometricAuthService, DeviceBiometrics>();
+            DependencyService.Register<Interfaces.IHelper, DeviceHelper>();
+            DependencyService.Register<IAppHelper, DeviceAppHelper>();
         }
     }
 }

@@ -88,11 +88,19 @@ namespace ConsoleDevice
                 foreach (var notice in notices) screen.AppendLine("-- " + notice);
                 notices.Clear();
             }
-            foreach (var error in Loop.Errors) screen.AppendLine("-- app error: " + error.GetBaseException().Message);
+            foreach (var error in Loop.Errors) screen.AppendLine("-- app error: " + Describe(error));
             Loop.Errors.Clear();
             if (PathAsked != null) screen.AppendLine("-- the app asks: " + PathAsked + ": path FILE (path - cancels)");
             foreach (var dialog in Dialogs) screen.AppendLine(DescribeDialog(dialog));
             return screen.ToString();
+        }
+
+        /// <summary>An exception's message and the app's line where it was thrown.</summary>
+        internal static string Describe(System.Exception error)
+        {
+            var inner = error.GetBaseException();
+            var frame = new System.Diagnostics.StackTrace(inner, true).GetFrames().FirstOrDefault(f => f.GetFileName() != null);
+            return inner.GetType().Name + ": " + inner.Message + (frame == null ? "" : " (" + frame.GetMethod()?.DeclaringType?.Name + "." + frame.GetMethod()?.Name + ", " + System.IO.Path.GetFileName(frame.GetFileName()) + ":" + frame.GetFileLineNumber() + ")");
         }
 
         string Number(object element)

@@ -749,8 +749,12 @@ namespace Config
         /// Key for the web service, computed by the platform at start.
         /// </summary>
         public virtual string WebServiceAPIKey { get; set; }
-        public virtual string PublicKey { get; set; }
-        public virtual string PublicKeyURL { get; set; }
+        /// <summary>
+        /// The server's public key and the (ciphered) address it came from, kept in secure storage
+        /// so the key is fetched again only when the address changes; PublicKeyURL is "" until set.
+        /// </summary>
+        public virtual string PublicKey { get { return GetStoredValue("PublicKey"); } set { SetStoredValue("PublicKey", value); } }
+        public virtual string PublicKeyURL { get { return GetStoredValue("PublicKeyURL") ?? ""; } set { SetStoredValue("PublicKeyURL", value); } }
         public virtual bool PublicKeyAuthenticationIsRequired { get; set; }
         public virtual bool PublicKeyAuthenticationInProgress { get; set; }
         public virtual string AzureRegConnectionString { get { return ""; } }
