@@ -99,6 +99,9 @@ namespace ConsoleDevice
             return (string.IsNullOrEmpty(answer) ? "" : "> " + answer + "\n") + Render();
         });
 
+        public const string Help = "commands: tap N, type N TEXT, pick N I, row N I, toggle N, back, menu, answer I|yes|no|TEXT, " +
+            "scan CODE, path FILE, location LAT LNG, push key=value;..., sleep, resume, screen, quit";
+
         string Run(string command)
         {
             var parts = command.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -117,6 +120,7 @@ namespace ConsoleDevice
                     LocationChanged?.Invoke();
                     return $"location {Location.Value.Latitude}, {Location.Value.Longitude}";
                 case "screen": case "": return null;
+                case "help": return Help;
             }
             if (Dialogs.Count > 0) return verb == "back" ? Answer("-") : "an alert is open: answer it first (back cancels it)";
             switch (verb)
@@ -129,7 +133,7 @@ namespace ConsoleDevice
                 case "back": return Back();
                 case "menu": return Menu();
                 case "scan": return Scan(argAndRest);
-                default: return "unknown command: " + verb + " (commands: tap N, type N TEXT, pick N I, row N I, toggle N, back, menu, answer I|yes|no|TEXT, scan CODE, path FILE, location LAT LNG, push key=value;..., sleep, resume, quit)";
+                default: return "unknown command: " + verb + "\n" + Help;
             }
         }
 

@@ -19,6 +19,7 @@ namespace ConsoleDevice
             device.Start(dataDir);
             string last = device.Screen();
             Console.WriteLine(last);
+            Console.WriteLine("(" + Device.Help + ")");
 
             var lines = new BlockingCollection<string>();
             new Thread(() => { string line; while ((line = Console.ReadLine()) != null) lines.Add(line); lines.CompleteAdding(); }) { IsBackground = true }.Start();
@@ -28,8 +29,8 @@ namespace ConsoleDevice
                 if (lines.TryTake(out var command, 100))
                 {
                     if (command.Trim() == "quit") break;
-                    last = device.Do(command);
-                    Console.WriteLine(last);
+                    Console.WriteLine(device.Do(command));
+                    last = device.Screen();
                 }
                 else if (device.Loop.Pump(0) > 0)
                 {
