@@ -808,8 +808,8 @@ namespace Config
         public virtual string PreviousAppVersion { get { return GetStoredValue("PreviousAppVersion"); } set { SetStoredValue("PreviousAppVersion", value); } }
         public virtual string PreviousAppBuildNumber { get { return GetStoredValue("PreviousAppBuildNumber"); } set { SetStoredValue("PreviousAppBuildNumber", value); } }
         public virtual string MinRelease { get; set; }
-        public virtual string WebServiceMinimumSupportedAppVersion { get; set; }
-        public virtual string WebServiceLatestSupportedAppVersion { get; set; }
+        public virtual string WebServiceMinimumSupportedAppVersion { get; set; } = "";
+        public virtual string WebServiceLatestSupportedAppVersion { get; set; } = "";
         public virtual DateTime LastCheckedApplicationVersionDate { get; set; } = DateTime.MinValue;
         public virtual string ApplicationLoginCount { get { return GetStoredValue("ApplicationLoginCount") ?? "0"; } set { SetStoredValue("ApplicationLoginCount", value); } }
         public virtual DateTime AppReviewStartDate { get; set; } = DateTime.Now;

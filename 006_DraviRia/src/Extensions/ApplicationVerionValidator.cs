@@ -48,7 +48,7 @@ namespace DraviRia.Extensions
         /// </summary>
         private static double FormatVerNum(string verNum)
         {
-            var x = (verNum ?? "").Split(new char[] { '.' });
+            var x = verNum.Split(new char[] { '.' });
             var m = "0";
             var n = "000";
             var p = "000";
