@@ -57,6 +57,16 @@ namespace RALRIVEL
             builder.RegisterType<ReportIssuesPageViewModel>().SingleInstance();
             builder.RegisterType<ForgotPasswordPage>();
             builder.RegisterType<ForgotPasswordPageViewModel>().SingleInstance();
+            builder.RegisterType<OTPVerifyPage>();
+            builder.RegisterType<OTPVerifyPageViewModel>().SingleInstance();
+            builder.RegisterType<EBTCardSelectPage>();
+            builder.RegisterType<EBTCardSelectPageViewModel>().SingleInstance();
+            builder.RegisterType<AddEBTAccountPage>();
+            builder.RegisterType<AddEBTAccountPageViewModel>().SingleInstance();
+            builder.RegisterType<ManageEBTAccountPage>();
+            builder.RegisterType<ManageEBTAccountPageViewModel>().SingleInstance();
+            builder.RegisterType<EditNicknamePage>();
+            builder.RegisterType<EditNicknamePageViewModel>().SingleInstance();
             // RootPage and its view model are single instances, so each sign-in reuses the same
             // root page object.
             builder.RegisterType<RootPage>().SingleInstance();

@@ -143,6 +143,11 @@ namespace RALRIVEL
             viewFactory.Register<RootPageViewModel, RootPage>();
             viewFactory.Register<MenuPageViewModel, BaseMenuPage>();
             viewFactory.Register<ForgotPasswordPageViewModel, ForgotPasswordPage>();
+            viewFactory.Register<OTPVerifyPageViewModel, OTPVerifyPage>();
+            viewFactory.Register<EBTCardSelectPageViewModel, EBTCardSelectPage>();
+            viewFactory.Register<AddEBTAccountPageViewModel, AddEBTAccountPage>();
+            viewFactory.Register<ManageEBTAccountPageViewModel, ManageEBTAccountPage>();
+            viewFactory.Register<EditNicknamePageViewModel, EditNicknamePage>();
             viewFactory.Register<MyAppointmentsPageViewModel, MyAppointmentsPage>();
             viewFactory.Register<MyBenefitsPageViewModel, MyBenefitsPage>();
             viewFactory.Register<MyBenefitsAPLBrandPageViewModel, MyBenefitsAPLBrandPage>();

@@ -34,16 +34,11 @@ namespace ConsoleDevice
         readonly List<string> notices = new List<string>();
         TaskCompletionSource<string> pathAnswer;
 
-        /// <summary>Boots the phone: platform services, then the app (default: the one Launch.CreateApp starts), OnStart.</summary>
-        public void Start(string dataDir = null, Func<Application> createApp = null) => OnMain(() =>
+        /// <summary>Boots the phone and launches the app (MainActivity); with <paramref name="server"/>, the app's server setting.</summary>
+        public void Start(string dataDir = null, string server = null) => OnMain(() =>
         {
             DataDir = dataDir ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".wic-device");
             Directory.CreateDirectory(DataDir);
-            PropertiesFile.DataDir = DataDir;
-            Xamarin.Forms.Device.PlatformServices = new PlatformServices(Loop, Notice);
-            Xamarin.Forms.Device.Info = new PhoneInfo();
-            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
-            DependencyService.Register<IDeserializer, PropertiesFile>();
             if (started != null)   // one phone at a time in a process: the last one started gets the dialogs
             {
                 MessagingCenter.Unsubscribe<Page, AlertArguments>(started, Page.AlertSignalName);
@@ -58,14 +53,22 @@ namespace ConsoleDevice
             Xamarin.Essentials.DeviceHost.DataDirectory = DataDir;
             Xamarin.Essentials.DeviceHost.AskPath = AskPath;
             Xamarin.Essentials.DeviceHost.Show = Notice;
-            Launch.SetUpDevice(this);
-            App = (createApp ?? Launch.CreateApp)();
-            Application.Current = App;
+            App = Launch.Run(this, server);
             App.SendStart();
             // Firebase hands each installation a token once it starts.
             CrossFirebasePushNotification.Current.RaiseTokenRefresh("device-" + Math.Abs(DataDir.GetHashCode()).ToString("x"));
             Settle(400, 20000);
         });
+
+        /// <summary>The platform part of Forms.Init (MainActivity's Forms.Init calls it through Forms.Initializer).</summary>
+        internal void InitPlatform()
+        {
+            PropertiesFile.DataDir = DataDir;
+            Xamarin.Forms.Device.PlatformServices = new PlatformServices(Loop, Notice);
+            Xamarin.Forms.Device.Info = new PhoneInfo();
+            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+            DependencyService.Register<IDeserializer, PropertiesFile>();
+        }
 
         /// <summary>Runs queued main-thread work until nothing new arrives for quietMs (at most maxMs).</summary>
         public void WaitIdle(int quietMs = 400, int maxMs = 20000) => OnMain(() => Settle(quietMs, maxMs));

@@ -1,41 +1,38 @@
-// Stand-in device: the single place where the device starts the app (what LoadApplication(new MobileApp())
-// does on the phone) and registers the platform services that the app's Android project registers on a phone.
-using DalsaNor.Interfaces;
+// Stand-in device: the start. As Android does on a phone, the device launches the app's launcher activity
+// (RALRIVEL.Droid.MainActivity, named by its AndroidManifest.xml). Its OnCreate calls Forms.Init, whose platform
+// part is the device's (Forms.Initializer), and LoadApplication, which hands the app to the device's screen
+// (FormsAppCompatActivity.ApplicationLoaded). The Android project registers the platform services itself;
+// what the Android stand-in shows (started activities, toasts) goes to the screen, and its location is the device's.
+using Android.Content;
+using Android.Locations;
+using Android.Widget;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 
 namespace ConsoleDevice
 {
     static class Launch
     {
-        /// <summary>The app the phone runs. (When the Android stand-in runs, this becomes: launch RALRIVEL.Droid.MainActivity,
-        /// whose OnCreate does the set-up below and LoadApplication; SetUpDevice's registrations then come from its project.)</summary>
-        public static Application CreateApp()
+        /// <summary>Launches MainActivity and returns the app it loaded. With <paramref name="server"/>, the app's
+        /// ApplicationBaseURL setting is stored before the app starts.</summary>
+        public static Application Run(Device device, string server)
         {
-            // The Android-free part of MainActivity.OnCreate before LoadApplication: the package's version
-            // (AndroidManifest versionName 1.0, versionCode 1), the phone's metrics (1080x1920 px at 3x) and font sizes.
-            var config = DependencyService.Get<Interfaces.IConfiguration>();
-            config.CurrentAppVersion = config.AppVersion = "1.0";
-            config.CurrentAppBuildNumber = "1";
-            Config.BaseConfiguration.DevHeight = 1920;
-            Config.BaseConfiguration.DevWidth = 1080;
-            Config.BaseConfiguration.DMDensity = Config.BaseConfiguration.DMScaledDensity = 3;
-            Config.BaseConfiguration.DeviceHeight = 640;
-            Config.BaseConfiguration.DeviceWidth = 360;
-            Config.BaseConfiguration.LogoImageHeight = (int)(640 * 0.12);
-            Config.BaseConfiguration.ScaleHeight = 1920f / Config.BaseConfiguration.StdHeightA * (4 / 3f);
-            Config.BaseConfiguration.ScaleWidth = 1080f / Config.BaseConfiguration.StdWidthA * (4 / 3f);
-            Config.BaseThemeManager.SFSAndroid();
-            return new RALRIVEL.MobileApp();
-        }
-
-        /// <summary>Platform services the app gets from DependencyService on a phone.</summary>
-        public static void SetUpDevice(Device device)
-        {
-            AppPlatform.Device = device;
-            DependencyService.Register<IMyLocation, DeviceLocation>();
-            DependencyService.Register<Interfaces.IBiometricAuthService, DeviceBiometrics>();
-            DependencyService.Register<Interfaces.IHelper, DeviceHelper>();
-            DependencyService.Register<IAppHelper, DeviceAppHelper>();
+            Application loaded = null;
+            Forms.Initializer = (context, bundle) => device.InitPlatform();
+            // MainActivity clears the app's secure storage on a fresh install or a new version before LoadApplication,
+            // so the setting is stored when the app is handed over (before OnStart), where the app's setter keeps it.
+            FormsAppCompatActivity.ApplicationLoaded = app =>
+            {
+                loaded = app;
+                if (server != null) DependencyService.Get<Interfaces.ISecureStorage>().SetValue("ApplicationBaseURL", server);
+            };
+            Context.ActivityStarted = intent => device.Notice("open: " + intent);
+            Toast.Shown = text => device.Notice("toast: " + text);
+            LocationManager.DeviceLocation = () =>
+                device.Location is var (lat, lng) ? new Location(LocationManager.GpsProvider) { Latitude = lat, Longitude = lng } : null;
+            device.LocationChanged += () => LocationManager.ReportLocation(LocationManager.DeviceLocation());
+            Android.App.ActivityThread.LaunchMainActivity(typeof(RALRIVEL.Droid.MainActivity).Assembly);
+            return loaded;
         }
     }
 }

@@ -10,13 +10,14 @@ namespace ConsoleDevice
     {
         public static int Main(string[] args)
         {
-            string dataDir = null;
+            string dataDir = null, server = null;
             for (int i = 0; i < args.Length; i++)
                 if (args[i] == "--data" && i + 1 < args.Length) dataDir = args[++i];
-                else if (args[i] == "--help") { Console.WriteLine("usage: ConsoleDevice [--data DIR]   (DIR defaults to ~/.wic-device)"); return 0; }
+                else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
+                else { Console.WriteLine("usage: ConsoleDevice [--data DIR] [--server URL]   (DIR defaults to ~/.wic-device; URL: the WIC service, kept as the app's setting)"); return args[i] == "--help" ? 0 : 2; }
 
             var device = new Device();
-            device.Start(dataDir);
+            device.Start(dataDir, server);
             string last = device.Screen();
             Console.WriteLine(last);
             Console.WriteLine("(" + Device.Help + ")");

@@ -41,6 +41,8 @@ var wire = new JsonSerializerOptions { PropertyNamingPolicy = null, Encoder = Ja
 var pretty = new JsonSerializerOptions(wire) { WriteIndented = true };
 
 var app = builder.Build();
+// Every call as received (method and values, APIToken included), for testers: GET /_calls.
+var calls = new List<object>();
 
 app.MapPost("/{method}", async (string method, HttpRequest http) =>
 {
@@ -53,6 +55,7 @@ app.MapPost("/{method}", async (string method, HttpRequest http) =>
     Reply reply;
     lock (store)
     {
+        calls.Add(new { Method = method, Values = values });
         // A Token the server never issued (or that expired) ends the call here; an empty Token is
         // a caller that is not signed in, and each handler decides whether that is allowed.
         var token = values.GetValueOrDefault("Token", "");
@@ -69,6 +72,12 @@ app.MapGet("/_data", () =>
 {
     lock (store)
         return Results.Text(JsonSerializer.Serialize(new { Today = Store.Date(store.Today), store.Sessions, store.Data }, pretty), "application/json", Encoding.UTF8);
+});
+
+app.MapGet("/_calls", () =>
+{
+    lock (store)
+        return Results.Text(JsonSerializer.Serialize(calls, pretty), "application/json", Encoding.UTF8);
 });
 
 // The Facebook profile address the app reads after an OAuth redirect (FacebookAccessTokenURL + token).

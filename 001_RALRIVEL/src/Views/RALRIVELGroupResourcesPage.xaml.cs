@@ -11,7 +11,7 @@ namespace RALRIVEL.Views
 {
     public partial class RALRIVELGroupResourcesPage : BaseGradientContentPage
     {
-        public RALRIVELGroupResourcesPage(Interfaces.IAppContext iAppContext) : base(iAppContext)
+        public RALRIVELGroupResourcesPage(global::Interfaces.IAppContext iAppContext) : base(iAppContext)
         {
             InitializeComponent();
 
@@ -21,7 +21,7 @@ namespace RALRIVEL.Views
             {
                 if (resourcelist.SelectedItem != null)
                 {
-                    CurrentUserSingleton.selectedResourceLink = (resourcelist.SelectedItem as global::Extensions.ResourceLinkViewModel).Link;
+                    CurrentUserSingleton.selectedResourceLink = (resourcelist.SelectedItem as RALRIVEL.Models.Core.ResourceLinkViewModel).Link;
 
                     UrlWebViewSource src = new UrlWebViewSource();
                     src.Url = CurrentUserSingleton.selectedResourceLink;
@@ -67,7 +67,7 @@ namespace RALRIVEL.Views
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var ThemeManager = DependencyService.Get<Interfaces.IThemeManager>();
+            var ThemeManager = DependencyService.Get<global::Interfaces.IThemeManager>();
 
             if (value != null && value is MobileResourceLinkModel && value != (object)"")
             {

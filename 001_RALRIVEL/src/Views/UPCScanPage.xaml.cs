@@ -30,10 +30,10 @@ namespace RALRIVEL.Views
         /// Hides decorative images and result buttons from screen readers and labels the rest in
         /// the language picked by LangNum.
         /// </summary>
-        public UPCScanPage(Interfaces.IAppContext iAppContext) : base(iAppContext)
+        public UPCScanPage(global::Interfaces.IAppContext iAppContext) : base(iAppContext)
         {
             InitializeComponent();
-            var config = DependencyService.Get<Interfaces.IConfiguration>();
+            var config = DependencyService.Get<global::Interfaces.IConfiguration>();
 
             AccessibilityEffect.SetInAccessibleTree(imgBarCode, false);
             AccessibilityEffect.SetInAccessibleTree(EligibleButton, false);

@@ -290,7 +290,7 @@ namespace RALRIVEL.ViewModels
             ShowTimer = false;
             MessagingCenter.Subscribe<string, string>("Refresh", "OTPVerifyPage", (sender, arg) =>
             {
-                Refresh();
+                refresh();
             });
 
             MessagingCenter.Subscribe<string, string>("Cleanup", "OTPVerifyPageCleanup", (sender, arg) =>
@@ -306,7 +306,7 @@ namespace RALRIVEL.ViewModels
         }
         #endregion
 
-        private void Refresh()
+        public override void refresh()
         {
             if (!CurrentUserSingleton.IsRegisterOTPVerified && !IsOTPVerified)
             {

@@ -143,6 +143,11 @@ namespace RALRIVEL.ViewModels
             {
                 await _navigation.PushAsync<ReportIssuesPageViewModel>();
             }
+            else
+            {
+                // Other routes (the notifications bell) are the base's.
+                base.WCCPush(type);
+            }
             // IsBusy is reset only when the push completes; if PushAsync throws, IsBusy stays
             // true.
             IsBusy = false;

@@ -188,26 +188,13 @@ namespace RALRIVEL.ViewModels
             if (requestType == WebServiceRequestType.GETREPORTISSUESUBMIT)
             {
 
-                // The condition is true unless the ID is "-1", so empty and null also reach the
-                // switch and become "1". The picker index is shifted into a server ID: "0" to "1",
-                // "1" to "2", anything else to "1".
-                if (!(SelectedIssueID == "-1") || (!string.IsNullOrEmpty(SelectedIssueID)))
-                {
-                    switch (SelectedIssueID)
-                    {
-                        case "0":
-                            SelectedIssueID = "1";
-                            break;
-                        case "1":
-                            SelectedIssueID = "2";
-                            break;
-                        default:
-                            SelectedIssueID = "1";
-                            break;
-                    }
-                }
+                // The picker index is turned into the server's ID of the type at that index (the
+                // picker lists IssueTypes in order); SelectedIssueID itself is left as it is, so a
+                // retry sends the same type.
+                int issueIndex;
+                string issueTypeId = int.TryParse(SelectedIssueID, out issueIndex) && issueIndex >= 0 && issueIndex < IssueTypes.Count ? IssueTypes[issueIndex].IssueTypeID.ToString() : SelectedIssueID;
 
-                requestParams.Add("IssueTypeId", SelectedIssueID);
+                requestParams.Add("IssueTypeId", issueTypeId);
                 requestParams.Add("LoginType", SelectedLoginIndex);
                 requestParams.Add("EBTCard", EBTCardNumber);
                 // Version is sent as the app version and build joined by a dot, e.g. 2.1 and 45

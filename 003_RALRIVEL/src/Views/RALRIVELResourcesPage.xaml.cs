@@ -1,6 +1,5 @@
 using ExtendedViews;
 using Interfaces;
-using Models;
 using DraviRia.Extensions;
 using RALRIVEL.ViewModels;
 using Xamarin.Forms;

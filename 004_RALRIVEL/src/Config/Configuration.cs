@@ -87,8 +87,8 @@ namespace RALRIVEL.Config
         public static readonly string[] TextRALRIVELLocations = { "RALRIVEL Locations", "Ubicaciones de RALRIVEL" };
         public static readonly string[] TextRALRIVELGrocers = { "RALRIVEL Grocers", "Tiendas de Comestibles RALRIVEL" };
 
-        public static readonly string[] EmailNotVerified = { "Email is not verified.", "El correo electrónico no está verificado." };
-        public static readonly string[] EmailNotVerifiedCode = { "1015", "1015" };
+        public static readonly string[] EmailNotVerified = { "Email address is not verified.", "El correo electrónico no está verificado." };
+        public static readonly string[] EmailNotVerifiedCode = { "1005", "1005" };
         public static readonly string[] EmailOPTCodeisNoVerified = { "Your e-mail is not verified yet. Please verify it with the confirmation code sent to your e-mail.", "Su correo electrónico aún no está verificado. Verifíquelo con el código de confirmación enviado a su correo electrónico." };
         public static readonly string[] ForgotPasswordPlaceholder = { "E-mail Address", "Dirección de correo electrónico" };
         public static readonly string[] TextForgotUserIDSuccess = { "Your user ID is {0}", "Su ID de usuario es {0}" };

@@ -59,7 +59,7 @@ namespace DraviRia.ViewModels
                 var extension = Path.GetExtension(photo.FileName);
                 BaseConfiguration.UploadDocumentsBase64 = Convert.ToBase64String(bytes);
                 BaseConfiguration.UploadDocumentsFileName = photo.FileName;
-                BaseConfiguration.UploadDocumentsFileType = string.IsNullOrEmpty(extension) ? "JPG" : extension.TrimStart('.').ToUpperInvariant();
+                BaseConfiguration.UploadDocumentsFileType = string.IsNullOrEmpty(extension) ? "jpg" : extension.TrimStart('.').ToLowerInvariant();
                 BaseConfiguration.UploadDocumentsFileSize = string.Format("{0:0.##} MB", bytes.Length / (1024.0 * 1024.0));
                 BaseConfiguration.IsCancel = false;
                 return true;

@@ -175,8 +175,10 @@ namespace DraviRia.ViewModels
         /// </summary>
         public override void refresh()
         {
+            System.Console.Error.WriteLine("PLACESDBG refresh");
             FaTitle = Config.BaseConfiguration.TextRALRIVELClinicsInMyArea[0];
             base.refresh();
+            System.Console.Error.WriteLine("PLACESDBG after base");
             GetFilterParams();
             Title = Config.BaseConfiguration.TextRALRIVELClinicsInMyArea[Config.BaseConfiguration.LangNum];
             OnPropertyChanged("TextEnterAddressZipForSearch");

@@ -589,6 +589,8 @@ namespace DraviRia.ViewModels
         {
             BaseConfiguration.IsNextPage = BaseConfiguration.Isinstruction ? true : false;
             BaseConfiguration.Isinstruction = InstructionVisible;
+            // The submit page sends the document type stored here, as ContinueStep1Command does.
+            CurrentUserSingleton.SelectedUploadDocumentID = SelectedCategory?.DocID;
 
             WCCPush(NavigationType.NAVIGATEToSubmitDocPage);
             IsChange = false;

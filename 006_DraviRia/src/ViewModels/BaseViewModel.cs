@@ -1615,6 +1615,14 @@ namespace DraviRia.ViewModels
 			}
 		}
 
+		/// <summary>
+		/// The bound page appeared (BaseGradientContentPage.OnAppearing): refresh it.
+		/// </summary>
+		public override void NavigatedTo()
+		{
+			refresh();
+		}
+
 		public ICommand ShowInfoTextCommand
 		{
 			get

@@ -18,8 +18,8 @@ namespace DraviRia.Views
 			InitializeComponent();
 
 
-            // A selection stores the link, adds a scheme if needed, clears the selection and then
-            // runs the external link command.
+            // A selection stores the link, adds a scheme if needed (a tel: link keeps its own),
+            // clears the selection and then runs the external link command.
             resourcelist.ItemSelected += (sender, e) =>
             {
                 if (resourcelist.SelectedItem != null)
@@ -28,7 +28,7 @@ namespace DraviRia.Views
 
                     UrlWebViewSource urlWebViewSource = new UrlWebViewSource();
                     urlWebViewSource.Url = CurrentUserSingleton.selectedResourceLink;
-                    if (!urlWebViewSource.Url.StartsWith("http://", StringComparison.CurrentCulture) && !urlWebViewSource.Url.StartsWith("https://", StringComparison.CurrentCulture))
+                    if (!urlWebViewSource.Url.StartsWith("http://", StringComparison.CurrentCulture) && !urlWebViewSource.Url.StartsWith("https://", StringComparison.CurrentCulture) && !urlWebViewSource.Url.StartsWith("tel:", StringComparison.CurrentCulture))
                     {
                         urlWebViewSource.Url = "http://" + urlWebViewSource.Url;
                     }
@@ -43,6 +43,15 @@ namespace DraviRia.Views
                 }
             };
 
+		}
+
+		/// <summary>
+		/// The view model reloads on the "Refresh" message it subscribes to.
+		/// </summary>
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			MessagingCenter.Send("Refresh", "RALRIVELGroupResourcesPage", "");
 		}
 
 		protected override void OnDisappearing()

@@ -49,6 +49,7 @@ public static class AccountHandlers
         RALRIVELAccountType = user.AccountType,
         user.ClientID,
         EBTCardNumber = CardNumberFor(store, user, session),
+        RALRIVELFamilyID = user.HouseholdId ?? "",
         CardholderDate = user.BirthDate,
         AnalyticsFlag = "0",
         ActiveFlag = true,

@@ -38,6 +38,15 @@ namespace DraviRia.Views
 			};
 		}
 
+		/// <summary>
+		/// The view model reloads on the "Refresh" message it subscribes to.
+		/// </summary>
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			MessagingCenter.Send("Refresh", "RALRIVELResourcesPage", "");
+		}
+
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
