@@ -67,6 +67,8 @@ namespace RALRIVEL
             builder.RegisterType<ManageEBTAccountPageViewModel>().SingleInstance();
             builder.RegisterType<EditNicknamePage>();
             builder.RegisterType<EditNicknamePageViewModel>().SingleInstance();
+            builder.RegisterType<WillowPage>();
+            builder.RegisterType<WillowPageViewModel>().SingleInstance();
             // RootPage and its view model are single instances, so each sign-in reuses the same
             // root page object.
             builder.RegisterType<RootPage>().SingleInstance();
@@ -91,6 +93,9 @@ namespace RALRIVEL
             builder.RegisterType<ClinicsPageViewModel>().SingleInstance();
             builder.RegisterType<BaseStoresPage>();
             builder.RegisterType<StoresPageViewModel>().SingleInstance();
+            builder.RegisterType<DraviRia.ViewModels.BaseClinicsPageViewModel>().SingleInstance();
+            builder.RegisterType<DraviRia.ViewModels.BaseStoresPageViewModel>().SingleInstance();
+            builder.RegisterType<DraviRia.ViewModels.BaseSettingsPageViewModel>().SingleInstance();
             builder.RegisterType<BaseRALRIVELResourcesPage>();
             builder.RegisterType<RALRIVELResourcesPageViewModel>().SingleInstance();
             builder.RegisterType<BaseRALRIVELGroupResourcesPage>();

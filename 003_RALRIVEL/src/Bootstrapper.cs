@@ -148,12 +148,17 @@ namespace RALRIVEL
             viewFactory.Register<AddEBTAccountPageViewModel, AddEBTAccountPage>();
             viewFactory.Register<ManageEBTAccountPageViewModel, ManageEBTAccountPage>();
             viewFactory.Register<EditNicknamePageViewModel, EditNicknamePage>();
+            viewFactory.Register<WillowPageViewModel, WillowPage>();
             viewFactory.Register<MyAppointmentsPageViewModel, MyAppointmentsPage>();
             viewFactory.Register<MyBenefitsPageViewModel, MyBenefitsPage>();
             viewFactory.Register<MyBenefitsAPLBrandPageViewModel, MyBenefitsAPLBrandPage>();
             viewFactory.Register<MyBenefitsFuturePageViewModel, MyBenefitsFuturePage>();
             viewFactory.Register<ClinicsPageViewModel, BaseClinicsPage>();
             viewFactory.Register<StoresPageViewModel, BaseStoresPage>();
+            // ClinicsPageViewModel.WCCPush pushes the base view models of these pages.
+            viewFactory.Register<BaseClinicsPageViewModel, BaseClinicsPage>();
+            viewFactory.Register<BaseStoresPageViewModel, BaseStoresPage>();
+            viewFactory.Register<BaseSettingsPageViewModel, BaseSettingsPage>();
             viewFactory.Register<UPCScanPageViewModel, BaseUPCScanPage>();
             viewFactory.Register<RALRIVELResourcesPageViewModel, BaseRALRIVELResourcesPage>();
             viewFactory.Register<RALRIVELGroupResourcesPageViewModel, BaseRALRIVELGroupResourcesPage>();

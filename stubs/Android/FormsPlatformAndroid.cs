@@ -4,7 +4,10 @@
 // the stand-in device's: it sets the two hooks, Forms.Initializer and FormsAppCompatActivity.ApplicationLoaded.
 // Renderers keep their element and native control; nothing is drawn.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
@@ -55,7 +58,36 @@ namespace Xamarin.Forms.Platform.Android
         {
             if (application == null) throw new ArgumentNullException(nameof(application));
             Xamarin.Forms.Application.Current = application;
+            application.PageAppearing += (sender, page) => PageRenderers.Attach(page, this);
             ApplicationLoaded?.Invoke(application);
+        }
+    }
+
+    /// <summary>
+    /// What the platform does when it shows a page: it creates the page renderer exported for the page's
+    /// type or nearest base type ([assembly: ExportRenderer]) once per page and attaches it (SetElement).
+    /// </summary>
+    static class PageRenderers
+    {
+        static readonly ConditionalWeakTable<Page, PageRenderer> attached = new ConditionalWeakTable<Page, PageRenderer>();
+        static Dictionary<Type, Type> exported;
+
+        public static void Attach(Page page, Context context)
+        {
+            if (attached.TryGetValue(page, out _)) return;
+            exported ??= AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+                .SelectMany(a => a.GetCustomAttributesData())
+                .Where(d => d.AttributeType == typeof(ExportRendererAttribute) && typeof(PageRenderer).IsAssignableFrom((Type)d.ConstructorArguments[1].Value))
+                .GroupBy(d => (Type)d.ConstructorArguments[0].Value)
+                .ToDictionary(g => g.Key, g => (Type)g.First().ConstructorArguments[1].Value);
+            for (var type = page.GetType(); type != null; type = type.BaseType)
+            {
+                if (!exported.TryGetValue(type, out var handler)) continue;
+                var renderer = (PageRenderer)Activator.CreateInstance(handler, context);
+                attached.Add(page, renderer);
+                renderer.SetElement(page);
+                return;
+            }
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in device: the phone that runs the app. Start() does the platform part of Forms.Init and starts
-// the app; Screen() shows the visible page as text; Do() carries out a user's command; WaitIdle() pumps
+// Stand-in device: the phone that runs the app. Start() launches it through MainActivity (Launch.cs) and
+// does the platform part of Forms.Init when MainActivity asks; Screen() shows the visible page as text; Do() carries out a user's command; WaitIdle() pumps
 // the main loop until the app settles. The console program (Program.cs) and the tests drive this class.
 using System;
 using System.Collections;

@@ -1,8 +1,10 @@
 // Stand-in for the Plugin.Fingerprint package (not served here): only the members the app calls.
-// The stand-in device has no fingerprint sensor.
+// The stand-in device has a fingerprint sensor whose prompt is an action sheet on its screen: the
+// device's user answers it (authenticated, failed, not available, or cancel).
 using System.Threading;
 using System.Threading.Tasks;
 using Plugin.Fingerprint.Abstractions;
+using Xamarin.Forms;
 
 namespace Plugin.Fingerprint
 {
@@ -13,14 +15,23 @@ namespace Plugin.Fingerprint
 
     public class FingerprintImplementation
     {
-        public Task<bool> IsAvailableAsync(bool allowAlternativeAuthentication = false) => Task.FromResult(false);
+        public const string Authenticated = "Authenticated", Failed = "Failed", NotAvailable = "Not available";
 
-        public Task<FingerprintAuthenticationResult> AuthenticateAsync(AuthenticationRequestConfiguration authRequestConfig, CancellationToken cancellationToken = default) =>
-            Task.FromResult(new FingerprintAuthenticationResult
-            {
-                Status = FingerprintAuthenticationResultStatus.NotAvailable,
-                ErrorMessage = "This device has no fingerprint sensor."
-            });
+        public Task<bool> IsAvailableAsync(bool allowAlternativeAuthentication = false) => Task.FromResult(true);
+
+        public async Task<FingerprintAuthenticationResult> AuthenticateAsync(AuthenticationRequestConfiguration authRequestConfig, CancellationToken cancellationToken = default)
+        {
+            var page = Application.Current?.MainPage;
+            if (page == null)
+                return new FingerprintAuthenticationResult { Status = FingerprintAuthenticationResultStatus.NotAvailable, ErrorMessage = "No screen to ask on." };
+            var answer = await page.DisplayActionSheet(authRequestConfig.Title + ": " + authRequestConfig.Reason,
+                authRequestConfig.CancelTitle ?? "Cancel", null, Authenticated, Failed, NotAvailable);
+            var status = answer == Authenticated ? FingerprintAuthenticationResultStatus.Succeeded
+                : answer == Failed ? FingerprintAuthenticationResultStatus.Failed
+                : answer == NotAvailable ? FingerprintAuthenticationResultStatus.NotAvailable
+                : FingerprintAuthenticationResultStatus.Canceled;
+            return new FingerprintAuthenticationResult { Status = status, ErrorMessage = status == FingerprintAuthenticationResultStatus.Succeeded ? null : answer };
+        }
     }
 }
 

@@ -111,10 +111,29 @@ namespace Xamarin.Forms.Maps
         }
     }
 
-    // Geocoding is a service this device does not have: only "latitude,longitude" text is
-    // understood; any other address finds no position.
+    // Geocoding stand-in: "latitude,longitude" text, or a ZIP code or town from the small table
+    // below (the area of the stand-in server's clinics and stores); any other address finds no
+    // position.
     public class Geocoder
     {
+        static readonly Dictionary<string, Position> Places = new Dictionary<string, Position>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["60601"] = new Position(41.8858, -87.6181),
+            ["60605"] = new Position(41.8675, -87.6172),
+            ["60610"] = new Position(41.9034, -87.6325),
+            ["60612"] = new Position(41.8804, -87.6872),
+            ["60614"] = new Position(41.9227, -87.6533),
+            ["60647"] = new Position(41.9206, -87.7017),
+            ["60657"] = new Position(41.9399, -87.6528),
+            ["60201"] = new Position(42.0546, -87.6942),
+            ["60432"] = new Position(41.5370, -88.0590),
+            ["60540"] = new Position(41.7662, -88.1410),
+            ["Chicago"] = new Position(41.8781, -87.6298),
+            ["Evanston"] = new Position(42.0451, -87.6877),
+            ["Joliet"] = new Position(41.5250, -88.0817),
+            ["Naperville"] = new Position(41.7508, -88.1535),
+        };
+
         public Task<IEnumerable<Position>> GetPositionsForAddressAsync(string address)
         {
             var found = new List<Position>();
@@ -124,6 +143,13 @@ namespace Xamarin.Forms.Maps
                 && double.TryParse(parts[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double lng)
                 && lat >= -90 && lat <= 90 && lng >= -180 && lng <= 180)
                 found.Add(new Position(lat, lng));
+            else
+            {
+                // "Joliet", "Joliet, IL" and "Joliet IL" are one town.
+                var name = (address ?? "").Trim().TrimEnd('.');
+                if (name.EndsWith(" IL", StringComparison.OrdinalIgnoreCase)) name = name.Substring(0, name.Length - 3).Trim().TrimEnd(',').Trim();
+                if (Places.TryGetValue(name, out var place)) found.Add(place);
+            }
             return Task.FromResult<IEnumerable<Position>>(found);
         }
     }

@@ -81,13 +81,12 @@ app.MapGet("/_calls", () =>
 });
 
 // The Facebook profile address the app reads after an OAuth redirect (FacebookAccessTokenURL + token).
-// It describes a profile made from the token and signs nobody in.
+// It describes a profile made from the token (id: the token's hash; e-mail <id>@facebook.example) and signs nobody in.
 app.MapGet("/FacebookProfile", (string? access_token) =>
-    Results.Json(new
-    {
-        id = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(access_token ?? "")))[..16],
-        name = "Facebook user",
-    }, wire));
+{
+    var id = Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(Encoding.UTF8.GetBytes(access_token ?? "")))[..16].ToLowerInvariant();
+    return Results.Json(new { id, name = "Facebook user", email = id + "@facebook.example", first_name = "Facebook", last_name = "User" }, wire);
+});
 
 app.Run();
 return 0;

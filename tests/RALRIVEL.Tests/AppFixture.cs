@@ -86,11 +86,22 @@ namespace RALRIVEL.Tests
             return Do($"tap {Find("Button: Login")}");
         }
 
-        /// <summary>Menu, LOGOUT, confirm.</summary>
+        /// <summary>The list number and row index of the first list row that contains <paramref name="text"/> (for "row N I").</summary>
+        public (int List, int Row) FindRow(string text)
+        {
+            int list = 0;
+            foreach (var line in Screen.Split('\n'))
+                if (Regex.Match(line, @"^\s*\[(\d+)\] List:") is var l && l.Success) list = int.Parse(l.Groups[1].Value);
+                else if (Regex.Match(line, @"^\s+(\d+)\. ") is var r && r.Success && list > 0 && line.Contains(text)) return (list, int.Parse(r.Groups[1].Value));
+            throw new InvalidOperationException($"no list row with \"{text}\" on the screen:\n{Screen}");
+        }
+
+        /// <summary>Menu, Logout, confirm.</summary>
         public string SignOut()
         {
-            if (!Screen.Contains("[menu open]")) Do("menu");
-            Do($"tap {Find("LOGOUT")}");
+            if (!Screen.StartsWith("== Menu ==")) Do("menu");
+            var (list, row) = FindRow("Logout");
+            Do($"row {list} {row}");
             return Do("answer yes");
         }
 

@@ -15,7 +15,7 @@ namespace RALRIVEL.Tests
         {
             var screen = fx.SignIn(AppFixture.Email, AppFixture.Password);
             Assert.Contains("= menu", screen);
-            Assert.Contains("Maria", fx.Screen);
+            Assert.True(fx.Screen.Contains("MARIA GARCIA"), fx.Screen);
         }
 
         [Fact]
@@ -33,7 +33,7 @@ namespace RALRIVEL.Tests
         {
             int before = fx.Calls("Login").Count;
             var screen = fx.SignIn("demo@example", AppFixture.Password);
-            Assert.Contains("Please enter valid email address", screen);
+            Assert.True(screen.Contains("Please enter a valid e-mail address"), screen);
             Assert.Equal(before, fx.Calls("Login").Count);
         }
 

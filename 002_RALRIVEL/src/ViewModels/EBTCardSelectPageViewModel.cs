@@ -282,6 +282,8 @@ namespace RALRIVEL.ViewModels
                         CurrentUserSingleton.ebtCard = EBTCard;
                         CurrentUserSingleton.sessionActiveEBTCard = EBTCard;
                         CurrentUserSingleton.sessionActiveEBTCardNickName = NickName2;
+                        // The home greeting shows the signed-in user's card: the chosen one from now on.
+                        CurrentUserSingleton.Instance.CurrentUser.EBTCardNumber = EBTCard;
                         // The display label masks the card and keeps only the digits from index 12
                         // onward. For example, a 16-digit card "1234567812345678" shows as
                         // "Nick(************5678)". A card shorter than 12 characters would throw

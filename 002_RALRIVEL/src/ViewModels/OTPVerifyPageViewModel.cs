@@ -496,7 +496,8 @@ namespace RALRIVEL.ViewModels
                 CurrentUser.LastName = result[0].LastName;
                 CurrentUser.EBTCardNumber = result[0].EBTCardNumber;
                 CurrentUser.UserToken = result[0].UserToken;
-                CurrentUser.UserLoginType = CurrentUserSingleton.userLoginType;
+                // The account type of the reply decides enrollee or participant, as at sign-in.
+                CurrentUser.UserLoginType = result[0].RALRIVELAccountType == (int)RALRIVEL_UserAccountType.ENROLLEE ? UserLoginType.ENROLLEE : UserLoginType.WCCMOBILE;
                 CurrentUserSingleton.Instance.CurrentUser = CurrentUser;
                 CurrentUserSingleton.IsRegisterOTPVerified = true;
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextSuccess[BaseConfiguration.LangNum], BaseConfiguration.TextConfirmationCodeRegistrationSuccessful[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);

@@ -1077,6 +1077,36 @@ namespace RALRIVEL.ViewModels
         }
 
 
+        /// <summary>
+        /// The clinics, stores and resource links of this page open their screens as the login
+        /// page's do.
+        /// </summary>
+        public override async void WCCPush(NavigationType type)
+        {
+            IsBusy = true;
+            if (type.Value == NavigationType.CLINICSNAVIGATION.Value)
+            {
+                await _navigation.PushAsync<ClinicsPageViewModel>();
+            }
+            else if (type.Value == NavigationType.STORESNAVIGATION.Value)
+            {
+                await _navigation.PushAsync<StoresPageViewModel>();
+            }
+            else if (type.Value == NavigationType.WICRESOURCESNAVIGATION.Value)
+            {
+                // The resources page depends on configuration: grouped or flat.
+                if (DependencyService.Get<IConfiguration>().EnableGroupResources)
+                {
+                    await _navigation.PushAsync<RALRIVELGroupResourcesPageViewModel>();
+                }
+                else
+                {
+                    await _navigation.PushAsync<RALRIVELResourcesPageViewModel>();
+                }
+            }
+            IsBusy = false;
+        }
+
         private async void ShowError()
         {
 

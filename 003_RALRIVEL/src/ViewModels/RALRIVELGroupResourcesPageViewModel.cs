@@ -330,7 +330,8 @@ namespace RALRIVEL.ViewModels
 
         public override RequestParams AppendPayLoad(WebServiceRequestType requestType)
         {
-            RequestParams sendData = new RequestParams();
+            // The base's payload carries the language and the device's ResourceType.
+            RequestParams sendData = base.AppendPayLoad(requestType);
             var cs = DependencyService.Get<IConfiguration>();
             return sendData;
         }

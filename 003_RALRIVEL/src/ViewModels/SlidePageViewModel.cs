@@ -855,6 +855,7 @@ namespace RALRIVEL.ViewModels
         public override void refresh()
         {
             IsRefreshing = true;
+            System.Console.WriteLine("DBG refresh " + CurrentUserSingleton.isSlideRefresh);
             FaTitle = global::Config.BaseConfiguration.TextClass[0];
             base.refresh();
             Title = CurrentRALRIVELUserSingleton.SelectedLesson.Title;

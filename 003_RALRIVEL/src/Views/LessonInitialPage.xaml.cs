@@ -37,6 +37,22 @@ namespace RALRIVEL.Views
 		#endregion
 
 		#region Override Methods
+		/// <summary>
+		/// The view model reloads the lesson on the "Refresh" message it subscribes to, and clears
+		/// its texts on "Cleanup" when the page leaves the screen.
+		/// </summary>
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			MessagingCenter.Send("Refresh", "LessonInitialPage", "");
+		}
+
+		protected override void OnDisappearing()
+		{
+			base.OnDisappearing();
+			MessagingCenter.Send("Cleanup", "LessonInitialPageCleanup", "");
+		}
+
 		protected override bool OnBackButtonPressed()
 		{
 			// With no signed-in user, pop back to the login screen; otherwise defer to the view

@@ -25,6 +25,21 @@ namespace RALRIVEL.Views
                 };
         }
 
+        /// <summary>
+        /// The view model builds the congratulations text on the "Refresh" message, and clears it
+        /// on "Cleanup" when the page leaves the screen.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Send("Refresh", "SlideSuccessPage", "");
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Send("Cleanup", "SlideSuccessPageCleanup", "");
+        }
 
     }
 }

@@ -125,6 +125,10 @@ namespace DraviRia.ViewModels
                 return; // if user has tapped on logout return
             }
 
+            // The logged-in flag that MobileApp's push handler reads ("0" again on the login page).
+            Application.Current.Properties["isLoggedIn"] = "1";
+            Application.Current.SavePropertiesAsync();
+
             Title = Config.BaseConfiguration.TextHome[Config.BaseConfiguration.LangNum];
 
             HomePageMenu1Title = Config.BaseConfiguration.TextAppointments[Config.BaseConfiguration.LangNum];

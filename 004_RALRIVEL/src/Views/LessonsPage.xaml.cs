@@ -372,6 +372,22 @@ namespace RALRIVEL.Views
         }
 
         /// <summary>
+        /// The view model reloads the lessons on the "Refresh" message it subscribes to, and
+        /// clears them on "Cleanup" when the page leaves the screen.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            MessagingCenter.Send("Refresh", "LessonsPage", "");
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            MessagingCenter.Send("Cleanup", "LessonsPageCleanup", "");
+        }
+
+        /// <summary>
         /// Calls when a size allocation is made
         /// </summary>
         /// <param name="width">The width.</param>

@@ -91,6 +91,7 @@ namespace RALRIVEL.Views
         public SlidePage(IAppContext iAppContext) : base(iAppContext)
         {
             InitializeComponent();
+            System.Console.WriteLine("DBG ctor");
 
             CrossMediaManager.Current.MediaItemFinished += ((sender, e) =>
             {
@@ -806,6 +807,18 @@ namespace RALRIVEL.Views
         }
 
         /// <summary>
+        /// The view model loads the selected slide on the "Refresh" message it subscribes to, and
+        /// clears the slide state and history on "Cleanup" when the page leaves the screen.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            System.Console.WriteLine("DBG0 SlidePage appearing");
+            base.OnAppearing();
+            System.Console.WriteLine("DBG SlidePage appearing");
+            MessagingCenter.Send("Refresh", "SlidePage", "");
+        }
+
+        /// <summary>
         /// Only the MediaPlayer is stopped here. The queue and videoPlayer are left as they are.
         /// </summary>
         protected override void OnDisappearing()
@@ -813,6 +826,7 @@ namespace RALRIVEL.Views
             base.OnDisappearing();
 
             ResetPlayer();
+            MessagingCenter.Send("Cleanup", "SlidePageCleanup", "");
         }
 
         private async void ResetPlayer()

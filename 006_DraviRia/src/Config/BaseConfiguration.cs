@@ -731,7 +731,11 @@ namespace Config
         public virtual string AnalyticsiOSAPIKey { get { return _analyticsiOSAPIKey; } set { _analyticsiOSAPIKey = value; } }
         public virtual string AnalyticsAndroidAPIKey { get { return _analyticsAndroidAPIKey; } set { _analyticsAndroidAPIKey = value; } }
         public virtual string FacebookClientID { get { return _facebookClientID; } set { _facebookClientID = value; } }
-        public virtual string FacebookAccessTokenURL { get { return _facebookAccessTokenURL; } set { _facebookAccessTokenURL = value; } }
+        /// <summary>
+        /// Profile address the Facebook access token is appended to, kept in secure storage; the
+        /// built-in address until it is set.
+        /// </summary>
+        public virtual string FacebookAccessTokenURL { get { return GetStoredValue("FacebookAccessTokenURL") ?? _facebookAccessTokenURL; } set { SetStoredValue("FacebookAccessTokenURL", value); } }
         public virtual string GoogleiOSClientID { get { return _googleiOSClientID; } set { _googleiOSClientID = value; } }
         public virtual string GoogleAndroidClientID { get { return _googleAndroidClientID; } set { _googleAndroidClientID = value; } }
         public virtual string GoogleAndroidRedirectUri { get { return _googleAndroidRedirectUri; } set { _googleAndroidRedirectUri = value; } }

@@ -175,10 +175,8 @@ namespace DraviRia.ViewModels
         /// </summary>
         public override void refresh()
         {
-            System.Console.Error.WriteLine("PLACESDBG refresh");
             FaTitle = Config.BaseConfiguration.TextRALRIVELClinicsInMyArea[0];
             base.refresh();
-            System.Console.Error.WriteLine("PLACESDBG after base");
             GetFilterParams();
             Title = Config.BaseConfiguration.TextRALRIVELClinicsInMyArea[Config.BaseConfiguration.LangNum];
             OnPropertyChanged("TextEnterAddressZipForSearch");
@@ -223,13 +221,13 @@ namespace DraviRia.ViewModels
         /// </summary>
         public async void GetFilterParams()
         {
-            Config.BaseConfiguration.FilterLabel[11] = Config.BaseConfiguration.TextHospital[Config.BaseConfiguration.LangNum];
+            Config.BaseConfiguration.FilterLabel[11] = Config.BaseConfiguration.TextClinic[Config.BaseConfiguration.LangNum];
             Config.BaseConfiguration.PinColor[11] = "pin_pink";
-            Config.BaseConfiguration.FilterLabel[12] = Config.BaseConfiguration.TextHospitalWithPhone[Config.BaseConfiguration.LangNum];
+            Config.BaseConfiguration.FilterLabel[12] = Config.BaseConfiguration.TextClinicWithPhone[Config.BaseConfiguration.LangNum];
             Config.BaseConfiguration.PinColor[12] = "pin_red";
-            Config.BaseConfiguration.FilterLabel[13] = Config.BaseConfiguration.TextClinic[Config.BaseConfiguration.LangNum];
+            Config.BaseConfiguration.FilterLabel[13] = Config.BaseConfiguration.TextHospital[Config.BaseConfiguration.LangNum];
             Config.BaseConfiguration.PinColor[13] = "pin_pink";
-            Config.BaseConfiguration.FilterLabel[14] = Config.BaseConfiguration.TextClinicWithPhone[Config.BaseConfiguration.LangNum];
+            Config.BaseConfiguration.FilterLabel[14] = Config.BaseConfiguration.TextHospitalWithPhone[Config.BaseConfiguration.LangNum];
             Config.BaseConfiguration.PinColor[14] = "pin_red";
             Config.BaseConfiguration.FilterLabel[0] = Config.BaseConfiguration.TextOther[Config.BaseConfiguration.LangNum];
             Config.BaseConfiguration.PinColor[0] = "pin_pink";

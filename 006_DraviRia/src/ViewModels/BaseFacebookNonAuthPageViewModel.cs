@@ -204,6 +204,7 @@ namespace DraviRia.ViewModels
                 newUser.Email = fbUser.Email;
                 newUser.UserName = fbUser.Email;
                 newUser.UserID = fbUser.UserID;
+                newUser.UserLoginType = fbUser.UserLoginType;
                 MessagingCenter.Send<string, bool>("SocialProcess", "SocialProcess", true);
                 await this._navigation.PopAsync();
                 MessagingCenter.Send<string, MobileUser>("FBLogin", "FBUser", newUser);

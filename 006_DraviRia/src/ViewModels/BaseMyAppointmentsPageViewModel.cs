@@ -822,10 +822,11 @@ namespace DraviRia.ViewModels
                 {
                     if (!string.IsNullOrEmpty(o.DocsToBring.Trim()))
                     {
-                        if (!string.IsNullOrEmpty(DocsToBring))
+                        if (EnableWhatToBrindDocsInfo)
                         {
                             IsAppointCellAdjustedVisible = false;
-                            DocsToBring = DocsToBring + "\n";
+                            if (!string.IsNullOrEmpty(DocsToBring))
+                                DocsToBring = DocsToBring + "\n";
                             DocsToBring = DocsToBring + BaseConfiguration.TextFor[BaseConfiguration.LangNum] + " " + o.ClientName + ":";
                             // "<name>" in the document text is replaced with the client's name.
                             // Splitting on "\n" leaves the "\r" added earlier for future entries,
@@ -860,12 +861,13 @@ namespace DraviRia.ViewModels
                     }
                     else
                     {
-                        // An appointment with blank document text clears the text gathered so far
-                        // and switches to the adjusted cell.
-                        DocsToBring = "";
-                        IsAppointCellAdjustedVisible = true;
-                        OnPropertyChanged("DocsToBring");
-                        OnPropertyChanged("IsAppointCellAdjustedVisible");
+                        // An appointment with blank document text adds nothing; with no text
+                        // gathered so far it switches to the adjusted cell.
+                        if (string.IsNullOrEmpty(DocsToBring))
+                        {
+                            IsAppointCellAdjustedVisible = true;
+                            OnPropertyChanged("IsAppointCellAdjustedVisible");
+                        }
                     }
                 }
                 // If there are appointments but no document text was collected, the what-to-bring

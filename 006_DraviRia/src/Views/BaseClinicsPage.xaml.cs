@@ -297,6 +297,15 @@ namespace DraviRia.Views
             SearchDone.Command.Execute(null);
         }
 
+        /// <summary>
+        /// A tap on a clinic in the list does what a tap on its pin does: the details with call,
+        /// directions and e-mail.
+        /// </summary>
+        private void OnItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            ViewModel?.ShowDetailCommand.Execute(e.Item);
+        }
+
         private void SliderValueChanged(object sender, EventArgs e)
         {
             // Zero is pushed at once, without the throttle, and leaves the accessibility label

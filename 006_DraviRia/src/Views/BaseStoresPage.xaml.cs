@@ -210,6 +210,15 @@ namespace DraviRia.Views
             SearchDone.Command.Execute(null);
         }
 
+        /// <summary>
+        /// A tap on a store in the list does what a tap on its pin does: the call and directions
+        /// choices.
+        /// </summary>
+        private void OnItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            ViewModel?.ShowDetailCommand.Execute(e.Item);
+        }
+
         void SliderValueChanged(object sender, EventArgs e)
         {
             // Zero skips the debounce and clears the radius at once.

@@ -23,6 +23,7 @@ using Newtonsoft.Json.Linq;
 using Java.Net;
 using Newtonsoft.Json;
 
+[assembly: ExportRenderer(typeof(ExtendedViews.BaseLoginGradientContentPage), typeof(BralaNia.Renderers.NativeLoginGradientContentPageRenderer))]
 namespace BralaNia.Renderers
 {
     /// <summary>

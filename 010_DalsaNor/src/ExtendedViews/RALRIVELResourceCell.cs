@@ -12,6 +12,12 @@ namespace ExtendedViews
         public static readonly BindableProperty DetailProperty2 = BindableProperty.Create("Detail2", typeof(string), typeof(RALRIVELResourceCell), "");
         public static readonly BindableProperty ColorProperty = BindableProperty.Create("Color", typeof(Color), typeof(RALRIVELResourceCell), Color.Blue);
 
+        // Bindings find a bindable property through its CLR property, so each one has one.
+        public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value); } }
+        public string Detail { get { return (string)GetValue(DetailProperty); } set { SetValue(DetailProperty, value); } }
+        public string Detail2 { get { return (string)GetValue(DetailProperty2); } set { SetValue(DetailProperty2, value); } }
+        public Color Color { get { return (Color)GetValue(ColorProperty); } set { SetValue(ColorProperty, value); } }
+
         public RALRIVELResourceCell()
         {
             var text = new Label { TextDecorations = TextDecorations.Underline };

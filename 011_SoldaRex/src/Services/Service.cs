@@ -1113,10 +1113,14 @@ namespace SoldaRex.Services
                 // does not affect this call.
                 HttpClient facebookClient = new HttpClient();
                 var result = await facebookClient.GetStringAsync(URL);
-                // The returned user carries only the login type. No field is filled from the
-                // response text.
+                // The profile's id, e-mail and names fill the user; missing fields stay null.
+                var profile = Newtonsoft.Json.Linq.JObject.Parse(result);
                 MobileUser user = new MobileUser();
                 user.UserLoginType = UserLoginType.FACEBOOK;
+                user.UserID = (string)profile["id"];
+                user.Email = (string)profile["email"];
+                user.FirstName = (string)profile["first_name"];
+                user.LastName = (string)profile["last_name"];
                 return user;
             }
             catch (Exceptions.TELMEVOInvalidResponseException e)

@@ -165,11 +165,20 @@ public static class AccountHandlers
         && Store.SameZip(u.ZipCode, r["ZipCode"])
         && Store.SameDate(u.BirthDate, r["BirthDate"]);
 
-    /// <summary>Forgot password, step 1: right details give a one-time reset token; wrong ones "0".</summary>
+    /// <summary>
+    /// Forgot password, step 1: the app sends the e-mail and one detail it asked for (card, ZIP
+    /// code or birth date; the others empty). Every detail sent must match, one at least: a
+    /// one-time reset token; else "0".
+    /// </summary>
     static Reply ValidateUser(Req r)
     {
         var user = r.Store.UserByEmail(Email(r));
-        return Reply.Msg(user != null && Owns(user, r) ? r.Store.IssueResetToken(user) : "0");
+        string card = Store.Digits(r["EBTCard"]), zip = r["ZipCode"].Trim(), birth = r["BirthDate"].Trim();
+        var matches = user != null && (card != "" || zip != "" || birth != "")
+            && (card == "" || user.Cards.Any(c => c.EBTCard == card) || (user.AccountType == 0 && user.HouseholdId == card))
+            && (zip == "" || Store.SameZip(user.ZipCode, zip))
+            && (birth == "" || Store.SameDate(user.BirthDate, birth));
+        return Reply.Msg(matches ? r.Store.IssueResetToken(user!) : "0");
     }
 
     /// <summary>Forgot user ID: card + ZIP + birth date give the e-mail; no match gives "0".</summary>

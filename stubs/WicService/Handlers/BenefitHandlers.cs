@@ -30,8 +30,9 @@ public static class BenefitHandlers
 
     static string Num(decimal d) => d.ToString("0.##", CultureInfo.InvariantCulture);
 
-    /// <summary>Two decimals on the wire (0.00, 2.50), the form the app's zero-balance test looks for.</summary>
-    static decimal TwoPlaces(decimal d) => decimal.Parse(d.ToString("0.00", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+    /// <summary>Two decimals on the wire, as text ("0.00", "2.50"), the form the app's zero-balance test looks for
+    /// (a JSON number would lose its trailing zeros when the app re-serializes the reply).</summary>
+    static string TwoPlaces(decimal d) => d.ToString("0.00", CultureInfo.InvariantCulture);
 
     static object BenefitReply(Store store, int offset, BenefitItem b)
     {

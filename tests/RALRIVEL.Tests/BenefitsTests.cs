@@ -1,0 +1,90 @@
+// Benefits (issue 9): this month's balance, future months, benefit detail, through the app's start.
+using System;
+using System.Globalization;
+using System.Linq;
+using Xunit;
+
+namespace RALRIVEL.Tests
+{
+    [Collection("app")]
+    public class BenefitsTests
+    {
+        readonly AppFixture fx;
+        public BenefitsTests(AppFixture fx) { this.fx = fx; fx.ToLogin(); }
+
+        string OpenBenefits(string email = AppFixture.Email, string password = AppFixture.Password)
+        {
+            fx.SignIn(email, password);
+            fx.Do("menu");
+            return fx.Do($"row {fx.Find("List:")} 2");
+        }
+
+        [Fact]
+        public void CurrentMonthShowsEachBenefitWithItsRemainingAmountAndUsedUpOnes()
+        {
+            var screen = fx.SignIn(AppFixture.Email, AppFixture.Password);
+            screen = fx.Do($"tap {fx.Find("Button: Food Balance")}");
+            Assert.Contains("== Benefits ==", screen);
+            foreach (var line in new[] { "GAL", "2.50", "Milk, whole or low fat", "Cheese", "0.00", "Eggs, large, white", "$$$", "4.50", "Fruits and vegetables" })
+                Assert.Contains("] " + line + "  (tap)", screen);
+            // Eggs are used up (0.00): the "Used" heading shows.
+            Assert.Contains("] Used\n", screen);
+        }
+
+        [Fact]
+        public void AFutureMonthShowsItsOwnBenefits()
+        {
+            OpenBenefits();
+            var month = DateTime.Today.AddMonths(1);
+            var screen = fx.Do($"tap {fx.Find(month.ToString("MMMM yyyy", CultureInfo.GetCultureInfo("en")))}");
+            Assert.Contains("] 4.00  (tap)", screen);
+            Assert.Contains("] 11.00  (tap)", screen);
+            Assert.DoesNotContain("Cheese", screen);
+            Assert.DoesNotContain("] Used\n", screen);
+            var call = fx.Calls("GetFutureBenefits").Last();
+            Assert.Equal($"{month.Year}", call["IssueYear"]);
+            Assert.Equal($"{month.Month}", call["IssueMonth"]);
+        }
+
+        [Fact]
+        public void DetailFormatsMoneyAndUnitBenefits()
+        {
+            OpenBenefits();
+            var screen = fx.Do($"tap {fx.Find("Fruits and vegetables")}");
+            Assert.Contains("== Details ==", screen);
+            Assert.Contains("Issued Quantity is $11.00", screen);
+            Assert.Contains("Remaining Quantity is $4.50", screen);
+
+            fx.Do("back");
+            screen = fx.Do($"tap {fx.Find("Milk, whole or low fat")}");
+            Assert.Contains("Issued Quantity is 4 GAL", screen);
+            Assert.Contains("Remaining Quantity is 2.50 GAL", screen);
+        }
+
+        [Fact]
+        public void CapCheckedMoneyBenefitShowsTheNoticeInsteadOfABalance()
+        {
+            fx.SignIn("select@example.com", "Select#1234");
+            fx.Do($"row {fx.Find("List:")} 0");
+            fx.Do($"tap {fx.Find("Button: Proceed")}");
+            fx.Do("menu");
+            fx.Do($"row {fx.Find("List:")} 2");
+            var screen = fx.Do($"tap {fx.Find("$$$")}");
+            Assert.Contains("== Details ==", screen);
+            Assert.DoesNotContain("Remaining Quantity is", screen);
+            Assert.Contains("This benefit has a dollar limit. Please Items are approved up to the remaining dollar amount.", screen);
+        }
+
+        [Fact]
+        public void ACardWithNoBenefitsShowsTheEmptyMessage()
+        {
+            fx.SignIn("select@example.com", "Select#1234");
+            fx.Do($"row {fx.Find("List:")} 1");
+            fx.Do($"tap {fx.Find("Button: Proceed")}");
+            fx.Do("menu");
+            var screen = fx.Do($"row {fx.Find("List:")} 2");
+            Assert.Contains("== Benefits ==", screen);
+            Assert.Contains("Benefits are not available", screen);
+        }
+    }
+}

@@ -1,0 +1,115 @@
+// Register, e-mail confirmation (OTP) and the card-select screen that sign-in pushes, against the stand-in server.
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
+using Xunit;
+
+namespace RALRIVEL.Tests
+{
+    [Collection("app")]
+    public class RegisterTests
+    {
+        readonly AppFixture fx;
+        public RegisterTests(AppFixture fx) { this.fx = fx; fx.ToLogin(); }
+
+        /// <summary>Opens Register from the login screen, fills the form and taps Register; returns the screen after it.</summary>
+        string Register(string email, string password, string confirm, string birthDate)
+        {
+            fx.Do($"tap {fx.Find("Button: Register")}");
+            fx.Do($"type {fx.Find("Enter your e-mail address")} {email}");
+            fx.Do($"type {fx.Find("Entry \"Password\"")} {password}");
+            fx.Do($"type {fx.Find("Entry \"Confirm Password\"")} {confirm}");
+            fx.Do($"type {fx.Find("Card Number\"")} 6001800000000060");
+            fx.Do($"type {fx.Find("MM/DD/YYYY")} {birthDate}");
+            fx.Do($"type {fx.Find("ZIP Code\"")} 60647");
+            return fx.Do($"tap {fx.Find("Button: Register")}");
+        }
+
+        /// <summary>The confirmation code the server keeps for the e-mail (the README's GET /_data).</summary>
+        string OtpOf(string email)
+        {
+            using var http = new HttpClient();
+            var data = JsonDocument.Parse(http.GetStringAsync(fx.ServerUrl + "_data").Result).RootElement;
+            return data.GetProperty("Data").GetProperty("Users").EnumerateArray()
+                .First(u => u.GetProperty("Email").GetString() == email).GetProperty("Otp").GetString();
+        }
+
+        [Fact]
+        public void NewAccountRegistersAndSignsInAgainWithItsConfirmationCode()
+        {
+            var email = $"new{DateTime.Now.Ticks}@example.com";
+            var screen = Register(email, "Newbie#123", "Newbie#123", "07/22/1992");
+            Assert.Contains("Registration successful.", screen);
+            fx.Do("answer 0");
+            Assert.Contains("= menu", fx.Screen);
+
+            // Signed out, the unconfirmed e-mail leads to the OTP page; the code the server sent signs in.
+            fx.SignOut();
+            screen = fx.SignIn(email, "Newbie#123");
+            Assert.Contains("Your e-mail is not verified yet", screen);
+            fx.Do("answer yes");
+            fx.Do($"type {fx.Find("Enter Confirmation Code")} {OtpOf(email)}");
+            screen = fx.Do($"tap {fx.Find("Button: Verify")}");
+            Assert.Contains("-- alert: Success", screen);
+            fx.Do("answer 0");
+            Assert.Contains("= menu", fx.Screen);
+            Assert.Contains("6001 8000 0000 0060", fx.Screen);
+        }
+
+        [Fact]
+        public void ExistingEmailShowsTheServersMessage()
+        {
+            var screen = Register(AppFixture.Email, "Newbie#123", "Newbie#123", "07/22/1992");
+            Assert.Contains("Email account already exists.", screen);
+            fx.Do("answer no");
+            Assert.Contains("== Register", fx.Screen);
+        }
+
+        [Fact]
+        public void FutureBirthDateAndMismatchedPasswordsAreRefusedBeforeAnyRequest()
+        {
+            int before = fx.Calls("Signup").Count;
+            var screen = Register("later@example.com", "Newbie#123", "Newbie#123", DateTime.Now.AddDays(2).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Contains("Birth date cannot be future date", screen);
+            fx.Do("answer 0");
+            fx.Do($"type {fx.Find("Entry \"Confirm Password\"")} Newbie#124");
+            fx.Do($"type {fx.Find("MM/DD/YYYY")} 07/22/1992");
+            screen = fx.Do($"tap {fx.Find("Button: Register")}");
+            Assert.Contains("New password and confirm password didn't match", screen);
+            Assert.Equal(before, fx.Calls("Signup").Count);
+        }
+
+        [Fact]
+        public void WrongConfirmationCodeIsRefusedAndTheRightOneSignsIn()
+        {
+            var screen = fx.SignIn("pending@example.com", "Pending#1234");
+            Assert.Contains("Your e-mail is not verified yet", screen);
+            fx.Do("answer yes");
+            fx.Do($"type {fx.Find("Enter Confirmation Code")} 111111");
+            screen = fx.Do($"tap {fx.Find("Button: Verify")}");
+            Assert.Contains("Please enter valid Confirmation Code details", screen);
+            fx.Do("answer 0");
+            Assert.Contains("Enter Confirmation Code", fx.Screen);
+            fx.Do($"type {fx.Find("Enter Confirmation Code")} 246810");
+            fx.Do($"tap {fx.Find("Button: Verify")}");
+            fx.Do("answer 0");
+            Assert.Contains("= menu", fx.Screen);
+        }
+
+        [Fact]
+        public void NoDefaultCardLeadsToCardSelectAndTheChosenCardSignsIn()
+        {
+            var screen = fx.SignIn("select@example.com", "Select#1234");
+            Assert.Contains("== Select EBT Card", screen);
+            Assert.DoesNotContain("Button: Proceed", screen);
+            fx.Do($"row {fx.Find("List:")} 1");
+            screen = fx.Do($"tap {fx.Find("Button: Proceed")}");
+            Assert.Contains("-- alert: Confirm", screen);
+            fx.Do("answer yes");
+            Assert.Contains("= menu", fx.Screen);
+            Assert.Contains("6001 8000 0000 0045", fx.Screen);
+            Assert.Equal("6001800000000045", fx.Calls("SelectAccount").Last()["EBTCard"]);
+        }
+    }
+}
