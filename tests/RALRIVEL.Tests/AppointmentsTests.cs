@@ -58,7 +58,8 @@ namespace RALRIVEL.Tests
             fx.SignIn("pending@example.com", "Pending#1234");
             fx.Do("answer yes");
             fx.Do($"type {fx.Find("Entry")} 246810");
-            fx.Do($"tap {fx.Find("Button: ")}");
+            fx.Do($"tap {fx.Find("Button: Verify")}");
+            fx.Do("answer 0");
             var screen = fx.Do($"tap {fx.Find("Button: Appointments")}");
             Assert.Contains("You don't have any appointments.", screen);
             Assert.DoesNotContain("Next Appointment", screen);

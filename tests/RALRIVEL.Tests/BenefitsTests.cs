@@ -67,6 +67,7 @@ namespace RALRIVEL.Tests
             fx.SignIn("select@example.com", "Select#1234");
             fx.Do($"row {fx.Find("List:")} 0");
             fx.Do($"tap {fx.Find("Button: Proceed")}");
+            fx.Do("answer yes");
             fx.Do("menu");
             fx.Do($"row {fx.Find("List:")} 2");
             var screen = fx.Do($"tap {fx.Find("$$$")}");
@@ -81,6 +82,7 @@ namespace RALRIVEL.Tests
             fx.SignIn("select@example.com", "Select#1234");
             fx.Do($"row {fx.Find("List:")} 1");
             fx.Do($"tap {fx.Find("Button: Proceed")}");
+            fx.Do("answer yes");
             fx.Do("menu");
             var screen = fx.Do($"row {fx.Find("List:")} 2");
             Assert.Contains("== Benefits ==", screen);

@@ -84,7 +84,7 @@ namespace RALRIVEL.Tests
             fx.Device.App.Properties["notifications.genericlastdate"] = DateTime.Today.AddDays(-1);
             fx.Do($"tap {fx.Find("Button: Settings")}");
             fx.Do("back");
-            Assert.Contains("ImageButton: notification_3.png", fx.Screen);
+            Assert.Contains("ImageButton: notification_3.png", WaitFor("ImageButton: notification_3.png"));
 
             var screen = fx.Do($"tap {fx.Find("ImageButton: notification_")}");
             Assert.Contains("== Notifications ==", screen);

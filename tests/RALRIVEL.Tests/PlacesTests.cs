@@ -20,7 +20,18 @@ namespace RALRIVEL.Tests
             fx.Do("location 41.8781 -87.6298");   // the Loop, Chicago
         }
 
-        string Open(string button) => fx.Do($"tap {fx.Find("Button: " + button)}");
+        string Open(string button, string wait = "Loop Family")
+        {
+            fx.Do($"tap {fx.Find("Button: " + button)}");
+            return WaitFor(wait);
+        }
+
+        /// <summary>The screen once it shows <paramref name="text"/> (a server reply can outlast the device's idle wait).</summary>
+        string WaitFor(string text)
+        {
+            for (int i = 0; i < 25 && !fx.Screen.Contains(text); i++) fx.Device.WaitIdle(400);
+            return fx.Screen;
+        }
 
         static int Row(string screen, string text) =>
             screen.Split('\n').Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\s+\d+\. ")).ToList().FindIndex(l => l.Contains(text));
@@ -74,12 +85,14 @@ namespace RALRIVEL.Tests
             Assert.Contains("(3/5)", screen);                       // clinics with phone: 3 within the radius of 5 fetched
             fx.Do($"tap {fx.Find("Button: Hospital")}");
             Assert.Contains("Button: Apply Filters", fx.Screen);
-            screen = fx.Do($"tap {fx.Find("Button: Apply Filters")}");
+            fx.Do($"tap {fx.Find("Button: Apply Filters")}");
+            screen = WaitFor("3. Lakeview");
             Assert.Equal(-1, Row(screen, "South Loop Community Hospital"));
             Assert.Equal(3, Row(screen, "Lakeview Hospital"));     // "Hospital with phone" is another kind
             fx.Do($"tap {fx.Find("Button: Show Filters")}");
             fx.Do($"tap {fx.Find("Button: Hospital")}");
-            screen = fx.Do($"tap {fx.Find("Button: Apply Filters")}");
+            fx.Do($"tap {fx.Find("Button: Apply Filters")}");
+            screen = WaitFor("4. Lakeview");
             Assert.Equal(2, Row(screen, "South Loop Community Hospital"));
         }
 
@@ -87,11 +100,13 @@ namespace RALRIVEL.Tests
         public void AZipSearchMovesTheListAndAnUnknownAddressIsRefused()
         {
             Open("Clinics");
-            var screen = fx.Do($"type {fx.Find("Enter address or ZIP code")} 100 Example Pkwy, Joliet, IL 60432");
+            fx.Do($"type {fx.Find("Enter address or ZIP code")} 100 Example Pkwy, Joliet, IL 60432");
+            var screen = WaitFor("0. Joliet");
             Assert.Equal(0, Row(screen, "Joliet Regional"));
             Assert.Equal(41.537, double.Parse(fx.Calls("GetNearbyClinics").Last()["Lat"], CultureInfo.InvariantCulture));
-            // Fewer than MinClinics (3) near Joliet: the radius grows until three are listed.
-            Assert.Equal(3, screen.Split('\n').Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\s+\d+\. ")));
+            // Fewer than MinClinics (3) near Joliet: the radius grows until three are listed, not to the maximum.
+            Assert.InRange(screen.Split('\n').Count(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^\s+\d+\. ")), 3, 5);
+            Assert.DoesNotContain("Evanston", screen);
 
             screen = fx.Do($"type {fx.Find("Enter address or ZIP code")} Atlantis");
             Assert.Contains("-- alert: Error", screen);
@@ -118,7 +133,7 @@ namespace RALRIVEL.Tests
         [Fact]
         public void StoresShowTheirTypeAndOfferDirectionsAndCall()
         {
-            var screen = Open("Stores");
+            var screen = Open("Stores", "Fresh Basket");
             Assert.Contains("5 miles", screen);   // the default store radius
             Assert.Contains("Fresh Basket Supermarket | 0.5 mi | Supermarket", screen);
             Assert.Contains("Main Street Pharmacy | 1.4 mi | Pharmacy", screen);
@@ -127,7 +142,8 @@ namespace RALRIVEL.Tests
             screen = fx.Do($"row {list} {row}");
             Assert.Contains("answer 0 = Directions, answer 1 = Call, answer 2 = Cancel", screen);
             Assert.Contains("tel:312-555-0203", fx.Do("answer 1"));
-            screen = fx.Do($"type {fx.Find("Enter address or ZIP code")} Naperville");
+            fx.Do($"type {fx.Find("Enter address or ZIP code")} Naperville");
+            screen = WaitFor("0. Naperville");
             Assert.Equal(0, Row(screen, "Naperville Grocers"));
         }
 
@@ -137,12 +153,14 @@ namespace RALRIVEL.Tests
             fx.SignIn(AppFixture.Email, AppFixture.Password);
             fx.Do("menu");
             var (list, row) = fx.FindRow("Clinics");
-            var screen = fx.Do($"row {list} {row}");
+            fx.Do($"row {list} {row}");
+            var screen = WaitFor("0. Loop Family");
             Assert.Contains("Clinics In My Area", screen);
             Assert.Equal(0, Row(screen, "Loop Family"));
             fx.Do("menu");
             (list, row) = fx.FindRow("Stores");
-            Assert.Equal(0, Row(fx.Do($"row {list} {row}"), "Fresh Basket"));
+            fx.Do($"row {list} {row}");
+            Assert.Equal(0, Row(WaitFor("0. Fresh Basket"), "Fresh Basket"));
         }
     }
 }

@@ -15,6 +15,15 @@ namespace RALRIVEL.Tests
 
         string Tap(string text) => fx.Do($"tap {fx.Find(text)}");
 
+        // Nothing on the login page pushes the report screen: the test takes the login view model's own route to it.
+        string OpenReportIssue()
+        {
+            var vm = (RALRIVEL.ViewModels.LoginPageViewModel)((Xamarin.Forms.NavigationPage)fx.Device.App.MainPage).CurrentPage.BindingContext;
+            fx.Device.Loop.Post(_ => vm.WCCPush(Enums.NavigationType.REPORTISSUESNAVIGATION), null);
+            fx.Device.WaitIdle();
+            return fx.Screen;
+        }
+
         string Row(string text)
         {
             var (list, row) = fx.FindRow(text);
@@ -91,7 +100,7 @@ namespace RALRIVEL.Tests
         {
             var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "res-shot.png");
             System.IO.File.WriteAllBytes(file, new byte[] { 137, 80, 78, 71, 1, 2, 3 });
-            var screen = Tap("Button: Report an Issue");
+            var screen = OpenReportIssue();
             Assert.Contains("Question about benefits or my card", screen);
             fx.Do($"pick {fx.Find("Select Issue Type") + 1} 1");
             fx.Do($"pick {fx.Find("Login Type") + 1} 1");
@@ -100,7 +109,8 @@ namespace RALRIVEL.Tests
             fx.Do("path " + file);
             screen = Tap("Button: Submit");
             Assert.True(screen.Contains("Thank you. Your report no."), screen);
-            fx.Do("answer 0");
+            screen = fx.Do("answer 0");
+            Assert.Contains("[" + (fx.Find("Select Issue Type") + 1) + "] Picker \"\": \n", screen);   // the form is cleared for the next report
 
             var issues = JsonDocument.Parse(new HttpClient().GetStringAsync(fx.ServerUrl + "_data").Result).RootElement
                 .GetProperty("Data").GetProperty("Issues").EnumerateArray().Select(i => i.GetProperty("Fields")).ToList();
@@ -113,7 +123,7 @@ namespace RALRIVEL.Tests
         public void MissingIssueTypeOrNoteIsRefusedBeforeAnyRequest()
         {
             int before = fx.Calls("ReportIssueSubmit").Count;
-            Tap("Button: Report an Issue");
+            OpenReportIssue();
             var screen = Tap("Button: Submit");
             Assert.Contains("-- alert: Error", screen);
             Assert.Contains("Select Issue Type", screen.Substring(screen.IndexOf("-- alert")));

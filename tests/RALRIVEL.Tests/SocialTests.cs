@@ -77,7 +77,7 @@ namespace RALRIVEL.Tests
         }
 
         [Fact]
-        public void WillowAfterSignOutSendsThePlaceholderNotTheLastUsersToken()
+        public void WillowAfterSignOutSendsThePlaceholderNotTheLastUsersTokenAndBackGoesToLogin()
         {
             fx.SignIn(AppFixture.Email, AppFixture.Password);
             Assert.Contains("= menu", fx.Screen);
@@ -86,12 +86,15 @@ namespace RALRIVEL.Tests
             var screen = fx.Do($"tap {fx.Find("Button: Willow Chat")}");
             Assert.DoesNotContain("token=" + userToken, screen);
             Assert.Contains("token=" + PlaceholderToken, screen);
+            // Signed out, back returns to the login page (not to the signed-in menu).
+            fx.Do("back");
+            Assert.True(fx.OnLogin(), fx.Screen);
         }
 
         [Fact]
         public void FacebookSignInOfAnUnknownUserLogsInAsFacebookAndLeadsToRegister()
         {
-            int before = fx.Calls("Login").Count;
+            int before = fx.Calls("Login").Count, errors = fx.Device.Loop.Errors.Count;
             var screen = OpenFacebook();
             Assert.Contains("client_id=YOUR_FACEBOOK_APP_ID", screen);
             FollowRedirect(SuccessRedirect + "new-fb-user&expires_in=5183999");
@@ -104,6 +107,7 @@ namespace RALRIVEL.Tests
             Assert.Equal(profile.GetProperty("id").GetString(), login["LoginID"]);
             // Sign-up starts with the profile's e-mail.
             Assert.Contains("Entry \"Enter your e-mail address\": " + email, register);
+            Assert.Equal(errors, fx.Device.Loop.Errors.Count);
         }
 
         [Fact]
@@ -141,8 +145,13 @@ namespace RALRIVEL.Tests
         [Fact]
         public void GoogleSignInCancelledByTheServiceStaysOnLoginWithoutALogin()
         {
-            int before = fx.Calls("Login").Count;
+            int before = fx.Calls("Login").Count, errors = fx.Device.Loop.Errors.Count;
+            // The Android login renderer (NativeLoginGradientContentPageRenderer) is attached to the button's event.
+            var page = (ExtendedViews.BaseLoginGradientContentPage)((NavigationPage)fx.Device.App.MainPage).CurrentPage;
+            Assert.Contains(page.OnGoogleSignIn.GetInvocationList(), d => d.Target is BralaNia.Renderers.NativeLoginGradientContentPageRenderer);
             var screen = fx.Do($"tap {fx.Find("Button: Google")}");
+            Assert.DoesNotContain("error:", screen);
+            Assert.Equal(errors, fx.Device.Loop.Errors.Count);
             Assert.True(fx.OnLogin(screen), screen);
             Assert.DoesNotContain("-- alert:", screen);
             Assert.Equal(before, fx.Calls("Login").Count);

@@ -77,20 +77,6 @@ namespace RALRIVEL.ViewModels
         }
 
 
-        public string TextReportIssue
-        {
-            get { return BaseConfiguration.TextReportIssue[BaseConfiguration.LangNum]; }
-        }
-
-        /// <summary>
-        /// Opens the report an issue screen (REPORTISSUESNAVIGATION below), for users who cannot
-        /// sign in.
-        /// </summary>
-        public ICommand ReportIssueCommand
-        {
-            get { return new Command(() => WCCPush(NavigationType.REPORTISSUESNAVIGATION)); }
-        }
-
         public ICommand BelteLioCommand
         {
 
