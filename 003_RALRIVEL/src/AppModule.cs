@@ -77,7 +77,9 @@ namespace RALRIVEL
             builder.RegisterType<HomePageViewModel>().SingleInstance();
             builder.RegisterType<BaseMenuPage>().SingleInstance();
             builder.RegisterType<MenuPageViewModel>().SingleInstance();
-            builder.RegisterType<BaseBroadcastMessagesPage>().SingleInstance();
+            // A new page each time: the login bell pushes it while the menu's copy may still sit in
+            // the signed-in detail, and a page cannot have two parents.
+            builder.RegisterType<BaseBroadcastMessagesPage>();
             builder.RegisterType<BroadcastMessagesPageViewModel>().SingleInstance();
             builder.RegisterType<MyAppointmentsPage>().SingleInstance();
             builder.RegisterType<MyAppointmentsPageViewModel>().SingleInstance();
@@ -132,7 +134,9 @@ namespace RALRIVEL
             builder.RegisterType<BaseAppVersionTrackingDetailsPage>();
             builder.RegisterType<BaseUploadDocumentPage>().SingleInstance();
             builder.RegisterType<UploadDocumentsPageViewModel>().SingleInstance();
-            builder.RegisterType<BaseSubmitDocument>().SingleInstance();
+            // A new page each time: the one pushed on an earlier visit may still sit in an old
+            // navigation stack, and a page cannot have two parents.
+            builder.RegisterType<BaseSubmitDocument>();
             builder.RegisterType<SubmitDocumentPageViewModel>().SingleInstance();
 
             // The delegate runs on each call instead of capturing a page once, so it always

@@ -73,20 +73,24 @@ namespace RALRIVEL.Tests
             var screen = fx.Do($"tap {fx.Find("$$$")}");
             Assert.Contains("== Details ==", screen);
             Assert.DoesNotContain("Remaining Quantity is", screen);
-            Assert.Contains("This benefit has a dollar limit. Please Items are approved up to the remaining dollar amount.", screen);
+            Assert.Contains("This benefit has a dollar limit. Please check the remaining dollar amount before you shop.", screen);
         }
 
         [Fact]
-        public void ACardWithNoBenefitsShowsTheEmptyMessage()
+        public void AHouseholdWithNoBenefitsShowsTheEmptyMessage()
         {
-            fx.SignIn("select@example.com", "Select#1234");
-            fx.Do($"row {fx.Find("List:")} 1");
-            fx.Do($"tap {fx.Find("Button: Proceed")}");
-            fx.Do("answer yes");
-            fx.Do("menu");
-            var screen = fx.Do($"row {fx.Find("List:")} 2");
+            // pending@example.com's family has a card without benefits; its e-mail is confirmed on the first sign-in.
+            if (fx.SignIn("pending@example.com", "Pending#1234").Contains("not verified"))
+            {
+                fx.Do("answer yes");
+                fx.Do($"type {fx.Find("Entry")} 246810");
+                fx.Do($"tap {fx.Find("Button: Verify")}");
+                fx.Do("answer 0");
+            }
+            var screen = fx.Do($"tap {fx.Find("Button: Food Balance")}");
             Assert.Contains("== Benefits ==", screen);
-            Assert.Contains("Benefits are not available", screen);
+            Assert.Contains("Benefits are not available.", screen);
+            Assert.DoesNotContain("(tap)", screen);
         }
     }
 }

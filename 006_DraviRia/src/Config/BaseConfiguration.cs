@@ -394,8 +394,8 @@ namespace Config
         public static readonly string[] TextHospital = { "Hospital", "Hospital" };
         public static readonly string[] TextHospitalWithPhone = { "Hospital with Phone", "Hospital con teléfono" };
         public static readonly string[] TextIBCLC = { "Lactation Consultant (IBCLC)", "Consultora de lactancia (IBCLC)" };
-        public static readonly string[] TextIfCapCheckFlagIsY1 = { "This benefit has a dollar limit.", "Este beneficio tiene un límite en dólares." };
-        public static readonly string[] TextIfCapCheckFlagIsY2 = { "Items are approved up to the remaining dollar amount.", "Los artículos se aprueban hasta el monto en dólares restante." };
+        public static readonly string[] TextIfCapCheckFlagIsY1 = { "This benefit has a dollar limit", "Este beneficio tiene un límite en dólares" };
+        public static readonly string[] TextIfCapCheckFlagIsY2 = { "check the remaining dollar amount before you shop", "revise el monto en dólares restante antes de comprar" };
         public static readonly string[] TextImage = { "Image", "Imagen" };
         public static readonly string[] TextInfo = { "Info", "Información" };
         public static readonly string[] TextinMMDDYYFLFormat = { "in MM/DD/YYYY format", "en formato MM/DD/AAAA" };

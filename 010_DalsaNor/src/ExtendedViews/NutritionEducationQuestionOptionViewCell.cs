@@ -14,6 +14,12 @@ namespace ExtendedViews
         public static readonly BindableProperty ImageSourceResourceProperty = BindableProperty.Create("ImageSourceResource", typeof(string), typeof(NutritionEducationQuestionOptionViewCell), "");
         public static readonly BindableProperty IndexProperty = BindableProperty.Create("Index", typeof(int), typeof(NutritionEducationQuestionOptionViewCell), 0);
 
+        // The row's own bindings read these by name, so each bindable property needs its property.
+        public bool IsOption { get { return (bool)GetValue(IsOptionProperty); } set { SetValue(IsOptionProperty, value); } }
+        public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+        public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value); } }
+        public string ImageSourceResource { get { return (string)GetValue(ImageSourceResourceProperty); } set { SetValue(ImageSourceResourceProperty, value); } }
+
         public NutritionEducationQuestionOptionViewCell()
         {
             var image = new Image { WidthRequest = 25, HeightRequest = 25, VerticalOptions = LayoutOptions.Center };
