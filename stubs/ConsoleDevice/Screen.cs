@@ -46,15 +46,16 @@ namespace ConsoleDevice
         {
             var now = ShownPages().ToList();
             bool changed = false;
+            // An exception of the app's OnAppearing/OnDisappearing is shown on the screen, as one on the main loop.
             foreach (var gone in shown.Where(p => !now.Contains(p)).Reverse().ToList())
             {
-                gone.SendDisappearing();
+                try { gone.SendDisappearing(); } catch (System.Exception e) { Loop.Errors.Add(e); }
                 changed = true;
             }
             foreach (var page in now.Where(p => !shown.Contains(p)))
             {
                 page.IsPlatformEnabled = true;   // lets its DisplayAlert calls through
-                page.SendAppearing();
+                try { page.SendAppearing(); } catch (System.Exception e) { Loop.Errors.Add(e); }
                 changed = true;
             }
             shown = now;

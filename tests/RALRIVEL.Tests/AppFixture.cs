@@ -112,6 +112,7 @@ namespace RALRIVEL.Tests
             {
                 var screen = Screen;
                 if (Regex.IsMatch(screen, @"^-- (alert|choose|prompt):", RegexOptions.Multiline)) Do("back");
+                else if (screen.Contains("-- the app asks:")) Do("path -");
                 else if (screen.Contains("= menu")) SignOut();
                 else if (screen.Contains("< back")) Do("back");
                 else if (OnLogin(screen))

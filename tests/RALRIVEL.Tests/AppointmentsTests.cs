@@ -55,14 +55,7 @@ namespace RALRIVEL.Tests
         [Fact]
         public void HouseholdWithoutAppointmentsShowsTheEmptyText()
         {
-            // pending@example.com's family has no appointments; its e-mail is confirmed on the first sign-in.
-            if (fx.SignIn("pending@example.com", "Pending#1234").Contains("not verified"))
-            {
-                fx.Do("answer yes");
-                fx.Do($"type {fx.Find("Entry")} 246810");
-                fx.Do($"tap {fx.Find("Button: Verify")}");
-                fx.Do("answer 0");
-            }
+            fx.SignIn("empty@example.com", "Empty#1234");
             var screen = fx.Do($"tap {fx.Find("Button: Appointments")}");
             Assert.Contains("You don't have any appointments.", screen);
             Assert.DoesNotContain("Next Appointment", screen);

@@ -64,29 +64,20 @@ namespace RALRIVEL.Tests
         [Fact]
         public void CapCheckedMoneyBenefitShowsTheNoticeInsteadOfABalance()
         {
-            fx.SignIn("select@example.com", "Select#1234");
-            fx.Do($"row {fx.Find("List:")} 0");
-            fx.Do($"tap {fx.Find("Button: Proceed")}");
-            fx.Do("answer yes");
-            fx.Do("menu");
-            fx.Do($"row {fx.Find("List:")} 2");
-            var screen = fx.Do($"tap {fx.Find("$$$")}");
+            OpenBenefits();
+            var month = DateTime.Today.AddMonths(2);
+            fx.Do($"tap {fx.Find(month.ToString("MMMM yyyy", CultureInfo.GetCultureInfo("en")))}");
+            var screen = fx.Do($"tap {fx.Find("Fruits and vegetables")}");
             Assert.Contains("== Details ==", screen);
-            Assert.DoesNotContain("Remaining Quantity is", screen);
+            Assert.Contains("Issued Quantity is $11.00", screen);
             Assert.Contains("This benefit has a dollar limit. Please check the remaining dollar amount before you shop.", screen);
+            Assert.DoesNotContain("Remaining Quantity is", screen);
         }
 
         [Fact]
         public void AHouseholdWithNoBenefitsShowsTheEmptyMessage()
         {
-            // pending@example.com's family has a card without benefits; its e-mail is confirmed on the first sign-in.
-            if (fx.SignIn("pending@example.com", "Pending#1234").Contains("not verified"))
-            {
-                fx.Do("answer yes");
-                fx.Do($"type {fx.Find("Entry")} 246810");
-                fx.Do($"tap {fx.Find("Button: Verify")}");
-                fx.Do("answer 0");
-            }
+            fx.SignIn("empty@example.com", "Empty#1234");
             var screen = fx.Do($"tap {fx.Find("Button: Food Balance")}");
             Assert.Contains("== Benefits ==", screen);
             Assert.Contains("Benefits are not available.", screen);

@@ -40,7 +40,7 @@ namespace RALRIVEL.Tests
             var screen = fx.Do($"tap {fx.Find("Button: Choose a File")}");
             Assert.Contains("the app asks", screen);
             screen = fx.Do("path " + pdf);
-            Assert.True(screen.Contains("] letter.pdf\n"), screen);
+            Assert.Contains("] letter.pdf\n", screen);
             Assert.Contains("] PDF\n", screen);
             fx.Do($"type {fx.Find("Editor")} November pay stub");
             screen = fx.Do($"tap {fx.Find("Button: Confirm")}");

@@ -35,6 +35,21 @@ namespace RALRIVEL.Tests
                 .First(u => u.GetProperty("Email").GetString() == email).GetProperty("Otp").GetString();
         }
 
+        static string Hash(string password) => Convert.ToBase64String(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(password)));
+
+        /// <summary>
+        /// A new account made on the server (so that the sample accounts other tests sign in with
+        /// keep their state): signed up with the first card, then the others added; returns its session token.
+        /// </summary>
+        string AccountOnServer(string email, params (string Card, string Zip, string Birth)[] cards)
+        {
+            var signup = fx.ServerCall("Signup", new { LoginEmail = email, LoginPassword = Hash("Newbie#123"), LoginType = "1", EBTCard = cards[0].Card, ZipCode = cards[0].Zip, BirthDate = cards[0].Birth });
+            var token = signup.GetProperty("ServiceResponse")[0].GetProperty("Token").GetString();
+            foreach (var (card, zip, birth) in cards.Skip(1))
+                fx.ServerCall("AddAccount", new { Token = token, EBTCard = card, ZipCode = zip, BirthDate = birth, NickName = "" });
+            return token;
+        }
+
         [Fact]
         public void NewAccountRegistersAndSignsInAgainWithItsConfirmationCode()
         {
@@ -83,7 +98,9 @@ namespace RALRIVEL.Tests
         [Fact]
         public void WrongConfirmationCodeIsRefusedAndTheRightOneSignsIn()
         {
-            var screen = fx.SignIn("pending@example.com", "Pending#1234");
+            var email = $"otp{DateTime.Now.Ticks}@example.com";
+            AccountOnServer(email, ("6001800000000060", "60647", "07/22/1992"));
+            var screen = fx.SignIn(email, "Newbie#123");
             Assert.Contains("Your e-mail is not verified yet", screen);
             fx.Do("answer yes");
             fx.Do($"type {fx.Find("Enter Confirmation Code")} 111111");
@@ -91,7 +108,7 @@ namespace RALRIVEL.Tests
             Assert.Contains("Please enter valid Confirmation Code details", screen);
             fx.Do("answer 0");
             Assert.Contains("Enter Confirmation Code", fx.Screen);
-            fx.Do($"type {fx.Find("Enter Confirmation Code")} 246810");
+            fx.Do($"type {fx.Find("Enter Confirmation Code")} {OtpOf(email)}");
             fx.Do($"tap {fx.Find("Button: Verify")}");
             fx.Do("answer 0");
             Assert.Contains("= menu", fx.Screen);
@@ -100,7 +117,13 @@ namespace RALRIVEL.Tests
         [Fact]
         public void NoDefaultCardLeadsToCardSelectAndTheChosenCardSignsIn()
         {
-            var screen = fx.SignIn("select@example.com", "Select#1234");
+            // Two verified cards and no default one: the default card the account was made with is removed.
+            var email = $"cards{DateTime.Now.Ticks}@example.com";
+            var token = AccountOnServer(email, ("6001800000000037", "60614", "09/30/1985"), ("6001800000000045", "60614", "09/30/1985"), ("6001800000000060", "60647", "07/22/1992"));
+            fx.ServerCall("ManageAccount", new { Token = token, EBTCard = "6001800000000037", Remove = "1", AddDefault = "0" });
+            fx.ServerCall("ValidateOTP", new { LoginEmail = email, OtpCode = OtpOf(email) });
+
+            var screen = fx.SignIn(email, "Newbie#123");
             Assert.Contains("== Select EBT Card", screen);
             Assert.DoesNotContain("Button: Proceed", screen);
             fx.Do($"row {fx.Find("List:")} 1");
@@ -108,8 +131,8 @@ namespace RALRIVEL.Tests
             Assert.Contains("-- alert: Confirm", screen);
             fx.Do("answer yes");
             Assert.Contains("= menu", fx.Screen);
-            Assert.Contains("6001 8000 0000 0045", fx.Screen);
-            Assert.Equal("6001800000000045", fx.Calls("SelectAccount").Last()["EBTCard"]);
+            Assert.Contains("6001 8000 0000 0060", fx.Screen);
+            Assert.Equal("6001800000000060", fx.Calls("SelectAccount").Last()["EBTCard"]);
         }
     }
 }

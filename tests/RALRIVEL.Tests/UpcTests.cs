@@ -51,7 +51,7 @@ namespace RALRIVEL.Tests
             OpenScanner();
             var screen = Scan("041303001011", "Benefit End Date");
             Assert.Contains("== UPC Scan ==", screen);
-            foreach (var line in new[] { "RALRIVEL Approved", "Milk, whole or low fat", "4 GAL", "2.5 GAL", "Image: checkmark.png" })
+            foreach (var line in new[] { "RALRIVEL Approved", "Milk, whole or low fat", "4 GAL", "2.50 GAL", "Image: checkmark.png" })
                 Assert.Contains("] " + line + "\n", screen);
             var month = DateTime.Today;
             Assert.Contains($"] {new DateTime(month.Year, month.Month, 1):MM/dd/yyyy}\n", screen);
@@ -122,7 +122,8 @@ namespace RALRIVEL.Tests
             foreach (var step in new[] { "Front of Product", "Nutrition Facts", "Ingredients" })
             {
                 Assert.Contains(step, fx.Screen);
-                screen = fx.Do($"tap {fx.Find("Button: Take photo")}");
+                // The shutter button shows the step it took last ("Take photo" at first).
+                screen = fx.Do($"tap {fx.Find("] 099887766554") + 1}");
                 Assert.Contains("the app asks", screen);
                 fx.Do("path " + photo);
                 fx.Do($"tap {fx.Find("Button: Keep")}");

@@ -855,7 +855,6 @@ namespace RALRIVEL.ViewModels
         public override void refresh()
         {
             IsRefreshing = true;
-            System.Console.WriteLine("DBG refresh " + CurrentUserSingleton.isSlideRefresh);
             FaTitle = global::Config.BaseConfiguration.TextClass[0];
             base.refresh();
             Title = CurrentRALRIVELUserSingleton.SelectedLesson.Title;
@@ -1528,6 +1527,7 @@ namespace RALRIVEL.ViewModels
 
 
             NextSlideID = response[0].NextSlideID;
+            PausedSlideID = response[0].PausedSlideID;
 
 
             IsNextSlideAvailable = true;

@@ -91,7 +91,6 @@ namespace RALRIVEL.Views
         public SlidePage(IAppContext iAppContext) : base(iAppContext)
         {
             InitializeComponent();
-            System.Console.WriteLine("DBG ctor");
 
             CrossMediaManager.Current.MediaItemFinished += ((sender, e) =>
             {
@@ -812,9 +811,7 @@ namespace RALRIVEL.Views
         /// </summary>
         protected override void OnAppearing()
         {
-            System.Console.WriteLine("DBG0 SlidePage appearing");
             base.OnAppearing();
-            System.Console.WriteLine("DBG SlidePage appearing");
             MessagingCenter.Send("Refresh", "SlidePage", "");
         }
 

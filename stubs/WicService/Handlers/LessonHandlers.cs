@@ -21,8 +21,9 @@ public static class LessonHandlers
     /// Not started: PausedSlideID = FirstSlideID (the lesson list reads that as not started).
     /// Started: the last slide served, and NextSlideID (Resume) the one after it.
     /// Completed: IsLessonCompleted "1"; Resume starts over.
+    /// The list (GetAllLessons) sends the picture as the marker "AA==": the app then asks GetLesson for it.
     /// </summary>
-    static object LessonReply(Req r, Lesson lesson)
+    static object LessonReply(Req r, Lesson lesson, bool inList = false)
     {
         var progress = r.Store.Data.LessonProgress.FirstOrDefault(p => p.Email == r.User!.Email && p.LessonID == lesson.LessonID);
         var count = lesson.Slides.Count;
@@ -44,7 +45,7 @@ public static class LessonHandlers
             r.User!.ClientID,
             lesson.CategoryCode,
             lesson.Language,
-            LessonImage = lesson.LessonImage ?? Store.PlaceholderPng,
+            LessonImage = inList ? "AA==" : lesson.LessonImage ?? Store.PlaceholderPng,
             BackgroundImage = lesson.BackgroundImage ?? Store.PlaceholderPng,
             IsLessonCompleted = completed ? "1" : "0",
             lesson.NutritionEducationTopicCode,
@@ -58,7 +59,7 @@ public static class LessonHandlers
     static Reply GetAllLessons(Req r)
     {
         if (r.User == null) return Reply.Expired();
-        return Reply.Ok(Store.InLanguage(r.Store.Data.Lessons, l => l.Language, r.Lang).Select(l => LessonReply(r, l)));
+        return Reply.Ok(Store.InLanguage(r.Store.Data.Lessons, l => l.Language, r.Lang).Select(l => LessonReply(r, l, true)));
     }
 
     static Reply GetLesson(Req r)
