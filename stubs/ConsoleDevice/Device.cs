@@ -103,7 +103,7 @@ namespace ConsoleDevice
         });
 
         public const string Help = "commands: tap N, type N TEXT, pick N I, row N I, toggle N, back, menu, answer I|yes|no|TEXT, " +
-            "scan CODE, path FILE, location LAT LNG, push key=value;..., sleep, resume, screen, quit";
+            "go N URL, scan CODE, path FILE, location LAT LNG, push key=value;..., sleep, resume, screen, quit";
 
         string Run(string command)
         {
@@ -136,8 +136,21 @@ namespace ConsoleDevice
                 case "back": return Back();
                 case "menu": return Menu();
                 case "scan": return Scan(argAndRest);
+                case "go": return Go((WebView)Numbered(arg), rest);
                 default: return "unknown command: " + verb + "\n" + Help;
             }
+        }
+
+        // The user follows a link or redirect inside web view N: the view reports the navigation as a phone's does
+        // (its Source stays the app's own, as a page's address bar is not the app's binding).
+        string Go(WebView web, string url)
+        {
+            var source = new UrlWebViewSource { Url = url };
+            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
+            ((IWebViewController)web).SendNavigating(navigating);
+            if (navigating.Cancel) return "navigation cancelled by the app";
+            ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Success));
+            return "web view went to " + url;
         }
 
         object Numbered(string n) =>

@@ -24,7 +24,11 @@ namespace ConsoleDevice
             FormsAppCompatActivity.ApplicationLoaded = app =>
             {
                 loaded = app;
-                if (server != null) DependencyService.Get<Interfaces.ISecureStorage>().SetValue("ApplicationBaseURL", server);
+                if (server == null) return;
+                var storage = DependencyService.Get<Interfaces.ISecureStorage>();
+                storage.SetValue("ApplicationBaseURL", server);
+                // The Facebook sign-in stand-in's profile address is the stand-in server's (stubs/WicService).
+                storage.SetValue("FacebookAccessTokenURL", server + "FacebookProfile?access_token=");
             };
             Context.ActivityStarted = intent => device.Notice("open: " + intent);
             Toast.Shown = text => device.Notice("toast: " + text);

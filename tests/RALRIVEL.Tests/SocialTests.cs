@@ -23,8 +23,6 @@ namespace RALRIVEL.Tests
         {
             this.fx = fx;
             fx.ToLogin();
-            // The Facebook profile address setting points at the stand-in server.
-            SetStored("FacebookAccessTokenURL", fx.ServerUrl + "FacebookProfile?access_token=");
         }
 
         void SetStored(string key, string value)
@@ -44,21 +42,7 @@ namespace RALRIVEL.Tests
             throw new Xunit.Sdk.XunitException($"\"{text}\" did not appear:\n{fx.Screen}");
         }
 
-        /// <summary>The web view of the shown page follows a redirect to <paramref name="url"/>, with the events a phone raises.</summary>
-        void FollowRedirect(string url)
-        {
-            fx.Device.Loop.Enqueue(() =>
-            {
-                var page = (Page)((NavigationPage)Application.Current.MainPage).CurrentPage;
-                var web = ((StackLayout)((ContentPage)page).Content).Children.OfType<WebView>().Single();
-                var source = new UrlWebViewSource { Url = url };
-                var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, url);
-                ((IWebViewController)web).SendNavigating(navigating);
-                // A phone's web view leaves the Source property (bound to the view model) as it is.
-                if (!navigating.Cancel) ((IWebViewController)web).SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, url, WebNavigationResult.Success));
-            });
-            fx.Device.WaitIdle();
-        }
+        void FollowRedirect(string url) => fx.Do($"go {fx.Find("WebView:")} {url}");
 
         string OpenFacebook()
         {
@@ -133,11 +117,15 @@ namespace RALRIVEL.Tests
         {
             int before = fx.Calls("Login").Count;
             SetStored("FacebookAccessTokenURL", "http://127.0.0.1:9/FacebookProfile?access_token=");
-            OpenFacebook();
-            FollowRedirect(SuccessRedirect + "any");
-            var screen = WaitFor("-- alert:");
-            Assert.Contains("Please check your Facebook account.", screen);
-            fx.Do("answer 0");
+            try
+            {
+                OpenFacebook();
+                FollowRedirect(SuccessRedirect + "any");
+                var screen = WaitFor("-- alert:");
+                Assert.Contains("Please check your Facebook account.", screen);
+                fx.Do("answer 0");
+            }
+            finally { SetStored("FacebookAccessTokenURL", fx.ServerUrl + "FacebookProfile?access_token="); }
             Assert.True(fx.OnLogin(), fx.Screen);
             Assert.Equal(before, fx.Calls("Login").Count);
         }
