@@ -39,6 +39,8 @@ namespace ConsoleDevice
         {
             DataDir = dataDir ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".wic-device");
             Directory.CreateDirectory(DataDir);
+            // The app's private files folder (Environment.SpecialFolder.Personal on a phone; .NET reads this variable first).
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(DataDir, "files")).FullName);
             if (started != null)   // one phone at a time in a process: the last one started gets the dialogs
             {
                 MessagingCenter.Unsubscribe<Page, AlertArguments>(started, Page.AlertSignalName);
@@ -77,8 +79,11 @@ namespace ConsoleDevice
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (clock.ElapsedMilliseconds < maxMs)
-                if (Loop.Pump(quietMs) == 0 && !SyncShownPages())
+            {
+                var ran = Loop.Pump(quietMs);
+                if (!SyncShownPages() && ran == 0)
                     break;
+            }
         }
 
         /// <summary>Asks the user for a path (shown on the screen); "path FILE" answers, "path -" cancels.</summary>

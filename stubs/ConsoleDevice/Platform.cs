@@ -43,14 +43,19 @@ namespace ConsoleDevice
         public int Pump(int waitMs)
         {
             int ran = 0;
-            while (queue.TryTake(out var work, ran == 0 ? waitMs : 0))
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (queue.TryTake(out var work, ran == 0 ? (int)Math.Max(0, waitMs - clock.ElapsedMilliseconds) : 0))
             {
-                ran++;
+                // A repeating timer's tick is not work that the device waits for.
+                bool tick; lock (ticks) tick = ticks.Remove(work);
+                if (!tick) ran++;
                 try { work(); }
                 catch (Exception e) { Errors.Add(e); Console.Error.WriteLine("[device] unhandled on main thread: " + e); }
             }
             return ran;
         }
+        readonly HashSet<Action> ticks = new HashSet<Action>();
+        public void EnqueueTick(Action work) { lock (ticks) ticks.Add(work); queue.Add(work); }
 
         /// <summary>Exceptions thrown by work on the main loop (a phone would crash; the device shows them).</summary>
         public List<Exception> Errors { get; } = new List<Exception>();
@@ -72,7 +77,7 @@ namespace ConsoleDevice
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ => loop.Enqueue(() =>
+            timer = new Timer(_ => loop.EnqueueTick(() =>
             {
                 if (timer == null) return;
                 if (callback()) timer.Change(interval, Timeout.InfiniteTimeSpan);
@@ -123,7 +128,7 @@ namespace ConsoleDevice
         Timer timer;
         public LoopTicker(MainLoop loop) { this.loop = loop; }
         protected override void EnableTimer() =>
-            timer = new Timer(_ => loop.Enqueue(() => SendSignals(-1)), null, 16, 16);
+            timer = new Timer(_ => loop.EnqueueTick(() => SendSignals(-1)), null, 16, 16);
         protected override void DisableTimer() { timer?.Dispose(); timer = null; }
     }
 
