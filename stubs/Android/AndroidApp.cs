@@ -249,6 +249,14 @@ namespace Android.Content.PM
         readonly PackageInfo installed;
         internal PackageManager(PackageInfo installed) { this.installed = installed; }
 
+        public const string FeatureCamera = "android.hardware.camera";
+        public const string FeatureCameraFront = "android.hardware.camera.front";
+        public const string FeatureCameraFlash = "android.hardware.camera.flash";
+
+        /// <summary>The stand-in phone has a rear and a front camera and a flash.</summary>
+        public bool HasSystemFeature(string name) =>
+            name == FeatureCamera || name == FeatureCameraFront || name == FeatureCameraFlash;
+
         public PackageInfo GetPackageInfo(string packageName, int flags)
         {
             if (packageName != installed.PackageName) throw new NameNotFoundException(packageName);
