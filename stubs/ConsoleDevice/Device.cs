@@ -217,6 +217,9 @@ namespace ConsoleDevice
                 case TimePicker time:
                     time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture);
                     return "time set";
+                case Slider slider:
+                    slider.Value = double.Parse(text, CultureInfo.InvariantCulture);
+                    return "slid to " + slider.Value;
             }
             return "cannot type there";
         }

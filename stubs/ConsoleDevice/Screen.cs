@@ -144,6 +144,9 @@ namespace ConsoleDevice
                 case Switch toggle:
                     screen.AppendLine(indent + Number(toggle) + " Switch: " + (toggle.IsToggled ? "on" : "off"));
                     return;
+                case Slider slider:
+                    screen.AppendLine(indent + Number(slider) + $" Slider: {slider.Value:0.##} ({slider.Minimum:0.##}..{slider.Maximum:0.##})");
+                    return;
                 case CheckBox check:
                     screen.AppendLine(indent + Number(check) + " CheckBox: " + (check.IsChecked ? "[x]" : "[ ]"));
                     return;

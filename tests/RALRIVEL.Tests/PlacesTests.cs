@@ -39,16 +39,9 @@ namespace RALRIVEL.Tests
         /// <summary>Moves the radius slider to <paramref name="miles"/> as a finger would (the page maps the position back to miles).</summary>
         void Slide(int miles)
         {
-            var page = Top(Application.Current.MainPage);
-            var slider = All(page).OfType<Slider>().Single();
-            fx.Device.Loop.Enqueue(() => slider.Value = Math.Pow(miles / 50.0, 0.5));
+            fx.Do($"type {fx.Find("Slider:")} {Math.Pow(miles / 50.0, 0.5).ToString(System.Globalization.CultureInfo.InvariantCulture)}");
             fx.Device.WaitIdle(1000);
         }
-
-        static Page Top(Page p) => p is FlyoutPage f ? Top(f.Detail) : p is NavigationPage n ? Top(n.CurrentPage) : p;
-
-        static System.Collections.Generic.IEnumerable<Element> All(Element e) =>
-            new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(All));
 
         [Fact]
         public void ClinicsNearTheLocationInDistanceOrderAndAFarOneOnceTheRadiusGrows()
