@@ -170,19 +170,7 @@ namespace DraviRia.ViewModels
             IsBusy = true;
             var response = (MobileBenefitList[])(await ProcessWebServiceRequest(WebServiceRequestType.MYBENEFITSMONTHS));
 
-            var months = new ObservableCollection<MobileBenefitList>();
-            if (response != null)
-            {
-                foreach (var month in response.Where(m => int.TryParse(m.IssueYear, out _) && int.TryParse(m.IssueMonth, out _)).OrderBy(m => m.FutureDate))
-                {
-                    month.SortDateTime = month.FutureDate;
-                    month.FutureDateFormatted = month.FutureDate.ToString("MMMM yyyy", new CultureInfo(global::Config.BaseConfiguration.LangCodeList[global::Config.BaseConfiguration.LangNum]));
-                    month.FutureShortDateFormatted = month.FutureDate.ToString("MM/yyyy", CultureInfo.InvariantCulture);
-                    month.BackgroundColorFrame = LightBorderColor;
-                    month.BorderColorFrame = PlaceholderTextColor;
-                    months.Add(month);
-                }
-            }
+            var months = BaseMyBenefitsPageViewModel.BenefitMonths(this, response, month => false);
             FutureBenefitMonths = months;
             IsBusy = false;
 
@@ -208,9 +196,7 @@ namespace DraviRia.ViewModels
 
             foreach (var month in FutureBenefitMonths)
             {
-                bool isSelected = month == SelectedMonth;
-                month.BackgroundColorFrame = isSelected ? EntryColorBackground : LightBorderColor;
-                month.BorderColorFrame = isSelected ? NavigationBarBackground : PlaceholderTextColor;
+                BaseMyBenefitsPageViewModel.MarkMonth(this, month, month == SelectedMonth);
             }
 
             IsBusy = true;

@@ -250,6 +250,15 @@ namespace DraviRia.ViewModels
         {
             var response = (MobileBenefitList[])(await ProcessWebServiceRequest(WebServiceRequestType.MYBENEFITSMONTHS));
 
+            Futurebenefits = BenefitMonths(this, response, month => _selectedBenefitMonth != null && _selectedBenefitMonth.IssueYear == month.IssueYear && _selectedBenefitMonth.IssueMonth == month.IssueMonth);
+        }
+
+        /// <summary>
+        /// The months of a GetFutureBenefitList response, sorted and formatted, for this page and
+        /// the future benefits page; isSelected tells which month is drawn selected.
+        /// </summary>
+        internal static ObservableCollection<MobileBenefitList> BenefitMonths(BaseViewModel page, MobileBenefitList[] response, Func<MobileBenefitList, bool> isSelected)
+        {
             var months = new ObservableCollection<MobileBenefitList>();
             if (response != null)
             {
@@ -258,13 +267,20 @@ namespace DraviRia.ViewModels
                     month.SortDateTime = month.FutureDate;
                     month.FutureDateFormatted = month.FutureDate.ToString("MMMM yyyy", new CultureInfo(global::Config.BaseConfiguration.LangCodeList[global::Config.BaseConfiguration.LangNum]));
                     month.FutureShortDateFormatted = month.FutureDate.ToString("MM/yyyy", CultureInfo.InvariantCulture);
-                    bool isSelected = _selectedBenefitMonth != null && _selectedBenefitMonth.IssueYear == month.IssueYear && _selectedBenefitMonth.IssueMonth == month.IssueMonth;
-                    month.BackgroundColorFrame = isSelected ? EntryColorBackground : LightBorderColor;
-                    month.BorderColorFrame = isSelected ? NavigationBarBackground : PlaceholderTextColor;
+                    MarkMonth(page, month, isSelected(month));
                     months.Add(month);
                 }
             }
-            Futurebenefits = months;
+            return months;
+        }
+
+        /// <summary>
+        /// Draws a month tile in the page's selected or unselected colours.
+        /// </summary>
+        internal static void MarkMonth(BaseViewModel page, MobileBenefitList month, bool isSelected)
+        {
+            month.BackgroundColorFrame = isSelected ? page.EntryColorBackground : page.LightBorderColor;
+            month.BorderColorFrame = isSelected ? page.NavigationBarBackground : page.PlaceholderTextColor;
         }
         #endregion
 
