@@ -50,17 +50,7 @@ namespace RALRIVEL.Views
             pickerUserSelectedReportList.Items.Add(Config.BaseConfiguration.TextNo[Config.BaseConfiguration.LangNum]);
         }
 
-
-        /// <summary>
-        /// The view model reloads the form and the issue types on the "Refresh" message it
-        /// subscribes to.
-        /// </summary>
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            MessagingCenter.Send("Refresh", "ReportIssuesPage", "");
-        }
-
+       
         void OnPickerIssueListChanged(object sender, EventArgs args)
         {
             var picker = (Picker)sender;

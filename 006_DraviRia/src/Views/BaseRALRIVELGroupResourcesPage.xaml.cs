@@ -45,15 +45,6 @@ namespace DraviRia.Views
 
 		}
 
-		/// <summary>
-		/// The view model reloads on the "Refresh" message it subscribes to.
-		/// </summary>
-		protected override void OnAppearing()
-		{
-			base.OnAppearing();
-			MessagingCenter.Send("Refresh", "RALRIVELGroupResourcesPage", "");
-		}
-
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();

@@ -38,15 +38,6 @@ namespace DraviRia.Views
 			};
 		}
 
-		/// <summary>
-		/// The view model reloads on the "Refresh" message it subscribes to.
-		/// </summary>
-		protected override void OnAppearing()
-		{
-			base.OnAppearing();
-			MessagingCenter.Send("Refresh", "RALRIVELResourcesPage", "");
-		}
-
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
