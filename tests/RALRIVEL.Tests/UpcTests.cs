@@ -56,6 +56,11 @@ namespace RALRIVEL.Tests
             var month = DateTime.Today;
             Assert.Contains($"] {new DateTime(month.Year, month.Month, 1):MM/dd/yyyy}\n", screen);
             Assert.Equal("041303001011", fx.Calls("UPCLookup").Last()["UPC"]);
+            // A whole balance of 10.00 is a balance, not a used-up benefit.
+            ScanAgain();
+            screen = Scan("072250011372", "Benefit End Date");
+            Assert.Contains("] 10 OZ\n", screen);
+            Assert.Contains("] Image: checkmark.png\n", screen);
         }
 
         [Fact]

@@ -991,9 +991,9 @@ namespace DraviRia.ViewModels
                 }
                 else
                 {
-                    // A suffix of "0.0" or "0.00" marks a zero balance. The text "10.0" also
-                    // matches this suffix.
-                    if (response[0].RemainingQuantityString.EndsWith("0.0") || response[0].RemainingQuantityString.EndsWith("0.00"))
+                    // A suffix of "0.0" or "0.00" with no digit before it marks a zero balance.
+                    // The text "10.0" does not match.
+                    if (System.Text.RegularExpressions.Regex.IsMatch(response[0].RemainingQuantityString, @"(^|[^0-9])0\.00?$"))
                     {
                         RemainingQuantityColor = BaseThemeManager.UPCApprovedNoBenefitsColor;
                         EligibleURL = "checkmark_nobenefits.png";
