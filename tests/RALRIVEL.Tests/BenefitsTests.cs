@@ -44,6 +44,11 @@ namespace RALRIVEL.Tests
             var call = fx.Calls("GetFutureBenefits").Last();
             Assert.Equal($"{month.Year}", call["IssueYear"]);
             Assert.Equal($"{month.Month}", call["IssueMonth"]);
+            // Another month replaces these tiles; its whole 10.00 is no used-up benefit.
+            screen = fx.Do($"tap {fx.Find(month.AddMonths(1).ToString("MMMM yyyy", CultureInfo.GetCultureInfo("en")))}");
+            Assert.Contains("] 10.00  (tap)", screen);
+            Assert.DoesNotContain("] 4.00  (tap)", screen);
+            Assert.DoesNotContain("] Used\n", screen);
         }
 
         [Fact]

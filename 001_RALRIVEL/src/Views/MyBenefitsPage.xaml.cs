@@ -24,6 +24,7 @@ namespace RALRIVEL.Views
 
         private ScrollView scrollView;
         private ScrollView scrollView1;
+        private Grid usedHeader;
         private String _cellSelected;
         private MobileAppointment _benefitSelected;
         private string _alertMessage;
@@ -242,15 +243,45 @@ namespace RALRIVEL.Views
             return true;
         }
 
+        protected override void OnAppearing()
+        {
+            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnListChanged -= OnListChanged;
+            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnListChanged += OnListChanged;
+            if (BindingContext != null)
+            {
+                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
+                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange += OnLessonsListChanged;
+            }
+            base.OnAppearing();
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnListChanged -= OnListChanged;
+            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
 
-            // Clearing also removes the controls declared in XAML inside these layouts, including
-            // both list views and the future-month activity indicator. Afterwards the layouts hold
-            // only what OnLessonsListChanged adds.
-            BaseLayout.Children.Clear();
-            BaseLayout1.Children.Clear();
+            // Only the views added by OnLessonsListChanged are removed; the controls declared in
+            // XAML inside these layouts stay in place.
+            RemoveBenefitTiles();
+        }
+
+        private void RemoveBenefitTiles()
+        {
+            foreach (View view in new View[] { scrollView, scrollView1, usedHeader })
+            {
+                if (view != null)
+                {
+                    BaseLayout.Children.Remove(view);
+                    BaseLayout1.Children.Remove(view);
+                }
+            }
+        }
+
+        private static bool IsZeroAmount(string quantity)
+        {
+            return quantity.EndsWith("0.00") &&
+                (quantity.Length == 4 || !char.IsDigit(quantity[quantity.Length - 5]));
         }
 
         private async void OnLessonsListChanged(ObservableCollection<MobileBenefit> lessions)
@@ -284,11 +315,10 @@ namespace RALRIVEL.Views
                     return;
                 }
 
-                // An empty list clears both layouts, leaving no tiles and no "used" heading.
+                // An empty list removes the benefit tiles and the "used" heading.
                 if (lessions.Count == 0)
                 {
-                    BaseLayout.Children.Clear();
-                    BaseLayout1.Children.Clear();
+                    RemoveBenefitTiles();
                     return;
                 }
 
@@ -475,7 +505,7 @@ namespace RALRIVEL.Views
                     if (config.EnableZeroRemainingBenefitBalence)
                     {
                         if (lession.RemainingQuantity.Equals(0) ||
-                        lession.RemainingQuantityString.EndsWith("0.00"))
+                        IsZeroAmount(lession.RemainingQuantityString))
                         {
                             layout2.Opacity = 0.3;
                         }
@@ -500,7 +530,7 @@ namespace RALRIVEL.Views
                 {
                     IThemeManager themeManager = DependencyService.Get<IThemeManager>();
                     if (lession.RemainingQuantity.Equals(0) ||
-                        lession.RemainingQuantityString.EndsWith("0.00"))
+                        IsZeroAmount(lession.RemainingQuantityString))
                     {
                         var textLink = new Label
                         {
@@ -661,7 +691,7 @@ namespace RALRIVEL.Views
                         if (config.EnableZeroRemainingBenefitBalence)
                         {
                             if (lession.RemainingQuantity.Equals(0) ||
-                            lession.RemainingQuantityString.EndsWith("0.00"))
+                            IsZeroAmount(lession.RemainingQuantityString))
                             {
                                 layout2.Opacity = 0.3;
                             }
@@ -679,6 +709,7 @@ namespace RALRIVEL.Views
                         layout1.Children.Add(layout2);
                     }
                 }
+                RemoveBenefitTiles();
                 // With the current month shown, the list is pulled up 7 on iOS and Android and 0
                 // elsewhere. Otherwise it sits 4 lower on every platform. The arguments are in
                 // iOS, Android, WinPhone order.
@@ -788,6 +819,7 @@ namespace RALRIVEL.Views
                         if (layout1.Children.Count != 0)
                         {
                             BaseLayout.Children.Add(grid1);
+                            usedHeader = grid1;
                         }
                         BaseLayout.Children.Add(scrollView);
                     }
