@@ -88,5 +88,21 @@ namespace RALRIVEL.Views
             DefaultMenuNavigation();
             return true;
         }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext != null)
+            {
+                DraviRia.ViewModels.BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+                DraviRia.ViewModels.BaseUPCScanPageViewModel.OnToggleValueChange += OnToggleInfoScreen;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            DraviRia.ViewModels.BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+            base.OnDisappearing();
+        }
     }
 }
