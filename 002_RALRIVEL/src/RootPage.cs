@@ -207,7 +207,8 @@ namespace RALRIVEL
                 return;
             // Every navigation clears this flag, so the benefits date is chosen again the next
             // time it is needed.
-            CurrentUserSingleton.Instance.CurrentUser.isSetCurrentBenefitDate = false;
+            if (CurrentUserSingleton.Instance.CurrentUser != null)
+                CurrentUserSingleton.Instance.CurrentUser.isSetCurrentBenefitDate = false;
 
             // Logout does not replace the content when the user is still logged in. It only asks
             // for confirmation and clears the session. IsAlertShown keeps a second logout tap from
@@ -255,19 +256,19 @@ namespace RALRIVEL
               
                 // CurrentUser is read here, after logout may already have cleared it. Every branch
                 // then clears it again.
-                if (CurrentUserSingleton.Instance.CurrentUser.UserLoginType == Enums.UserLoginType.FACEBOOK)
+                if (CurrentUserSingleton.Instance.CurrentUser?.UserLoginType == Enums.UserLoginType.FACEBOOK)
                 {
                     MobileApp mobileApp = MobileApp.Instance();
                     CurrentUserSingleton.Instance.CurrentUser = null;
                     mobileApp.IsLoggedIn = false;
                 }
-                else if (CurrentUserSingleton.Instance.CurrentUser.UserLoginType == Enums.UserLoginType.GOOGLE)
+                else if (CurrentUserSingleton.Instance.CurrentUser?.UserLoginType == Enums.UserLoginType.GOOGLE)
                 {
                     MobileApp mobileApp = MobileApp.Instance();
                     CurrentUserSingleton.Instance.CurrentUser = null;
                     mobileApp.IsLoggedIn = false;
                 }
-                else if (CurrentUserSingleton.Instance.CurrentUser.UserLoginType == Enums.UserLoginType.TWITTER)
+                else if (CurrentUserSingleton.Instance.CurrentUser?.UserLoginType == Enums.UserLoginType.TWITTER)
                 {
                     MobileApp mobileApp = MobileApp.Instance();
                     CurrentUserSingleton.Instance.CurrentUser = null;
