@@ -244,7 +244,7 @@ namespace RALRIVEL.ViewModels
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum], Configuration.DOBValidation[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
             }
             else if (message.Equals(Configuration.EmailValidation[0]) ||
-                 message.Equals(Configuration.EmailValidation[0]))
+                 message.Equals(Configuration.EmailValidationCode[0]))
             {
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum], Configuration.EmailValidation[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
             }
@@ -255,7 +255,7 @@ namespace RALRIVEL.ViewModels
                 result = await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum], Configuration.EmailAccountAlreadyExists[BaseConfiguration.LangNum],
                     BaseConfiguration.TextTryAgain[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
             }
-            else if (string.IsNullOrEmpty(message))
+            else
             {
                 result = await _dialogProvider.DisplayAlert(message, "", BaseConfiguration.TextTryAgain[BaseConfiguration.LangNum],
                     BaseConfiguration.TextCancel[BaseConfiguration.LangNum]);
