@@ -194,6 +194,10 @@ namespace RALRIVEL.ViewModels
             Feedbackreasonlabel = BaseConfiguration.TextFeedbackSelectTypeLabelText[BaseConfiguration.LangNum];
             Feedbackdescriptionlabel = BaseConfiguration.TextFeedbackDescriptionLabelText[BaseConfiguration.LangNum];
             Feedbackdescriptioninfolabel = "( " + BaseConfiguration.TextFeedbackDescriptionMaximumAllowedText[BaseConfiguration.LangNum] + " )";
+            if (FeedbackType == Feedbackreasonselecttypelabel)
+            {
+                FeedbackType = "";
+            }
             Feedbackreasonselecttypelabel = BaseConfiguration.TextFeedbackSelectType[BaseConfiguration.LangNum];
 
             // SaveButtonTitle is not reassigned on refresh, so this notification re-reads the
