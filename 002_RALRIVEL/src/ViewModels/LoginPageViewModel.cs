@@ -476,7 +476,7 @@ namespace DraviRia.ViewModels
             });
             if(config.EnablePushNotification)
             {
-                MessagingCenter.Unsubscribe<string, string>("BasePushNotification", "BasePushNotification");
+                MessagingCenter.Unsubscribe<string, PushNotificationModel>("BasePushNotification", "BasePushNotification");
                 MessagingCenter.Subscribe<string, global::Extensions.PushNotificationModel>("BasePushNotification", "BasePushNotification", (sender, model) =>
                     {
                         PushNotificationModel m = model;
