@@ -45,6 +45,7 @@ namespace RALRIVEL.ViewModels
 
         private bool _showTimer;
         private int counter;
+        private int _timerGeneration;
         public object GetViewModel()
         {
             return this;
@@ -411,7 +412,7 @@ namespace RALRIVEL.ViewModels
             DependencyService.Get<IConfiguration>();
             IsBusy = true;
             var result = (string[])await ProcessWebServiceRequest(WebServiceRequestType.RESENDOTP);
-            if (result == null) { return; }
+            if (result == null) { ResendOtpEnable = true; return; }
 
             await _dialogProvider.DisplayAlert(BaseConfiguration.TextCodeResent[BaseConfiguration.LangNum], (BaseConfiguration.TextEmailConfirmationCodeVerification[BaseConfiguration.LangNum]), BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
 
@@ -424,6 +425,7 @@ namespace RALRIVEL.ViewModels
         void StartTimer()
         {
             counter = 180;
+            int generation = ++_timerGeneration;
             ResendOtpEnable = false;
             DateTime dt = DateTime.Now;
             Application.Current.Properties["appBackGroundTime"] = dt;
@@ -434,7 +436,7 @@ namespace RALRIVEL.ViewModels
 
                 Device.StartTimer(TimeSpan.FromSeconds(1), () =>
                 {
-                    if (ShowTimer)
+                    if (ShowTimer && generation == _timerGeneration)
                     {
 
                         if (counter <= 0)
