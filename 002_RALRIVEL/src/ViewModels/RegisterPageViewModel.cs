@@ -510,7 +510,7 @@ namespace RALRIVEL.ViewModels
             if (CurrentUserSingleton.CurrentLoginType == UserLoginType.WCCMOBILE)
             {
                 IsFacebookSignup = false;
-                showEmail = true;
+                ShowEmail = true;
                 DynamicRowNumberEBT = "3";
                 DynamicRowNumberDOB = "4";
                 DynamicRowNumberZip = "5";
@@ -521,7 +521,7 @@ namespace RALRIVEL.ViewModels
                 IsFacebookSignup = true;
                 UserID = CurrentUserSingleton.CurrentLoginUserID;
                 UserName = CurrentUserSingleton.CurrentLoginUserEmail;
-                showEmail = FormValidation.IsEmailAddress(CurrentUserSingleton.CurrentLoginUserEmail) ? true : false;
+                ShowEmail = FormValidation.IsEmailAddress(CurrentUserSingleton.CurrentLoginUserEmail) ? true : false;
                 if (showEmail)
                 {
                     DynamicRowNumberEBT = "1";
