@@ -230,10 +230,20 @@ namespace RALRIVEL.Views
 
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext != null)
+            {
+                (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnLessonsListChanged;
+                (BaseMyBenefitsPageViewModel.OnBenefitListChange) += OnLessonsListChanged;
+            }
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-
+            (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnLessonsListChanged;
         }
 
         /// <summary>
@@ -445,10 +455,10 @@ namespace RALRIVEL.Views
 
                 if (config.EnableZeroRemainingBenefitBalence)
                 {
-                    // A balance counts as empty when the number is 0 or the formatted text ends in
-                    // "0.00", for example "0.00 gal". Such tiles are dimmed to 30% but can still
+                    // A balance counts as empty when the number is 0 or the formatted amount before
+                    // any unit is "0.00", for example "0.00 gal". Such tiles are dimmed to 30% but can still
                     // be tapped.
-                    if (group.RemainingQuantity.Equals(0) || group.RemainingQuantityString.EndsWith("0.00"))
+                    if (group.RemainingQuantity.Equals(0) || group.RemainingQuantityString.Trim().Split(' ')[0] == "0.00")
 					{
                         cell.Opacity = 0.3;
                     }
@@ -484,8 +494,8 @@ namespace RALRIVEL.Views
                 ViewModel.IsCurrentMonthsBusy = false;
                 ViewModel.IsFutureBenefitsBusy = false;
             }
-            // Adds a new ScrollView without clearing BaseLayout, so earlier content stays unless
-            // an empty list cleared it before.
+            // Replaces any earlier content of BaseLayout with the new ScrollView.
+            BaseLayout.Children.Clear();
             BaseLayout.Children.Add(scrollView);
         }
     }
