@@ -47,8 +47,8 @@ namespace RALRIVEL.Models.Core
             }
             set {
                 _lessonImage = value;
-                var imageAsBytes = Convert.FromBase64String(value);
-                LessonImageSource = ImageSource.FromStream(() => new MemoryStream(imageAsBytes));
+                var imageAsBytes = value == null ? null : Convert.FromBase64String(value);
+                LessonImageSource = imageAsBytes == null ? null : ImageSource.FromStream(() => new MemoryStream(imageAsBytes));
             }
         }
         public ImageSource LessonImageSource { get; set; }
