@@ -74,11 +74,11 @@ namespace RALRIVEL
 			};
 
 			// Push alerts are wired only when the configuration enables them. The Unsubscribe uses
-			// a <string, string> signature that differs from the Subscribe's <string,
-			// PushNotificationModel>, so it removes no handler added here.
+			// the same <string, PushNotificationModel> signature as the Subscribe, so an earlier
+			// handler is removed before this one is added.
 			if (config.EnablePushNotification)
 			{
-				MessagingCenter.Unsubscribe<string, string>("PushNotification", "PushNotification");
+				MessagingCenter.Unsubscribe<string, PushNotificationModel>("PushNotification", "PushNotification");
 				MessagingCenter.Subscribe<string, PushNotificationModel>("PushNotification", "PushNotification", (sender, arg) =>
 				{
 					var message = arg;
@@ -88,10 +88,10 @@ namespace RALRIVEL
 			}
 
 
-            // The same signature mismatch applies here: the Unsubscribe is <string, string> and
-            // the Subscribe is <string, MenuType>, so building a second RootPage adds another
-            // PushAction handler.
-            MessagingCenter.Unsubscribe<string, string>("PushAction", "PushAction");
+            // The same matching signature applies here: the Unsubscribe and the Subscribe are both
+            // <string, MenuType>, so building a second RootPage replaces the PushAction handler
+            // rather than adding another.
+            MessagingCenter.Unsubscribe<string, MenuType>("PushAction", "PushAction");
             MessagingCenter.Subscribe<string, MenuType>("PushAction", "PushAction", (sender, arg) =>
             {
                 var message = arg;
