@@ -22,9 +22,9 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
             try
             {
 
-                // Assigning methodName inside the argument list throws away whatever the caller
-                // passed in, so this always calls "GetAllLessons".
-                var response = await CallWebService2(requestParameters, methodName = "GetAllLessons", ignoreSessionValidation, ignoreAuthenticationValidation);
+                // Calls the service method named by the caller in methodName, such as
+                // "GetAllLessons".
+                var response = await CallWebService2(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
 
                 // Session validation
                 if (response.Status.Equals("0")) /* No valid session exist */
@@ -76,9 +76,9 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
             try
             {
 
-                // Always calls "GetLesson". The result is still an array, even though it is asked
-                // for one lesson.
-                var response = await CallWebService2(requestParameters, methodName = "GetLesson", ignoreSessionValidation, ignoreAuthenticationValidation);
+                // Calls the method the caller names, such as "GetLesson". The result is still an
+                // array, even though it is asked for one lesson.
+                var response = await CallWebService2(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
 
                 // Session validation
                 if (response.Status.Equals("0")) /* No valid session exist */
@@ -124,8 +124,8 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
             try
             {
 
-                // Always calls "GetSlide"; the caller's methodName is ignored.
-                var response = await CallWebService2(requestParameters, methodName = "GetSlide", ignoreSessionValidation, ignoreAuthenticationValidation);
+                // Calls the method the caller names in methodName, such as "GetSlide".
+                var response = await CallWebService2(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
 
                 // Session validation
                 if (response.Status.Equals("0")) /* No valid session exist */
@@ -173,7 +173,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
 
                 // Goes through CallWebService rather than CallWebService2, unlike the other calls
                 // in this class.
-                var response = await CallWebService(requestParameters, methodName = "GetNEResources", ignoreSessionValidation, ignoreAuthenticationValidation);
+                var response = await CallWebService(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
 
                 // Session validation
                 if (response.Status.Equals("0")) /* No valid session exist */
@@ -220,7 +220,7 @@ namespace RALRIVEL.Service.RALRIVELMobileServiceAgent
             {
 
                 // The groups are returned unsorted, in the order the service sends them.
-                var response = await CallWebService2(requestParameters, methodName = "GetResourceLinks", ignoreSessionValidation, ignoreAuthenticationValidation);
+                var response = await CallWebService2(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
 
                 // Session validation
                 if (response.Status.Equals("0")) /* No valid session exist */
