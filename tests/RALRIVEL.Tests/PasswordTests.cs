@@ -23,13 +23,17 @@ namespace RALRIVEL.Tests
             fx.ServerCall("ChangePassword", new { Token = token, OldPassword = Hash(current), NewPassword = Hash(AppFixture.Password) });
         }
 
-        /// <summary>Opens "Forgot Password" and asks for a reset with the e-mail and the detail the page asks for (card or ZIP code, chosen at random).</summary>
-        string AskReset(string email, string card, string zip)
+        /// <summary>Opens "Forgot Password" and asks for a reset with the e-mail and the detail the page asks for (card, ZIP code or birth date, chosen at random).</summary>
+        string AskReset(string email, string card, string zip, string birth)
         {
             fx.Do($"tap {fx.Find("Button: Forgot Password")}");
             fx.Do($"type {fx.Find("Entry \"E-mail Address\"")} {email}");
-            bool askedZip = fx.Screen.Contains("Entry \"Mailing Address ZIP Code\"");
-            fx.Do($"type {fx.Find(askedZip ? "Entry \"Mailing Address ZIP Code\"" : "Card Number\"")} {(askedZip ? zip : card)}");
+            if (fx.Screen.Contains("Entry \"Mailing Address ZIP Code\""))
+                fx.Do($"type {fx.Find("Entry \"Mailing Address ZIP Code\"")} {zip}");
+            else if (fx.Screen.Contains("Entry \"Cardholder Birth Date\""))
+                fx.Do($"type {fx.Find("Entry \"in MM/DD/YYYY format\"")} {birth}");
+            else
+                fx.Do($"type {fx.Find("Card Number\"")} {card}");
             return fx.Do($"tap {fx.Find("Button: Reset Password")}");
         }
 
@@ -38,7 +42,7 @@ namespace RALRIVEL.Tests
         {
             try
             {
-                AskReset(AppFixture.Email, "6001800000000011", "60601");
+                AskReset(AppFixture.Email, "6001800000000011", "60601", "04/12/1990");
                 fx.Do($"type {fx.Find("Entry \"Password\"")} Reset#2024");
                 fx.Do($"type {fx.Find("Entry \"Confirm Password\"")} Reset#2024");
                 var screen = fx.Do($"tap {fx.Find("Button: Change Password")}");
@@ -54,7 +58,7 @@ namespace RALRIVEL.Tests
         [Fact]
         public void WrongDetailsShowTheInvalidAccountMessage()
         {
-            var screen = AskReset(AppFixture.Email, "6001800000000037", "60614");
+            var screen = AskReset(AppFixture.Email, "6001800000000037", "60614", "01/01/1980");
             Assert.Contains("Invalid RALRIVEL account information.", screen);
             fx.Do("answer no");
             Assert.DoesNotContain("Button: Change Password", fx.Screen);

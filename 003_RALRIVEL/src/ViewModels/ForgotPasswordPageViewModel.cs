@@ -574,7 +574,7 @@ namespace RALRIVEL.ViewModels
             
             SecLabelValue = "";
             var rnd = new Random();
-            var securityLabelOptions = rnd.Next(1, 3);
+            var securityLabelOptions = rnd.Next(1, 4);
             OnPropertyChanged("TextEnterEmailAddress");
             StoresTitle = BaseConfiguration.TextStores[BaseConfiguration.LangNum];
             ClinicsTitle = BaseConfiguration.TextClinics[BaseConfiguration.LangNum];
@@ -682,7 +682,7 @@ namespace RALRIVEL.ViewModels
             if (user != null)
             {
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextSuccess[BaseConfiguration.LangNum], BaseConfiguration.TextPasswordHasBeenChangedSuccessfully[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
-                Application.Current.Properties["login.Password"] = Password;
+                Application.Current.Properties["login.Password"] = "";
                 await Application.Current.SavePropertiesAsync();
                 IsValidUser = false;
                 UserName = "";
