@@ -176,13 +176,16 @@ namespace RALRIVEL.ViewModels
                 CurrentRALRIVELUserSingleton.SelectedLesson = ((LessonModel[])payload)[0];
                 CurrentUserSingleton.SelectedLessonID = ((LessonModel[])payload)[0].LessonID;
                 CurrentRALRIVELUserSingleton.Instance.SlideCongratulationsMessage = ((LessonModel[])payload)[0].CongratulationsMessage;
-                // BackgroundImage must be valid Base64; null or bad text makes FromBase64String
-                // throw.
+                // BackgroundImage is decoded only when present; bad Base64 text makes
+                // FromBase64String throw.
+                if (!String.IsNullOrEmpty(CurrentRALRIVELUserSingleton.SelectedLesson.BackgroundImage))
+                {
                 var base64EncodedBytes = System.Convert.FromBase64String(CurrentRALRIVELUserSingleton.SelectedLesson.BackgroundImage);
                 
                 // The factory makes a new stream from the same decoded bytes each time the image
                 // is loaded, so the image can be read more than once.
                 CurrentUserSingleton.Instance.BackgroundImageSource2 = ImageSource.FromStream(() => { return new System.IO.MemoryStream(base64EncodedBytes); });
+                }
             }
             // IsBusy is left on if anything above throws.
             IsBusy = false;
