@@ -83,7 +83,7 @@ namespace RALRIVEL.ViewModels
                                                 BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
                 }
                 else if (message.Equals(Configuration.EmailValidation[0]) ||
-                    message.Equals(Configuration.EmailValidation[0]))
+                    message.Equals(Configuration.EmailValidationCode[0]))
                 {
                     await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum],
                                                 Configuration.EmailValidation[BaseConfiguration.LangNum],
