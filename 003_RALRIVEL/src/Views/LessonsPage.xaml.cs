@@ -313,6 +313,22 @@ namespace RALRIVEL.Views
             base.OnSizeAllocated(width, height);
 
         }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext != null)
+            {
+                LessonsPageViewModel.OnListChange -= OnLessonsListChanged;
+                LessonsPageViewModel.OnListChange += OnLessonsListChanged;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            LessonsPageViewModel.OnListChange -= OnLessonsListChanged;
+            base.OnDisappearing();
+        }
         
         /// <summary>
         /// Returning true tells the platform the back press was handled. With no current user the
