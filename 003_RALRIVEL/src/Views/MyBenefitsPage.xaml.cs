@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Text.RegularExpressions;
 
 using DataObjects;
 using RALRIVEL.ObjectModels;
@@ -226,8 +227,8 @@ namespace RALRIVEL.Views
             if (lessions == null)
                 return;
             if (lessions.Count == 0){
-                // Existing children are only cleared on an empty list; a non-empty list appends
-                // its label and scroll view after whatever BaseLayout already holds.
+                // An empty list only clears the existing children; a non-empty list replaces
+                // them with its label and scroll view.
                 BaseLayout.Children.Clear();
                 return;
             }
@@ -374,9 +375,8 @@ namespace RALRIVEL.Views
                 if (config.EnableZeroRemainingBenefitBalence)
                 {
                     // With this option on, a tile is dimmed to 30% opacity when the quantity is
-                    // zero or its text ends in "0.00", e.g. "10.00" would also match this text
-                    // test.
-                    if (lession.RemainingQuantity.Equals(decimal.Zero) || lession.RemainingQuantityString.EndsWith("0.00"))
+                    // zero or its text ends in a standalone "0.00" amount.
+                    if (lession.RemainingQuantity.Equals(decimal.Zero) || Regex.IsMatch(lession.RemainingQuantityString, @"(^|[^0-9])0\.00$"))
                     {
                         _mainLayout.Opacity = 0.3;
                     }
@@ -415,6 +415,7 @@ namespace RALRIVEL.Views
             }
 
             Label ClickLabel = new Label{Text = TextTapForBenefitsDisplay[LangNum], TextColor = Color.Black,HorizontalOptions = LayoutOptions.Center,Padding = new Thickness(5)};
+            BaseLayout.Children.Clear();
             BaseLayout.Children.Add(ClickLabel);
             BaseLayout.Children.Add(scrollView);
         }
