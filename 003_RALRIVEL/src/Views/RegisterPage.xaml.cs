@@ -93,7 +93,7 @@ namespace RALRIVEL.Views
             // Values that are not DateTime, including null, come back as null.
             if (value != null && value is DateTime)
             {
-                return ((DateTime)value).ToString("MM/dd/yyyy");
+                return ((DateTime)value).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return null;
