@@ -27,6 +27,9 @@ namespace RALRIVEL.Views
         private string tempURL;
         private string slideID;
         private bool playerStop;
+        private readonly Action<object, MediaFinishedEventArgs> mediaFinishedHandler;
+        private readonly Action<object, MediaFailedEventArgs> mediaFailedHandler;
+        private readonly Action<object, PlayingChangedEventArgs> playingChangedHandler;
 
         #endregion
         private Plugin.MediaManager.Abstractions.IPlaybackController PlaybackController => CrossMediaManager.Current.PlaybackController;
@@ -41,9 +44,9 @@ namespace RALRIVEL.Views
         {
             InitializeComponent();
 
-            // The CrossMediaManager events are global; these lambdas are attached once per page
-            // instance and are never removed here.
-            CrossMediaManager.Current.MediaFinished += (sender, e) =>
+            // The CrossMediaManager events are global; these lambdas are created once per page
+            // instance and attached only while the page is on screen.
+            mediaFinishedHandler = (sender, e) =>
             {
                 if (ViewModel != null && !string.IsNullOrEmpty(ViewModel.CurrentSlideID))
                 {
@@ -76,7 +79,7 @@ namespace RALRIVEL.Views
 
             // A failed stream is treated like a finished one, so a slide whose audio cannot play
             // still counts as complete and the learner is not blocked.
-            CrossMediaManager.Current.MediaFailed += (sender, e) =>
+            mediaFailedHandler = (sender, e) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -97,7 +100,7 @@ namespace RALRIVEL.Views
                 });
             };
 
-            CrossMediaManager.Current.PlayingChanged += (sender, args) =>
+            playingChangedHandler = (sender, args) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -786,6 +789,41 @@ namespace RALRIVEL.Views
             base.OnDisappearing();
 
             ResetPlayer();
+
+            CrossMediaManager.Current.MediaFinished -= mediaFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaFailed -= mediaFailedHandler.Invoke;
+            CrossMediaManager.Current.PlayingChanged -= playingChangedHandler.Invoke;
+
+            SlidePageViewModel.OnSlideTypeChange -= OnSlideTypeChanged;
+            SlidePageViewModel.OnPlayPauseChange -= OnPlayPauseChanged;
+            SlidePageViewModel.ResetPlayer -= OnResetPlayer;
+        }
+
+        /// <summary>
+        /// Attaches the media and slide event handlers while the page is on screen.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            CrossMediaManager.Current.MediaFinished -= mediaFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaFinished += mediaFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaFailed -= mediaFailedHandler.Invoke;
+            CrossMediaManager.Current.MediaFailed += mediaFailedHandler.Invoke;
+            CrossMediaManager.Current.PlayingChanged -= playingChangedHandler.Invoke;
+            CrossMediaManager.Current.PlayingChanged += playingChangedHandler.Invoke;
+
+            if (this.BindingContext != null)
+            {
+                SlidePageViewModel.OnSlideTypeChange -= OnSlideTypeChanged;
+                SlidePageViewModel.OnSlideTypeChange += OnSlideTypeChanged;
+
+                SlidePageViewModel.OnPlayPauseChange -= OnPlayPauseChanged;
+                SlidePageViewModel.OnPlayPauseChange += OnPlayPauseChanged;
+
+                SlidePageViewModel.ResetPlayer -= OnResetPlayer;
+                SlidePageViewModel.ResetPlayer += OnResetPlayer;
+            }
         }
 
         private async void ResetPlayer()
