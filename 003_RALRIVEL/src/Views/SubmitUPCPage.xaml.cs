@@ -76,6 +76,36 @@ namespace RALRIVEL.Views
             }
         }
 
+        protected override void OnAppearing()
+        {
+            if (BindingContext != null)
+            {
+                SubmitUPCPageViewModel.OnToggleFlashChange -= this.OnTogglePhoneFlash;
+                SubmitUPCPageViewModel.OnToggleFlashChange += this.OnTogglePhoneFlash;
+                SubmitUPCPageViewModel.OnToggleCameraModeChange -= this.OnToggleCameraFlip;
+                SubmitUPCPageViewModel.OnToggleCameraModeChange += this.OnToggleCameraFlip;
+                SubmitUPCPageViewModel.OnToggleCameraVisibilityChange -= this.OnToggleCameraVisibilityChange;
+                SubmitUPCPageViewModel.OnToggleCameraVisibilityChange += this.OnToggleCameraVisibilityChange;
+                SubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 -= this.OnToggleCameraVisibilityChange2;
+                SubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 += this.OnToggleCameraVisibilityChange2;
+                SubmitUPCPageViewModel.OnToggleCameraSession -= this.OnToggleCameraSession;
+                SubmitUPCPageViewModel.OnToggleCameraSession += this.OnToggleCameraSession;
+            }
+
+            base.OnAppearing();
+        }
+
+        protected override void OnDisappearing()
+        {
+            SubmitUPCPageViewModel.OnToggleFlashChange -= this.OnTogglePhoneFlash;
+            SubmitUPCPageViewModel.OnToggleCameraModeChange -= this.OnToggleCameraFlip;
+            SubmitUPCPageViewModel.OnToggleCameraVisibilityChange -= this.OnToggleCameraVisibilityChange;
+            SubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 -= this.OnToggleCameraVisibilityChange2;
+            SubmitUPCPageViewModel.OnToggleCameraSession -= this.OnToggleCameraSession;
+
+            base.OnDisappearing();
+        }
+
         void OnTogglePhoneFlash(PhoneFlashType value)
         {
         }
