@@ -67,6 +67,24 @@ namespace SylaNex.Views
 			}
 		}
 
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+
+			if (BindingContext != null)
+			{
+				BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+				BaseUPCScanPageViewModel.OnToggleValueChange += OnToggleInfoScreen;
+			}
+		}
+
+		protected override void OnDisappearing()
+		{
+			BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+
+			base.OnDisappearing();
+		}
+
 		/// <summary>
 		/// Back always goes to the default menu and is marked as handled.
 		/// </summary>
