@@ -696,20 +696,20 @@ namespace RALRIVEL.ViewModels
             {
                 if (_validatedUserParams[0].Equals("0"))
                 {
-                    if (_validatedUserParams[1].Equals(Configuration.EBTValidation[0]) ||
-                        _validatedUserParams[1].Equals(Configuration.EBTValidationCode[0]) ||
+                    if ((_validatedUserParams[1].Equals(Configuration.EBTValidation[0]) ||
+                        _validatedUserParams[1].Equals(Configuration.EBTValidationCode[0])) &&
                         !string.IsNullOrEmpty(EBTCardNumber))
                     {
                         await _dialogProvider.DisplayAlert(Configuration.TextFailure[Configuration.LangNum], Configuration.EBTValidation[Configuration.LangNum], Configuration.TextOK[Configuration.LangNum]);
                     }
-                    else if (_validatedUserParams[1].Equals(Configuration.ZIPValidation[0]) ||
-                             _validatedUserParams[1].Equals(Configuration.ZIPValidationCode[0]) ||
+                    else if ((_validatedUserParams[1].Equals(Configuration.ZIPValidation[0]) ||
+                             _validatedUserParams[1].Equals(Configuration.ZIPValidationCode[0])) &&
                              !string.IsNullOrEmpty(ZipCode))
                     {
                         await _dialogProvider.DisplayAlert(Configuration.TextFailure[Configuration.LangNum], Configuration.ZIPValidation[Configuration.LangNum], Configuration.TextOK[Configuration.LangNum]);
                     }
-                    else if (_validatedUserParams[1].Equals(Configuration.DOBValidation[0]) ||
-                             _validatedUserParams[1].Equals(Configuration.DOBValidationCode[0]) ||
+                    else if ((_validatedUserParams[1].Equals(Configuration.DOBValidation[0]) ||
+                             _validatedUserParams[1].Equals(Configuration.DOBValidationCode[0])) &&
                              !string.IsNullOrEmpty(CardholderBirthDate))
                     {
                         await _dialogProvider.DisplayAlert(Configuration.TextFailure[Configuration.LangNum], Configuration.DOBValidation[Configuration.LangNum], Configuration.TextOK[Configuration.LangNum]);
