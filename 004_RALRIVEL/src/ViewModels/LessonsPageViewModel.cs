@@ -551,6 +551,7 @@ namespace RALRIVEL.ViewModels
             IsLoadingLessonsBusy = true;
             var result = await ProcessWebServiceRequest(Enums.WebServiceRequestType.GETLESSIONS);
             IsLoadingLessonsBusy = true;
+            IsRefreshing = false;
             var lessons = (LessonModel[])result;
 
             if (result != null)
