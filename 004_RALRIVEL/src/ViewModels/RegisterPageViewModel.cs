@@ -60,7 +60,7 @@ namespace RALRIVEL.ViewModels
                 {
                     await _dialogProvider.DisplayAlert(TextFailure[LangNum], DOBValidation[LangNum], TextOK[LangNum]);
                 }
-                else if (message.Equals(EmailValidation[0]) || message.Equals(EmailValidation[0]))
+                else if (message.Equals(EmailValidation[0]) || message.Equals(EmailValidationCode[0]))
                 {
                     await _dialogProvider.DisplayAlert(TextFailure[LangNum], EmailValidation[LangNum], TextOK[LangNum]);
                 }
