@@ -83,8 +83,10 @@ namespace RALRIVEL.Views
                     }
                     CurrentUserSingleton.selectedResourceLink = webViewSource.Url;
                     Console.WriteLine(" Selected resoruce link :-  " + CurrentUserSingleton.selectedResourceLink);
-                    // new Uri throws if the string is not a valid absolute URI.
-                    Xamarin.Forms.Device.OpenUri(new Uri(CurrentUserSingleton.selectedResourceLink));
+                    // Nothing is opened if the string is not a valid absolute URI.
+                    Uri linkUri;
+                    if (Uri.TryCreate(CurrentUserSingleton.selectedResourceLink, UriKind.Absolute, out linkUri))
+                        Xamarin.Forms.Device.OpenUri(linkUri);
 
                 }
                 // Sent for every tapped item with a non-null link.
