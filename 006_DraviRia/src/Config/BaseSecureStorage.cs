@@ -2,6 +2,7 @@ using Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Auth;
 
@@ -14,6 +15,7 @@ namespace Config
     public class BaseSecureStorage : ISecureStorage
     {
         private string applicationName;
+        private static readonly SemaphoreSlim setValueLock = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// Returns null when no account is stored yet, and an empty string when the account exists
@@ -48,6 +50,9 @@ namespace Config
                 IConfiguration iconfig = Xamarin.Forms.DependencyService.Get<IConfiguration>();
                 applicationName = iconfig.ApplicationName;
             }
+            await setValueLock.WaitAsync();
+            try
+            {
             Account account = (await SecureStorageAccountStore.FindAccountsForServiceAsync(applicationName)).FirstOrDefault();
             if (account == null)
                 account = new Account();
@@ -57,6 +62,11 @@ namespace Config
             else
                 account.Properties.Add(key, value == null ? "" : value);
             await SecureStorageAccountStore.SaveAsync(account, applicationName);
+            }
+            finally
+            {
+                setValueLock.Release();
+            }
         }
         /// <summary>
         /// Removes the whole account, so GetValueAsync returns null afterward instead of empty
