@@ -1055,10 +1055,10 @@ namespace Config
 
 
         /// <summary>
-        /// This is an eight-digit hex string whose last pair is 00, so the colour is fully
-        /// transparent when parsed as RGBA.
+        /// This is an eight-digit hex string whose leading pair is 00, so the colour is fully
+        /// transparent when parsed as ARGB.
         /// </summary>
-        string _TransparentButtonColor = "#ffffff00";
+        string _TransparentButtonColor = "#00ffffff";
         public string TransparentButtonColor
         {
             get
