@@ -134,7 +134,8 @@ namespace DraviRia.Controls
 					if (day.Length == 2)
 					{
 						var dayInt = Convert.ToInt32(day);
-						var monthInt = Convert.ToInt32(month);
+						// An empty or out-of-range month checks the day against a 31-day month.
+						var monthInt = Int32.TryParse(month, out var parsedMonth) && parsedMonth >= 1 && parsedMonth <= 12 ? parsedMonth : 1;
 						var yearInt = Convert.ToInt32(year.Length == 4 ? year : "0");
 
 						// Without a full year, 2024 is used so that 29 February is still accepted.
