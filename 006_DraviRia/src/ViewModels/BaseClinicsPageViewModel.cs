@@ -8,6 +8,7 @@ using System.Net;
 using SoldaRex.Models;
 using Xamarin.Forms;
 using System.Windows.Input;
+using System.Globalization;
 using Xamarin.Forms.Maps;
 using SoldaRex.Exceptions;
 using DalsaNor.Interfaces;
@@ -207,9 +208,9 @@ namespace DraviRia.ViewModels
                 IsUserCurrentLocation = true;
                 AddressToSearch = "";
                 RefreshClinics = true;
-                // This assigns CurrentLocation, the device position, not the previously searched
-                // map position. The setter triggers GetClinics.
-                MapCurrentLocation = CurrentLocation;
+                // This assigns CurrentLocation, the device position, when it is valid, and
+                // otherwise keeps the current map position. The setter triggers GetClinics.
+                MapCurrentLocation = TELMEVOUtil.IsValid(CurrentLocation) ? CurrentLocation : MapCurrentLocation;
             }
         }
 
@@ -327,8 +328,8 @@ namespace DraviRia.ViewModels
             // (the maximum radius) from every caller here. This lets the slider filter locally
             // without refetching.
             requestParams.Add("Token", "");
-            requestParams.Add("Lat", currentLocation.Latitude.ToString());
-            requestParams.Add("Lng", currentLocation.Longitude.ToString());
+            requestParams.Add("Lat", currentLocation.Latitude.ToString(CultureInfo.InvariantCulture));
+            requestParams.Add("Lng", currentLocation.Longitude.ToString(CultureInfo.InvariantCulture));
             requestParams.Add("Distance", range);
             requestParams.Add("Language", Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum]);
 
@@ -958,6 +959,7 @@ namespace DraviRia.ViewModels
 
             var geo = new Geocoder();
             var isSearching = true;
+            var fetchStarted = false;
             if (!AddressToSearch.Equals(""))
             {
                 var addressString = AddressToSearch;
@@ -982,6 +984,7 @@ namespace DraviRia.ViewModels
                             RefreshClinics = true;
                             // The first geocoder result is used. Setting the map location starts
                             // the clinic fetch.
+                            fetchStarted = true;
                             MapCurrentLocation = position;
                         }
                         else
@@ -1018,7 +1021,10 @@ namespace DraviRia.ViewModels
                 finally
                 {
                     // this will always execute
-                    IsBusyPins = false;
+                    if (!fetchStarted)
+                    {
+                        IsBusyPins = false;
+                    }
                     isSearching = false;
                 }
             }
