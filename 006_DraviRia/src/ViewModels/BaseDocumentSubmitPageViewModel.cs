@@ -112,7 +112,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _charactersRemaining = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("CharactersRemaining"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("CharactersRemaining"));
             }
         }
         public bool ExtIsVisible
@@ -121,7 +121,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _extIsVisible = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("ExtIsVisible"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("ExtIsVisible"));
             }
         }
         public string LblExt
@@ -136,7 +136,7 @@ namespace DraviRia.ViewModels
                     _lblExt = value;
                 else
                     _lblExt = null;
-                PropertyChanged(this, new PropertyChangedEventArgs("LblExt"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("LblExt"));
             }
         }
 
@@ -174,7 +174,7 @@ namespace DraviRia.ViewModels
                     }
                 }
 
-                PropertyChanged(this, new PropertyChangedEventArgs("TextDescription"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("TextDescription"));
             }
         }
         public string LabelDescription
@@ -187,7 +187,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _LabelDescription= value;
-                PropertyChanged(this, new PropertyChangedEventArgs("LabelDescription"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("LabelDescription"));
             }
         }
         public string PlaceHolderText
@@ -200,7 +200,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _PlaceHolderText = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("PlaceHolderText"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("PlaceHolderText"));
             }
         }
         public ImageSource UploadImage
@@ -213,7 +213,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _uploadeimage = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("UploadImage"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("UploadImage"));
             }
         }
 
@@ -228,7 +228,7 @@ namespace DraviRia.ViewModels
             set
             {
                 _docicon = value;
-                PropertyChanged(this, new PropertyChangedEventArgs("DocIcon"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("DocIcon"));
             }
         }
 
