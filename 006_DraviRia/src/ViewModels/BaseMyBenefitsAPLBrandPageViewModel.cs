@@ -285,7 +285,7 @@ namespace DraviRia.ViewModels
                 // by "_<prefix>.html" to select the tribe-specific page.
                 if (String.IsNullOrEmpty(localsettings.ParticipantTribePrefix))
                 {
-                    ContentURL = (Device.RuntimePlatform == Device.iOS ? "" : "") + "https://benefits-content.example/mobile/Resources/Content/" + Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum] + "/" + CurrentUserSingleton.Instance.CurrentUser.selectedMobileBenefit.ContentFile + forLanguage;
+                    ContentURL = (Device.RuntimePlatform == Device.iOS ? "" : "") + "https://benefits-content.example/mobile/Resources/Content/" + Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum] + "/" + CurrentUserSingleton.Instance.CurrentUser.selectedMobileBenefit.ContentFile.Replace(".html", forLanguage + ".html");
                 }
                 else
                 {
