@@ -14,6 +14,8 @@ namespace DraviRia.ViewModels
             Title = Config.BaseConfiguration.TextEmail[Config.BaseConfiguration.LangNum];
 
             // Refresh when we call the message center to.
+            Xamarin.Forms.MessagingCenter.Unsubscribe<string, string>("Refresh", "BaseOTPVerifyPageViewModel");
+            Xamarin.Forms.MessagingCenter.Unsubscribe<string, string>("Refresh", "BaseOTPVerifyPageViewModelCleanup");
             Xamarin.Forms.MessagingCenter.Subscribe<string, string>("Refresh", "BaseOTPVerifyPageViewModel", (sender, arg) => { refresh(); });
             Xamarin.Forms.MessagingCenter.Subscribe<string, string>("Refresh", "BaseOTPVerifyPageViewModelCleanup", (sender, arg) => { cleanup(); });
         }
