@@ -213,12 +213,15 @@ namespace DraviRia.ViewModels
 
         /// <summary>
         /// Derives the issued amount from the redeemed amount and the fraction, e.g. 12.50 / 0.25 =
-        /// 50.00; a zero fraction divides by zero and yields infinity or NaN.
+        /// 50.00; a zero fraction gives "N/A".
         /// </summary>
         public string FVIssuedValue
         {
             get
             {
+
+                if (FreshFruitsVeggiesRedeemedProgressValue == 0)
+                    return "N/A";
 
                 var number = Math.Round(FreshFruitsVeggiesValue / FreshFruitsVeggiesRedeemedProgressValue, 2);
 
@@ -371,9 +374,9 @@ namespace DraviRia.ViewModels
             {
                 // Unparsable or empty values show "N/A" rather than failing.
                 BenefitRedeemedValue = !string.IsNullOrEmpty(summaryData.LastMonthRedeemed) && double.TryParse(summaryData.LastMonthRedeemed, out double result) ? result.ToString("F2") : "N/A";
-                FreshFruitsVeggiesRedeemedValue = !string.IsNullOrEmpty(summaryData.FruitsVegRedeemedPct) && double.TryParse(summaryData.FruitsVegRedeemedPct, out var result1) ? result1.ToString("F2") : "N/A";
+                FreshFruitsVeggiesRedeemedValue = !string.IsNullOrEmpty(summaryData.FruitsVegRedeemedPct) && double.TryParse(summaryData.FruitsVegRedeemedPct.TrimEnd('%'), out var result1) ? result1.ToString("F2") : "N/A";
                 FreshFruitsVeggiesValue = !string.IsNullOrEmpty(summaryData.FruitsVegRedeemed) && double.TryParse(summaryData.FruitsVegRedeemed, out var result2) ? result2 : 0.0;
-                if (double.TryParse(summaryData.BenefitsRedeemedPct, out double pctresult))
+                if (double.TryParse(summaryData.BenefitsRedeemedPct?.TrimEnd('%'), out double pctresult))
                 {
                     // Rounded to a whole percentage for the animation.
                     AnimationPercentageValue = Math.Round(pctresult);
