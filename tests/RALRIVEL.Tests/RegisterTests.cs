@@ -85,7 +85,11 @@ namespace RALRIVEL.Tests
         public void FutureBirthDateAndMismatchedPasswordsAreRefusedBeforeAnyRequest()
         {
             int before = fx.Calls("Signup").Count;
-            var screen = Register("later@example.com", "Newbie#123", "Newbie#123", DateTime.Now.AddDays(2).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture));
+            var screen = Register("later@example.com", "Newbie#123", "Newbie#123", "13/45/1990");
+            Assert.Contains("Birth Date in MM/DD/YYYY format", screen);
+            fx.Do("answer 0");
+            fx.Do($"type {fx.Find("MM/DD/YYYY")} {DateTime.Now.AddDays(2).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)}");
+            screen = fx.Do($"tap {fx.Find("Button: Register")}");
             Assert.Contains("Birth date cannot be future date", screen);
             fx.Do("answer 0");
             fx.Do($"type {fx.Find("Entry \"Confirm Password\"")} Newbie#124");

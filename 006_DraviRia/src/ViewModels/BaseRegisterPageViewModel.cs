@@ -242,7 +242,7 @@ namespace DraviRia.ViewModels
             if (Extensions.CurrentUserSingleton.CurrentLoginType == Enums.UserLoginType.WCCMOBILE)
             {
                 IsFacebookSignup = false;
-                showEmail = true;
+                ShowEmail = true;
                 if (showEmail)
                 {
                     DynamicRowNumberEBT = "4";
@@ -261,7 +261,7 @@ namespace DraviRia.ViewModels
                 IsFacebookSignup = true;
                 UserID = Extensions.CurrentUserSingleton.CurrentLoginUserID;
                 UserName = Extensions.CurrentUserSingleton.CurrentLoginUserEmail;
-                showEmail = Extensions.CurrentUserSingleton.CurrentLoginUserEmail.All(char.IsDigit) ? false : true;
+                ShowEmail = Extensions.CurrentUserSingleton.CurrentLoginUserEmail.All(char.IsDigit) ? false : true;
                 DynamicRowNumberEBT = "1";
                 DynamicRowNumberDOB = "2";
                 DynamicRowNumberZip = "3";
@@ -352,7 +352,13 @@ namespace DraviRia.ViewModels
             System.Globalization.CultureInfo provider = System.Globalization.CultureInfo.CurrentCulture;
             var styles = System.Globalization.DateTimeStyles.None;
             DateTime dt;
-            DateTime.TryParse(CardholderBirthDate, provider, styles, out dt);
+            if (!DateTime.TryParseExact(CardholderBirthDate, formats, provider, styles, out dt)
+                && !DateTime.TryParseExact(CardholderBirthDate, formats, format, styles, out dt)
+                && !DateTime.TryParse(CardholderBirthDate, provider, styles, out dt))
+            {
+                ShowValidationError(Config.BaseConfiguration.TextPlease[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.Textenter[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextBirthDate[Config.BaseConfiguration.LangNum] + " " + Config.BaseConfiguration.TextinMMDDYYFormat[Config.BaseConfiguration.LangNum]);
+                return;
+            }
             string monthDate = dt.ToString("MM/dd/yyyy");
             monthDate = monthDate.Replace('-', '/');
             monthDate = monthDate.Replace('.', '/');
