@@ -226,29 +226,34 @@ namespace DraviRia.ViewModels
             try
             {
                 // Picks a file through Plugin.FilePicker. The extension is taken from the file
-                // name, is case-sensitive and keeps its leading dot, e.g. ".pdf". An upper-case
-                // ".PDF" therefore falls into the unsupported branch.
+                // name, is compared case-insensitively and keeps its leading dot, e.g. ".pdf".
                 var file = await CrossFilePicker.Current.PickFile();
                 var fileName = file.FileName;
                 var fileinfo = new FileInfo(fileName);
                 var extension = fileinfo.Extension;
+                var lowerExtension = extension.ToLowerInvariant();
                 // Type and name are stored before the format and size checks, so they stay set
                 // even when the file is then rejected.
-                BaseConfiguration.UploadDocumentsFileType = extension;
+                BaseConfiguration.UploadDocumentsFileType = lowerExtension;
                 BaseConfiguration.UploadDocumentsFileName = fileName;
 
                 if (file != null)
                 {
                     // Images are read whole and have no size limit here. Only doc, docx and pdf
                     // are checked against 5 MB.
-                    if (extension == ".jpg" || extension == ".png" || extension == ".jpeg")
+                    if (lowerExtension == ".jpg" || lowerExtension == ".png" || lowerExtension == ".jpeg")
                     {
                         Stream stream = file.GetStream();
                         byte[] byteData = new byte[stream.Length];
-                        stream.Read(byteData, 0, Convert.ToInt32(stream.Length));
+                        int offset = 0;
+                        int read;
+                        while (offset < byteData.Length && (read = stream.Read(byteData, offset, byteData.Length - offset)) > 0)
+                        {
+                            offset += read;
+                        }
                         BaseConfiguration.UploadDocumentsBase64 = Convert.ToBase64String(byteData);
                     }
-                    else if (extension == ".doc" || extension == ".pdf" || extension == ".docx")
+                    else if (lowerExtension == ".doc" || lowerExtension == ".pdf" || lowerExtension == ".docx")
                     {
                         Stream stream = file.GetStream();
                         byte[] byteData = new byte[stream.Length];
