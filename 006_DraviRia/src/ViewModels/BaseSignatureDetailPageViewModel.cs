@@ -313,7 +313,7 @@ namespace DraviRia.ViewModels
 
             // Example: with a content base of "x/" and language code "en", this gives
             // "x/en/content_00.html?image=loading.png".
-            ContentURL = Config.BaseConfiguration.Content_Base + Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum] + "/content_00.html?image=loading.png";
+            ContentURL = (Device.RuntimePlatform == "iOS" ? "file://" : "") + Config.BaseConfiguration.Content_Base + Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum] + "/content_00.html?image=loading.png";
         }
         public BaseSignatureDetailPageViewModel()
         {
@@ -349,10 +349,11 @@ namespace DraviRia.ViewModels
         {
             IsRefreshing = true;
             // An empty pending upload means nothing was drawn, so the request is not sent;
-            // IsRefreshing remains true on this path.
+            // IsRefreshing is reset on this path.
             if (String.IsNullOrEmpty(Config.BaseConfiguration.UploadDocumentsBase64))
             {
                 await Application.Current.MainPage.DisplayAlert("Error", "Please sign the document before saving", "Ok");
+                IsRefreshing = false;
                 return;
             }
 
@@ -421,13 +422,13 @@ namespace DraviRia.ViewModels
                 CurrentUserSingleton.selectedSignature.Clear();
             }
 
-            if (receiveSignatureResult != null)
+            if (receiveSignatureResult != null && receiveSignatureResult.Length > 0)
             {
                 CurrentUserSingleton.selectedSignature = receiveSignatureResult.OfType<MobileSignature>().ToList();
 
                 var html = new HtmlWebViewSource();
-                // Element 0 is read before the Count check below, so an empty result array throws
-                // here.
+                // Element 0 is read before the Count check below; an empty result array does not
+                // reach this branch.
                 html.Html = receiveSignatureResult[0].Document;
                 ContentURL = html;
 
