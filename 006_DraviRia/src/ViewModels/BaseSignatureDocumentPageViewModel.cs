@@ -122,7 +122,7 @@ namespace DraviRia.ViewModels
         }
 
         /// <summary>
-        /// async void: any exception after the await, such as bad Base64, is not observed by
+        /// async void: any exception after the await is not observed by
         /// callers.
         /// </summary>
         public override async void GetSignature()
@@ -132,10 +132,26 @@ namespace DraviRia.ViewModels
 
             if (result != null)
             {
-                Core.MobileSignature[] mobileSignature = (Core.MobileSignature[])result;
+                Core.MobileSignature[] mobileSignature = result as Core.MobileSignature[];
 
-                // Only the first returned signature is used; an empty array throws.
-                var byteArray = Convert.FromBase64String(mobileSignature[0].Document);
+                // Only the first returned signature is used.
+                byte[] byteArray = null;
+                try
+                {
+                    if (mobileSignature != null && mobileSignature.Length > 0)
+                        byteArray = Convert.FromBase64String(mobileSignature[0].Document);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine("Error reading PDF: " + ex.Message);
+                }
+
+                if (byteArray == null)
+                {
+                    IsRefreshing = false;
+                    await Application.Current.MainPage.DisplayAlert("Failed", "Failed to get document information", "Ok");
+                    return;
+                }
                 string cachePath = Path.Combine(FileSystem.AppDataDirectory, Config.BaseConfiguration.PDFCacheDirectory);
 
                 if (!Directory.Exists(cachePath))
@@ -158,11 +174,12 @@ namespace DraviRia.ViewModels
                 }
 
                 OnPropertyChanged(nameof(DocumentSource));
-                // On the failure path below, IsRefreshing stays true.
+                // Refreshing ends once the document is stored.
                 IsRefreshing = false;
             }
             else
             {
+                IsRefreshing = false;
                 await Application.Current.MainPage.DisplayAlert("Failed", "Failed to get document information", "Ok");
             }
         }
