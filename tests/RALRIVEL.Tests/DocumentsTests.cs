@@ -84,7 +84,9 @@ namespace RALRIVEL.Tests
             fx.Do($"tap {fx.Find("Button: Take a Picture")}");
             var screen = fx.Do("path " + png);
             Assert.Contains("Review the picture", screen);
-            fx.Do($"type {fx.Find("Editor")} {new string('a', 120)}");
+            screen = fx.Do($"type {fx.Find("Editor")} {new string('a', 120)}");
+            Assert.Contains("characters remaining : 0", screen);
+            Assert.Contains($": {new string('a', 100)}\n", screen);
             screen = fx.Do($"tap {fx.Find("Button: Confirm")}");
             Assert.Contains("You are done!", screen);
             var call = fx.Calls("UploadClientDoc").Last();

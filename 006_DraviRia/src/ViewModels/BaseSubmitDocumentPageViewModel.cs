@@ -402,13 +402,13 @@ namespace DraviRia.ViewModels
 					// keeps the first 100.
 					if (value.Length > 100)
 					{
-						// The remaining count below is computed from the incoming length, not from
-						// the stored 100 characters.
+						// The remaining count below is computed from the stored 100 characters.
 						_textdescription = value.Substring(0, 100);
 						//Shows how many characters are reamining out of the total
-						CharactersRemaining = $"{BaseConfiguration.TextCharactersRemaining[BaseConfiguration.LangNum]}" + " : " + (100 - value.Length);
-						// This path returns before OnPropertyChanged, so a bound editor is not
-						// told that the text was truncated.
+						CharactersRemaining = $"{BaseConfiguration.TextCharactersRemaining[BaseConfiguration.LangNum]}" + " : " + (100 - _textdescription.Length);
+						// This path raises OnPropertyChanged before returning, so a bound editor
+						// is told that the text was truncated.
+						OnPropertyChanged(nameof(TextDescription));
 						return;
 					}
 					else
@@ -778,7 +778,11 @@ namespace DraviRia.ViewModels
 					{
 						Stream stream = file.GetStream();
 						byte[] bytes = new byte[stream.Length];
-						stream.Read(bytes, 0, Convert.ToInt32(stream.Length));
+						int offset = 0, read;
+						while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+						{
+							offset += read;
+						}
 						string encoded = Convert.ToBase64String(bytes);
 
 						if (!string.IsNullOrEmpty(encoded))
@@ -882,10 +886,10 @@ namespace DraviRia.ViewModels
 
 		public async Task<bool> StoreGalleryImage()
 		{
-			if (BaseConfiguration.IsCancel == true)
+			if (BaseConfiguration.IsCancel == true && this.Base64String != null)
 			{
 				// This needs Base64String to hold earlier content. With a null value,
-				// FromBase64String throws.
+				// the redraw is skipped.
 				byte[] bytes = System.Convert.FromBase64String(this.Base64String);
 				// The bytes are captured once, and each call to the factory returns a fresh
 				// MemoryStream, so the image can be reloaded more than once.
