@@ -506,6 +506,7 @@ namespace DraviRia.ViewModels
                     }
 
                     permission = await Permissions.RequestAsync<Permissions.Camera>();
+                    return;
                 }
                 else
                 {
@@ -715,7 +716,11 @@ namespace DraviRia.ViewModels
                         {
                             var myfile = await pickedFile.OpenReadAsync();
                             byte[] bytearrayimg = new byte[myfile.Length];
-                            myfile.Read(bytearrayimg, 0, Convert.ToInt32(myfile.Length));
+                            int offset = 0, read;
+                            while (offset < bytearrayimg.Length && (read = myfile.Read(bytearrayimg, offset, bytearrayimg.Length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
                             string getimage = Convert.ToBase64String(bytearrayimg);
                             // The base64 is stored before the size checks. A file later rejected
                             // for size or emptiness still leaves its data in
@@ -802,7 +807,11 @@ namespace DraviRia.ViewModels
 
                             var bytearrayimg = new byte[stream.Length];
 
-                            stream.Read(bytearrayimg, 0, Convert.ToInt32(stream.Length));
+                            int offset = 0, read;
+                            while (offset < bytearrayimg.Length && (read = stream.Read(bytearrayimg, offset, bytearrayimg.Length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
 
                             string getimage = Convert.ToBase64String(bytearrayimg);
 
