@@ -628,7 +628,7 @@ namespace DraviRia.ViewModels
                         return;
                     }
                     cameraPermissionstatus = await Permissions.RequestAsync<Permissions.Camera>();
-
+                    return;
                 }
                 else
                 {
@@ -874,7 +874,11 @@ namespace DraviRia.ViewModels
                         {
                             var stream = await result.OpenReadAsync();
                             byte[] byteArray = new byte[stream.Length];
-                            stream.Read(byteArray, 0, (int)Convert.ToInt32(stream.Length));
+                            int offset = 0, read;
+                            while (offset < byteArray.Length && (read = stream.Read(byteArray, offset, byteArray.Length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
 
                             string convert = System.Convert.ToBase64String(byteArray);
                             if (!String.IsNullOrEmpty(convert))
@@ -951,7 +955,11 @@ namespace DraviRia.ViewModels
                         {
                             var stream = result.GetStream();
                             byte[] byteArray = new byte[stream.Length];
-                            stream.Read(byteArray, 0, (int)Convert.ToInt32(stream.Length));
+                            int offset = 0, read;
+                            while (offset < byteArray.Length && (read = stream.Read(byteArray, offset, byteArray.Length - offset)) > 0)
+                            {
+                                offset += read;
+                            }
 
                             string convert = System.Convert.ToBase64String(byteArray);
                             if (!String.IsNullOrEmpty(convert))
