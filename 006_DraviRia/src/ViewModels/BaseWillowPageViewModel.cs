@@ -102,7 +102,7 @@ namespace DraviRia.ViewModels {
         {
             // Points the view at a loading placeholder so the previous user's page is not left
             // showing.
-            ContentURL = BaseConfiguration.Content_Base + "en/content_00.html?image=loading.png";
+            ContentURL = (Device.RuntimePlatform == "iOS" ? "file://" : "") + BaseConfiguration.Content_Base + "en/content_00.html?image=loading.png";
         }
 
         /// <summary>
