@@ -45,8 +45,8 @@ namespace DraviRia.Views
                     _map.ShowEmailDetailCommand = ViewModel.ShowEmailDetailCommand;
 
                     // Remove before add so repeated binding-context changes do not attach the
-                    // handler twice; these events are static, so the subscription outlives this
-                    // page.
+                    // handler twice; these events are static, so they are removed in
+                    // OnDisappearing and added again in OnAppearing.
                     BaseClinicsPageViewModel.OnListChange -= OnMasterTextChanged;
                     BaseClinicsPageViewModel.OnListChange += OnMasterTextChanged;
 
@@ -350,6 +350,31 @@ namespace DraviRia.Views
 
         #endregion
 
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext != null)
+            {
+                BaseClinicsPageViewModel.OnListChange -= OnMasterTextChanged;
+                BaseClinicsPageViewModel.OnListChange += OnMasterTextChanged;
+                BaseClinicsPageViewModel.OnCurrentLocationChange -= OnMasterCurrentLocationChanged;
+                BaseClinicsPageViewModel.OnCurrentLocationChange += OnMasterCurrentLocationChanged;
+                BaseClinicsPageViewModel.OnSliderValueChange -= OnSliderValueChanged;
+                BaseClinicsPageViewModel.OnSliderValueChange += OnSliderValueChanged;
+                BaseClinicsPageViewModel.OnShowDisplayActionSheet -= ShowDisplayActionSheet;
+                BaseClinicsPageViewModel.OnShowDisplayActionSheet += ShowDisplayActionSheet;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            BaseClinicsPageViewModel.OnListChange -= OnMasterTextChanged;
+            BaseClinicsPageViewModel.OnCurrentLocationChange -= OnMasterCurrentLocationChanged;
+            BaseClinicsPageViewModel.OnSliderValueChange -= OnSliderValueChanged;
+            BaseClinicsPageViewModel.OnShowDisplayActionSheet -= ShowDisplayActionSheet;
+        }
 
         protected override bool OnBackButtonPressed()
         {
