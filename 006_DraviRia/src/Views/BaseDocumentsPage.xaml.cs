@@ -79,6 +79,7 @@ namespace DraviRia.Views
                     ViewModel.SelectedReportName = documents.ReportName;
                     ViewModel.SelectedDocumentsCommand.Execute(null);
                     }
+                    this.documents.SelectedItem = null;
             };
         }
              
