@@ -110,7 +110,7 @@ namespace DraviRia.Views
             // Anything that is not a DateTime, including null, writes null back to the source.
             if (value != null && value is DateTime)
             {
-                return ((DateTime)value).ToString("MM/dd/yyyy");
+                return ((DateTime)value).ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return null;
