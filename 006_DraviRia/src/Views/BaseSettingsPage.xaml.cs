@@ -85,14 +85,14 @@ namespace DraviRia.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            // The handler is attached on every appearance and never detached in OnDisappearing, so
-            // each return to this page adds another subscription to the static event.
+            // The handler is attached on every appearance and detached again in OnDisappearing.
             BaseSettingsPageViewModel.OnSetPulldownSelection += OnSetPulldownSelection;
         }
 
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            BaseSettingsPageViewModel.OnSetPulldownSelection -= OnSetPulldownSelection;
         }
 
         private void DisplayBiometricsNotConfiguredAlert()
