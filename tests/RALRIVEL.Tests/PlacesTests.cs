@@ -126,6 +126,9 @@ namespace RALRIVEL.Tests
         [Fact]
         public void StoresShowTheirTypeAndOfferDirectionsAndCall()
         {
+            Open("Stores", "Fresh Basket");
+            fx.Do("back");
+            // A second visit opens a new page; the first one must not answer the row tap too.
             var screen = Open("Stores", "Fresh Basket");
             Assert.Contains("5 miles", screen);   // the default store radius
             Assert.Contains("Fresh Basket Supermarket | 0.5 mi | Supermarket", screen);
@@ -134,7 +137,9 @@ namespace RALRIVEL.Tests
             var (list, row) = fx.FindRow("Main Street Pharmacy");
             screen = fx.Do($"row {list} {row}");
             Assert.Contains("answer 0 = Directions, answer 1 = Call, answer 2 = Cancel", screen);
-            Assert.Contains("tel:312-555-0203", fx.Do("answer 1"));
+            screen = fx.Do("answer 1");
+            Assert.Contains("tel:312-555-0203", screen);
+            Assert.DoesNotContain("-- choose:", screen);
             fx.Do($"type {fx.Find("Enter address or ZIP code")} Naperville");
             screen = WaitFor("0. Naperville");
             Assert.Equal(0, Row(screen, "Naperville Grocers"));

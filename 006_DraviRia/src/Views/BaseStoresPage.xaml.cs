@@ -127,6 +127,31 @@ namespace DraviRia.Views
             get { return BindingContext as BaseStoresPageViewModel; }
         }
 
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            if (BindingContext != null)
+            {
+                BaseStoresPageViewModel.OnListChange -= OnMasterTextChanged;
+                BaseStoresPageViewModel.OnListChange += OnMasterTextChanged;
+                BaseStoresPageViewModel.OnCurrentLocationChange -= OnMasterCurrentLocationChanged;
+                BaseStoresPageViewModel.OnCurrentLocationChange += OnMasterCurrentLocationChanged;
+                BaseStoresPageViewModel.OnSliderValueChange -= OnSliderValueChanged;
+                BaseStoresPageViewModel.OnSliderValueChange += OnSliderValueChanged;
+                BaseStoresPageViewModel.OnShowDisplaySheet -= ShowDisplayActionSheet;
+                BaseStoresPageViewModel.OnShowDisplaySheet += ShowDisplayActionSheet;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            BaseStoresPageViewModel.OnListChange -= OnMasterTextChanged;
+            BaseStoresPageViewModel.OnCurrentLocationChange -= OnMasterCurrentLocationChanged;
+            BaseStoresPageViewModel.OnSliderValueChange -= OnSliderValueChanged;
+            BaseStoresPageViewModel.OnShowDisplaySheet -= ShowDisplayActionSheet;
+            base.OnDisappearing();
+        }
+
         public void BeginInvokeOnMainThreadAsync(ObservableCollection<IMapModel> pinsList, Position currentLocation, string distanceRange, bool isUserLocation)
         {
             // Both values must parse as integers. Parsing happens before the try, so a bad value
