@@ -89,6 +89,29 @@ namespace DraviRia.Views
             // Resize lets the window shrink above the soft keyboard on Android, keeping inputs
             // visible; other platforms ignore this setting.
             Xamarin.Forms.Application.Current.On<Android>().UseWindowSoftInputModeAdjust(WindowSoftInputModeAdjust.Resize);
+            if (BindingContext != null)
+            {
+                BaseSubmitUPCPageViewModel.OnToggleFlashChange -= OnTogglePhoneFlash;
+                BaseSubmitUPCPageViewModel.OnToggleFlashChange += OnTogglePhoneFlash;
+                BaseSubmitUPCPageViewModel.OnToggleCameraModeChange -= OnToggleCameraFlip;
+                BaseSubmitUPCPageViewModel.OnToggleCameraModeChange += OnToggleCameraFlip;
+                BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange -= OnToggleCameraVisibilityChange;
+                BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange += OnToggleCameraVisibilityChange;
+                BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 -= OnToggleCameraVisibilityChange2;
+                BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 += OnToggleCameraVisibilityChange2;
+                BaseSubmitUPCPageViewModel.OnToggleCameraSession -= OnToggleCameraSession;
+                BaseSubmitUPCPageViewModel.OnToggleCameraSession += OnToggleCameraSession;
+            }
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            BaseSubmitUPCPageViewModel.OnToggleFlashChange -= OnTogglePhoneFlash;
+            BaseSubmitUPCPageViewModel.OnToggleCameraModeChange -= OnToggleCameraFlip;
+            BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange -= OnToggleCameraVisibilityChange;
+            BaseSubmitUPCPageViewModel.OnToggleCameraVisibilityChange2 -= OnToggleCameraVisibilityChange2;
+            BaseSubmitUPCPageViewModel.OnToggleCameraSession -= OnToggleCameraSession;
         }
 
         private void OnTogglePhoneFlash(PhoneFlashType value)
