@@ -78,6 +78,22 @@ namespace DraviRia.Views
 			return true;
 		}
 
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			if (BindingContext != null)
+			{
+				BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+				BaseUPCScanPageViewModel.OnToggleValueChange += OnToggleInfoScreen;
+			}
+		}
+
+		protected override void OnDisappearing()
+		{
+			BaseUPCScanPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+			base.OnDisappearing();
+		}
+
         private async void BenefitItemImage_Tapped(object sender, EventArgs e)
         {
             PopupImagePage popupImagePage = new PopupImagePage(BenefitItemImage.Source);
