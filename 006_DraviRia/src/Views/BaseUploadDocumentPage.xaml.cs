@@ -77,10 +77,16 @@ namespace DraviRia.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            if (BindingContext != null)
+            {
+                BaseUploadDocumentsPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
+                BaseUploadDocumentsPageViewModel.OnToggleValueChange += OnToggleInfoScreen;
+            }
         }
         protected override void OnDisappearing()
         {
 
+            BaseUploadDocumentsPageViewModel.OnToggleValueChange -= OnToggleInfoScreen;
             base.OnDisappearing();
         }
 
