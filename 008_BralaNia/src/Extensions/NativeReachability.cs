@@ -22,7 +22,7 @@ namespace BralaNia.Extensions
             var networkInfo = connectivityManager.ActiveNetworkInfo;
             if (networkInfo != null && networkInfo.IsConnected)
             {
-                if (networkInfo.Subtype == ConnectivityType.Mobile)
+                if (networkInfo.Type == ConnectivityType.Mobile)
                 {
                     return NetworkStatusType.REACHABLEVIACARRIERDATANETWORK;
                 }
