@@ -160,7 +160,7 @@ namespace BralaNia.Renderers
 				    hoursOfOperation1.StartsWith ("<html"))
 				{
 					// Remove the \t\r's and convert \n with a space.
-					String strHours = hoursOfOperation1.Replace ("", "\n");
+					String strHours = hoursOfOperation1.Replace ("\t", "").Replace ("\r", "").Replace ("\n", " ");
 
 					int iPuts = 0;
 
