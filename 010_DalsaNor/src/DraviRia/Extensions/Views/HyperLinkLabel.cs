@@ -29,7 +29,8 @@ namespace DraviRia.Extensions.Views
 
         public static readonly BindableProperty CustomTextProperty = BindableProperty.Create<HyperLinkLabel, string>(
             p => p.CustomText, 
-            defaultValue: string.Empty);
+            defaultValue: string.Empty,
+            propertyChanged: (bindable, oldValue, newValue) => ((HyperLinkLabel)bindable).ExtractHyperlinks(newValue));
         public string CustomText
         {
             get
@@ -39,15 +40,13 @@ namespace DraviRia.Extensions.Views
             set
             {
                 SetValue(CustomTextProperty, value);
-                // Runs only through this setter; a binding that writes CustomTextProperty directly
-                // skips extraction.
-                ExtractHyperlinks(value);
             }
         }
 
         public void ExtractHyperlinks(string text)
         {
-            // Null or empty text leaves Hyperlinks unchanged.
+            Hyperlinks.Clear();
+            // Null or empty text leaves Hyperlinks empty.
             if (!string.IsNullOrEmpty(text))
             {
                 // Regular expression to find hyperlink patterns
@@ -61,8 +60,7 @@ namespace DraviRia.Extensions.Views
                     int startIndex = match.Index;
 
                     Console.WriteLine($"Extracted Hyperlink: {hyperlink}, Start Index: {startIndex}");
-                    // Appends to the existing list without clearing it, so setting CustomText
-                    // again adds the same links a second time.
+                    // Adds to the list, which was cleared above.
                     Hyperlinks.Add(new Core.HyperlinkInfo
                     {
                         Text = hyperlink,
