@@ -12,24 +12,24 @@ namespace ExtendedViews
             /// Every property is a string that defaults to an empty string, so unset values are
             /// never null.
             /// </summary>
-            public static readonly BindableProperty ClientNameProperty = BindableProperty.Create("ClientName", typeof(string), typeof(AppointmentCell), defaultValue: "");
+            public static readonly BindableProperty ClientNameProperty = BindableProperty.Create("ClientName", typeof(string), typeof(AppointmentCell), defaultValue: "", propertyChanged: (b, o, n) => ((AppointmentCell)b)._textName.Text = (string)n);
             public static readonly BindableProperty AppointmentTypeProperty = BindableProperty.Create("AppointmentType", typeof(string), typeof(AppointmentCell), defaultValue: "");
             public static readonly BindableProperty AppointmentDateProperty = BindableProperty.Create("AppointmentDate", typeof(string), typeof(AppointmentCell), defaultValue: "");
-            public static readonly BindableProperty AppointmentTimeProperty = BindableProperty.Create("AppointmentTime", typeof(string), typeof(AppointmentCell), defaultValue: "");
+            public static readonly BindableProperty AppointmentTimeProperty = BindableProperty.Create("AppointmentTime", typeof(string), typeof(AppointmentCell), defaultValue: "", propertyChanged: (b, o, n) => ((AppointmentCell)b)._textTime.Text = (string)n);
             /// <summary>
             /// Registered under the name "AppointmentInfo", which matches the CLR property below,
             /// so bindings use that name rather than the field name.
             /// </summary>
             public static readonly BindableProperty AppointmentInfoImageFilenameProperty = BindableProperty.Create("AppointmentInfo", typeof(string), typeof(AppointmentCell), defaultValue: "");
             public static readonly BindableProperty AppointmentDateTypeProperty = BindableProperty.Create("AppointmentDateType", typeof(string), typeof(AppointmentCell), defaultValue: "");
-            public static readonly BindableProperty DocsToBringProperty = BindableProperty.Create("DocsToBring", typeof(string), typeof(AppointmentCell), defaultValue: "");
+            public static readonly BindableProperty DocsToBringProperty = BindableProperty.Create("DocsToBring", typeof(string), typeof(AppointmentCell), defaultValue: "", propertyChanged: (b, o, n) => ((AppointmentCell)b)._detailL.Text = (string)n);
             public static readonly BindableProperty ApptSeqIdProperty = BindableProperty.Create("ApptSeqId", typeof(string), typeof(AppointmentCell), defaultValue: "");
             public static readonly BindableProperty PastAppProperty = BindableProperty.Create("PastApp", typeof(string), typeof(AppointmentCell), defaultValue: "");
             public static readonly BindableProperty AppointmentMethodProperty = BindableProperty.Create("AppointmentMethod", typeof(string), typeof(AppointmentCell), defaultValue: "");
 
             /// <summary>
-            /// The label is updated only when this setter runs. A value applied through a binding
-            /// or SetValue changes the property but not _textName. The same applies to
+            /// The label is updated whenever the property changes, whether through this setter, a
+            /// binding or SetValue. The same applies to
             /// AppointmentTime and DocsToBring.
             /// </summary>
             public string ClientName { get => (string)this.GetValue(ClientNameProperty); set { this.SetValue(ClientNameProperty, value); _textName.Text = value; } }
