@@ -26,6 +26,8 @@ namespace SoldaRex.Services
         public Service()
         {
             httpClient = new HttpClient();
+            // The Accept header is set once here, before any request uses the shared client.
+            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         }
 
         /// <summary>
@@ -99,11 +101,15 @@ namespace SoldaRex.Services
 
                 return webServiceResult;
             }
+            catch (Exceptions.TELMEVOUnAuthorizedException)
+            {
+                throw;
+            }
             catch (Exception)
             {
-                // Every exception raised inside the try leaves as a WebException with the generic
-                // failure text. This includes the unauthorized exception above, HTTP errors and
-                // JSON errors, so callers never see the inner type from here.
+                // Every other exception raised inside the try leaves as a WebException with the
+                // generic failure text. This includes HTTP errors and JSON errors, so callers
+                // never see the inner type from here.
                 throw new System.Net.WebException(messages.TextForFailedToGetResponseFromTheServer);
             }
         }
@@ -144,6 +150,10 @@ namespace SoldaRex.Services
                 }
 
                 return webServiceResult;
+            }
+            catch (Exceptions.TELMEVOUnAuthorizedException)
+            {
+                throw;
             }
             catch (Exception)
             {
@@ -936,9 +946,6 @@ namespace SoldaRex.Services
                 result = result.Replace("u201d", "u0022"); //This is to escape the u201d (Unicode: U+201D) Character
             }
 
-            // This adds to the shared client's default headers on every call, so the Accept list
-            // on that client grows with each request.
-            httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             Uri u = new Uri(URL);
             HttpContent content = new StringContent(result, Encoding.UTF8, "application/json");
 
@@ -2195,24 +2202,19 @@ namespace SoldaRex.Services
             try
             {
                 var configuration = DependencyService.Get<IConfiguration>();
-                // Strips the dots and pads the result with zeros to five digits. For example,
-                // "1.2.3" becomes "123", then "12300", then 12300. Because the digits are compared
-                // as one number, "1.10" (11000) counts as lower than "1.9" (19000).
-                double installedApplicationVersion = Convert.ToDouble(configuration.CurrentAppVersion.Replace(".", "").PadRight(5, '0'), System.Globalization.CultureInfo.InvariantCulture);
-                double installedApplicationVersionInSetting = 0;
-                if (configuration.AppVersion != null)
-                {
-                    // This parse uses the current culture, while the line above uses the invariant
-                    // culture. A missing stored version counts as 0, which forces a key refresh.
-                    installedApplicationVersionInSetting = double.Parse(configuration.AppVersion.Replace(".", "").PadRight(5, '0'));
-                }
                 // The key is fetched again when none is stored, or when the installed app is newer
-                // than the version recorded with the stored key.
-                if (string.IsNullOrEmpty(configuration.PublicKey) || installedApplicationVersion > installedApplicationVersionInSetting)
+                // than the version recorded with the stored key. The versions are compared part by
+                // part, so "1.10" counts as higher than "1.9"; a missing stored version forces a
+                // key refresh.
+                if (string.IsNullOrEmpty(configuration.PublicKey) || configuration.AppVersion == null || CompareVersions(configuration.CurrentAppVersion, configuration.AppVersion) > 0)
                 {
                     // GetApplicationPublicKey swallows its own errors and returns null when the
                     // fetch failed.
                     var applicationPublicKey = await GetApplicationPublicKey(requestParameters, methodName, ignoreSessionValidation, ignoreAuthenticationValidation);
+                    if (applicationPublicKey == null)
+                    {
+                        throw new Exceptions.TELMEVOException(messages.TextForFailedToGetResponseFromTheServer);
+                    }
                     var publicKey = "";
                     // The key is built by joining the returned values in the order the server sent
                     // them.
@@ -2410,5 +2412,21 @@ namespace SoldaRex.Services
             }
         }
         #endregion
+
+        private static int CompareVersions(string first, string second)
+        {
+            var firstParts = first.Split('.');
+            var secondParts = second.Split('.');
+            for (int i = 0; i < Math.Max(firstParts.Length, secondParts.Length); i++)
+            {
+                int firstPart = i < firstParts.Length ? int.Parse(firstParts[i], System.Globalization.CultureInfo.InvariantCulture) : 0;
+                int secondPart = i < secondParts.Length ? int.Parse(secondParts[i], System.Globalization.CultureInfo.InvariantCulture) : 0;
+                if (firstPart != secondPart)
+                {
+                    return firstPart.CompareTo(secondPart);
+                }
+            }
+            return 0;
+        }
     }
 }
