@@ -59,6 +59,8 @@ namespace RALRIVEL.Tests
             Assert.Contains("== Details ==", screen);
             Assert.Contains("Issued Quantity is $11.00", screen);
             Assert.Contains("Remaining Quantity is $4.50", screen);
+            // The "&" of "Fruits & vegetables" reaches the detail page escaped, not as a query separator.
+            Assert.Contains("title=Fruits%20%26%20vegetables&", screen);
 
             fx.Do("back");
             screen = fx.Do($"tap {fx.Find("Milk, whole or low fat")}");

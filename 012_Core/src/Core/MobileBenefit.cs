@@ -102,8 +102,8 @@ namespace Core
                     // is empty. With both descriptions empty and no category code, the result is
                     // content_00.html?image=benefit_00.png.
                     _contentFile = "content_00.html?" +
-                        (string.IsNullOrEmpty(FoodShoppingListDescription) ? "" : "title=" + FoodShoppingListDescription + "&") +
-                        (string.IsNullOrEmpty(FoodDescription) ? "" : "buytext=" + FoodDescription + "&") +
+                        (string.IsNullOrEmpty(FoodShoppingListDescription) ? "" : "title=" + Uri.EscapeDataString(FoodShoppingListDescription) + "&") +
+                        (string.IsNullOrEmpty(FoodDescription) ? "" : "buytext=" + Uri.EscapeDataString(FoodDescription) + "&") +
                         "image=benefit_" + (string.IsNullOrEmpty(CategoryCode) ? "00" : CategoryCode) + ".png";
                 }
 
