@@ -18,8 +18,8 @@ namespace Core
         public string Profile
         {
             get { return Id; }
-            // Strips a profile URL prefix to leave a bare id; a null value throws here.
-            set { Id = value.Replace("https://plus.google.com/", ""); }
+            // Strips a profile URL prefix to leave a bare id; a null value sets a null id.
+            set { Id = value == null ? null : value.Replace("https://plus.google.com/", ""); }
         }
 
         [JsonProperty("id")]
