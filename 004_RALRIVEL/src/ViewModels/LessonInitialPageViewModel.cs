@@ -249,10 +249,13 @@ namespace RALRIVEL.ViewModels
 
                 // Convert.FromBase64String throws FormatException on malformed Base64 text. The
                 // bytes are decoded once, and each stream request wraps them in a new
-                // MemoryStream.
-                var backgroundImageBytes = System.Convert.FromBase64String(CurrentRALRIVELUserSingleton.SelectedLesson.BackgroundImage);
-                DraviRia.Extensions.CurrentUserSingleton.Instance.BackgroundImageSource2 = ImageSource.FromStream(
-                () => new System.IO.MemoryStream(backgroundImageBytes));
+                // MemoryStream. A lesson without a background image keeps the current one.
+                if (!string.IsNullOrEmpty(CurrentRALRIVELUserSingleton.SelectedLesson.BackgroundImage))
+                {
+                    var backgroundImageBytes = System.Convert.FromBase64String(CurrentRALRIVELUserSingleton.SelectedLesson.BackgroundImage);
+                    DraviRia.Extensions.CurrentUserSingleton.Instance.BackgroundImageSource2 = ImageSource.FromStream(
+                    () => new System.IO.MemoryStream(backgroundImageBytes));
+                }
 
                 
             }
