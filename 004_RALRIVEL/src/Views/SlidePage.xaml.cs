@@ -50,6 +50,10 @@ namespace RALRIVEL.Views
 
         bool isRefreshed;
 
+        readonly Action<object, MediaManager.Media.MediaItemEventArgs> mediaItemFinishedHandler;
+        readonly Action<object, MediaManager.Media.MediaItemFailedEventArgs> mediaItemFailedHandler;
+        readonly Action<object, MediaManager.Playback.PositionChangedEventArgs> positionChangedHandler;
+
         /// <summary>
         /// Null until the first slide type arrives; handlers that read it return early while it is
         /// null. VIDEO routes play and pause to videoPlayer, and every other value routes them to
@@ -92,7 +96,7 @@ namespace RALRIVEL.Views
         {
             InitializeComponent();
 
-            CrossMediaManager.Current.MediaItemFinished += ((sender, e) =>
+            mediaItemFinishedHandler = ((sender, e) =>
             {
                 if (ViewModel != null && !string.IsNullOrEmpty(ViewModel.CurrentSlideID))
                 {
@@ -122,7 +126,7 @@ namespace RALRIVEL.Views
             });
             // A failed item is handled exactly like a finished one, so the slide is marked
             // complete even when its audio cannot play.
-            CrossMediaManager.Current.MediaItemFailed += ((sender, e) =>
+            mediaItemFailedHandler = ((sender, e) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -141,7 +145,7 @@ namespace RALRIVEL.Views
                     }
                 });
             });
-            CrossMediaManager.Current.PositionChanged += ((sender, args) =>
+            positionChangedHandler = ((sender, args) =>
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -811,6 +815,21 @@ namespace RALRIVEL.Views
         /// </summary>
         protected override void OnAppearing()
         {
+            CrossMediaManager.Current.MediaItemFinished -= mediaItemFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaItemFinished += mediaItemFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaItemFailed -= mediaItemFailedHandler.Invoke;
+            CrossMediaManager.Current.MediaItemFailed += mediaItemFailedHandler.Invoke;
+            CrossMediaManager.Current.PositionChanged -= positionChangedHandler.Invoke;
+            CrossMediaManager.Current.PositionChanged += positionChangedHandler.Invoke;
+            if (BindingContext != null)
+            {
+                ViewModels.SlidePageViewModel.OnSlideTypeChange -= OnSlideTypeChanged;
+                ViewModels.SlidePageViewModel.OnSlideTypeChange += OnSlideTypeChanged;
+                ViewModels.SlidePageViewModel.OnPlayPauseChange -= OnPlayPauseChanged;
+                ViewModels.SlidePageViewModel.OnPlayPauseChange += OnPlayPauseChanged;
+                ViewModels.SlidePageViewModel.ResetPlayer -= OnResetPlayer;
+                ViewModels.SlidePageViewModel.ResetPlayer += OnResetPlayer;
+            }
             base.OnAppearing();
             MessagingCenter.Send("Refresh", "SlidePage", "");
         }
@@ -824,6 +843,13 @@ namespace RALRIVEL.Views
 
             ResetPlayer();
             MessagingCenter.Send("Cleanup", "SlidePageCleanup", "");
+
+            CrossMediaManager.Current.MediaItemFinished -= mediaItemFinishedHandler.Invoke;
+            CrossMediaManager.Current.MediaItemFailed -= mediaItemFailedHandler.Invoke;
+            CrossMediaManager.Current.PositionChanged -= positionChangedHandler.Invoke;
+            ViewModels.SlidePageViewModel.OnSlideTypeChange -= OnSlideTypeChanged;
+            ViewModels.SlidePageViewModel.OnPlayPauseChange -= OnPlayPauseChanged;
+            ViewModels.SlidePageViewModel.ResetPlayer -= OnResetPlayer;
         }
 
         private async void ResetPlayer()
