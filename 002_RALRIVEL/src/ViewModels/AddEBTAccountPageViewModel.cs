@@ -776,7 +776,7 @@ namespace RALRIVEL.ViewModels
             {
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum], Config.Configuration.DOBValidation[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
             }
-            else if (message.Equals(Config.Configuration.EmailValidation[0]) || message.Equals(Config.Configuration.EmailValidation[0]))
+            else if (message.Equals(Config.Configuration.EmailValidation[0]) || message.Equals(Config.Configuration.EmailValidationCode[0]))
             {
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextFailure[BaseConfiguration.LangNum], Config.Configuration.EmailValidation[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
             }
