@@ -129,7 +129,7 @@ namespace RALRIVEL.Views
 
                 // Only lessons whose LessonImage equals this marker string fetch their picture
                 // separately. The tile keeps showing the loading image until the fetch finishes.
-                if (lession.LessonImage.Equals("AA=="))
+                if (lession.LessonImage == "AA==")
                 {
                     // ContinueWith may run off the UI thread, so Source is set through the main
                     // thread. Each loop pass captures its own lession and _lessonImage, so the
