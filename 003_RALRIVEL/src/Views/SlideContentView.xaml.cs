@@ -69,7 +69,9 @@ namespace RALRIVEL.Views
                     // The singleton keeps the normalized URL, not the raw Link value.
                     CurrentUserSingleton.selectedResourceLink = myWebViewSource.Url;
                     Console.WriteLine(" Selected resoruce link :-  " + CurrentUserSingleton.selectedResourceLink);
-                    Device.OpenUri(new Uri(CurrentUserSingleton.selectedResourceLink));
+                    Uri linkUri;
+                    if (Uri.TryCreate(CurrentUserSingleton.selectedResourceLink, UriKind.Absolute, out linkUri))
+                        Device.OpenUri(linkUri);
                 }
                 // Sent on every selection that has a non-null link, including an empty one. A null
                 // link returns before this point, so no message goes out for it.
