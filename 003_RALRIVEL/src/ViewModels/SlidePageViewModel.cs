@@ -1872,11 +1872,12 @@ namespace RALRIVEL.ViewModels
             {
                 return new Xamarin.Forms.Command(() =>
                 {
-                    // The link must be an absolute URI or the Uri constructor throws. Opening it
-                    // sets the refresh flag so the slide reloads when the page is refreshed.
-                    if (!string.IsNullOrEmpty(CurrentUserSingleton.selectedResourceLink))
+                    // Only an absolute URI is opened. Opening it sets the refresh flag so the
+                    // slide reloads when the page is refreshed.
+                    Uri linkUri;
+                    if (Uri.TryCreate(CurrentUserSingleton.selectedResourceLink, UriKind.Absolute, out linkUri))
                     {
-                        Device.OpenUri(new Uri(CurrentUserSingleton.selectedResourceLink));
+                        Device.OpenUri(linkUri);
                         CurrentUserSingleton.isSlideRefresh = true;
                     }
                 });
