@@ -288,7 +288,7 @@ namespace DraviRia.ViewModels
                 var file = await CrossFilePicker.Current.PickFile();
                 var fileName = file.FileName;
                 var fileinfo = new FileInfo(fileName);
-                var extension = fileinfo.Extension;
+                var extension = fileinfo.Extension.ToLowerInvariant();
 
 
 
@@ -305,7 +305,12 @@ namespace DraviRia.ViewModels
 
                         Stream stream = file.GetStream();
                         byte[] byteData = new byte[stream.Length];
-                        stream.Read(byteData, 0, Convert.ToInt32(stream.Length));
+                        int offset = 0;
+                        int read;
+                        while (offset < byteData.Length && (read = stream.Read(byteData, offset, byteData.Length - offset)) > 0)
+                        {
+                            offset += read;
+                        }
                         BaseConfiguration.UploadDocumentsBase64 = Convert.ToBase64String(byteData);
 
                         byte[] base64string = Convert.FromBase64String(BaseConfiguration.UploadDocumentsBase64);
