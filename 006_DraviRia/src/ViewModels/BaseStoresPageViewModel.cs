@@ -8,6 +8,7 @@ using System.Net;
 using SoldaRex.Models;
 using Xamarin.Forms;
 using System.Windows.Input;
+using System.Globalization;
 using Xamarin.Forms.Maps;
 using SoldaRex.Exceptions;
 using DalsaNor.Interfaces;
@@ -129,7 +130,7 @@ namespace DraviRia.ViewModels
                 IsUserCurrentLocation = true;
                 AddressToSearch = "";
                 RefreshStores = true;
-                MapCurrentLocation = CurrentLocation;
+                MapCurrentLocation = TELMEVOUtil.IsValid(CurrentLocation) ? CurrentLocation : MapCurrentLocation;
             }
         }
 
@@ -153,8 +154,8 @@ namespace DraviRia.ViewModels
 
             var requestParams = new RequestParams();
             requestParams.Add("Token", "");
-            requestParams.Add("Lat", currentLocation.Latitude.ToString());
-            requestParams.Add("Lng", currentLocation.Longitude.ToString());
+            requestParams.Add("Lat", currentLocation.Latitude.ToString(CultureInfo.InvariantCulture));
+            requestParams.Add("Lng", currentLocation.Longitude.ToString(CultureInfo.InvariantCulture));
             requestParams.Add("Distance", range);
             requestParams.Add("Language", Config.BaseConfiguration.LangCodeList[Config.BaseConfiguration.LangNum]);
 
@@ -460,6 +461,7 @@ namespace DraviRia.ViewModels
 
             var geo = new Geocoder();
             var isSearching = true;
+            var fetchStarted = false;
             if (!string.IsNullOrEmpty(AddressToSearch))
             {
                 var addressString = AddressToSearch;
@@ -480,6 +482,7 @@ namespace DraviRia.ViewModels
                             Position position = approximateLocations.ToList().ElementAtOrDefault(0);
                             IsUserCurrentLocation = false;
                             RefreshStores = true;
+                            fetchStarted = true;
                             MapCurrentLocation = position;
                         }
                         else
@@ -516,7 +519,10 @@ namespace DraviRia.ViewModels
                 }
                 finally
                 {
-                    IsBusyPins = false;
+                    if (!fetchStarted)
+                    {
+                        IsBusyPins = false;
+                    }
                 }
             }
             else
