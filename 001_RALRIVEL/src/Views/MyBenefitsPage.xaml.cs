@@ -85,8 +85,8 @@ namespace RALRIVEL.Views
                 {
                     // Removing the handler before adding it keeps exactly one subscription per
                     // page, however many times the binding context changes.
-                    RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
-                    RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange += OnLessonsListChanged;
+                    RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
+                    RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange += OnBenefitsListChanged;
                 }
             };
         }
@@ -249,8 +249,8 @@ namespace RALRIVEL.Views
             RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnListChanged += OnListChanged;
             if (BindingContext != null)
             {
-                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
-                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange += OnLessonsListChanged;
+                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
+                RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange += OnBenefitsListChanged;
             }
             base.OnAppearing();
         }
@@ -259,9 +259,9 @@ namespace RALRIVEL.Views
         {
             base.OnDisappearing();
             RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnListChanged -= OnListChanged;
-            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
+            RALRIVEL.ViewModels.MyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
 
-            // Only the views added by OnLessonsListChanged are removed; the controls declared in
+            // Only the views added by OnBenefitsListChanged are removed; the controls declared in
             // XAML inside these layouts stay in place.
             RemoveBenefitTiles();
         }
@@ -284,7 +284,7 @@ namespace RALRIVEL.Views
                 (quantity.Length == 4 || !char.IsDigit(quantity[quantity.Length - 5]));
         }
 
-        private async void OnLessonsListChanged(ObservableCollection<MobileBenefit> lessions)
+        private async void OnBenefitsListChanged(ObservableCollection<MobileBenefit> benefitItems)
         {
             // All view creation and attachment happens inside this callback, so the whole build
             // runs on the main thread whichever thread raised the event.
@@ -310,19 +310,19 @@ namespace RALRIVEL.Views
                 };
 
                 // A null list changes nothing, so tiles already shown stay in place.
-                if (lessions == null)
+                if (benefitItems == null)
                 {
                     return;
                 }
 
                 // An empty list removes the benefit tiles and the "used" heading.
-                if (lessions.Count == 0)
+                if (benefitItems.Count == 0)
                 {
                     RemoveBenefitTiles();
                     return;
                 }
 
-                foreach (var lession in lessions)
+                foreach (var benefitItem in benefitItems)
                 {
                     IThemeManager themeManager = DependencyService.Get<IThemeManager>();
                     var textLink = new Label
@@ -332,7 +332,7 @@ namespace RALRIVEL.Views
                         HorizontalOptions = LayoutOptions.CenterAndExpand,
                         LineBreakMode = LineBreakMode.WordWrap,
                         FontSize = Int32.Parse(themeManager.FontNormalSize),
-                        Text = lession.FoodDescription,
+                        Text = benefitItem.FoodDescription,
                         VerticalTextAlignment = TextAlignment.Start,
                         MaxLines = 3,
                         Margin = new Thickness(5, 0, 5, 5)
@@ -348,7 +348,7 @@ namespace RALRIVEL.Views
                         FontSize = ViewModel.FontSize,
                         FontFamily = themeManager.FontFamilyMedium,
                         Margin = new Thickness(5, -2, 5, 5),
-                        Text = lession.FoodPackageSize,
+                        Text = benefitItem.FoodPackageSize,
                     };
 
                     var textQty1 = new Label
@@ -359,7 +359,7 @@ namespace RALRIVEL.Views
                         LineBreakMode = LineBreakMode.WordWrap,
                         FontSize = ViewModel.FontSizeMedium,
                         FontFamily = themeManager.FontFamilyMedium,
-                        Text = lession.RemainingQuantityString,
+                        Text = benefitItem.RemainingQuantityString,
                         Padding = new Thickness(5, -2, 5, 0),
                         VerticalTextAlignment = TextAlignment.Center,
                     };
@@ -370,7 +370,7 @@ namespace RALRIVEL.Views
                         VerticalOptions = LayoutOptions.CenterAndExpand,
                         Aspect = Aspect.AspectFit,
                         Margin = new Thickness(15, 10, 10, 10),
-                        Source = lession.IconImage
+                        Source = benefitItem.IconImage
                     };
 
                     // When EnableCircleImage is set, a white circle sits behind the icon in the
@@ -491,21 +491,21 @@ namespace RALRIVEL.Views
                     var tapGestureRecognizer = new TapGestureRecognizer();
                     // The benefit travels as the tap parameter, so each tile opens its own item
                     // even though the handler is shared code.
-                    tapGestureRecognizer.CommandParameter = lession;
+                    tapGestureRecognizer.CommandParameter = benefitItem;
 
                     tapGestureRecognizer.Tapped += (object sender, EventArgs e) =>
                     {
                         // TappedEventArgs.Parameter carries the CommandParameter set above.
                         var selectedItem = (MobileBenefit)((TappedEventArgs)e).Parameter;
-                        ViewModel.LessonSelectedWithParameterCommand.Execute(selectedItem);
+                        ViewModel.BenefitSelectedWithParameterCommand.Execute(selectedItem);
                     };
 
                     // Dimming applies only when the configuration enables it. Either test below
                     // marks the item as used up.
                     if (config.EnableZeroRemainingBenefitBalence)
                     {
-                        if (lession.RemainingQuantity.Equals(0) ||
-                        IsZeroAmount(lession.RemainingQuantityString))
+                        if (benefitItem.RemainingQuantity.Equals(0) ||
+                        IsZeroAmount(benefitItem.RemainingQuantityString))
                         {
                             layout2.Opacity = 0.3;
                         }
@@ -516,7 +516,7 @@ namespace RALRIVEL.Views
                     // This is true only after the last tile is added. Awaiting the empty task lets
                     // the main-thread callbacks queued above run before the rest of this callback
                     // resumes.
-                    if (layout.Children.Count != 0 && lessions.Count == layout.Children.Count)
+                    if (layout.Children.Count != 0 && benefitItems.Count == layout.Children.Count)
                     {
                         await Task.Factory.StartNew(() =>
                         {
@@ -526,11 +526,11 @@ namespace RALRIVEL.Views
                 // This second pass runs regardless of the dimming setting. It builds a separate
                 // copy of each used-up tile for the "used" section, so those items appear in both
                 // layouts.
-                foreach (var lession in lessions)
+                foreach (var benefitItem in benefitItems)
                 {
                     IThemeManager themeManager = DependencyService.Get<IThemeManager>();
-                    if (lession.RemainingQuantity.Equals(0) ||
-                        IsZeroAmount(lession.RemainingQuantityString))
+                    if (benefitItem.RemainingQuantity.Equals(0) ||
+                        IsZeroAmount(benefitItem.RemainingQuantityString))
                     {
                         var textLink = new Label
                         {
@@ -539,7 +539,7 @@ namespace RALRIVEL.Views
                             HorizontalOptions = LayoutOptions.CenterAndExpand,
                             LineBreakMode = LineBreakMode.WordWrap,
                             FontSize = Int32.Parse(themeManager.FontNormalSize),
-                            Text = lession.FoodDescription,
+                            Text = benefitItem.FoodDescription,
                             VerticalTextAlignment = TextAlignment.Start,
                             MaxLines = 3,
                             Margin = new Thickness(5, 0, 5, 5)
@@ -555,7 +555,7 @@ namespace RALRIVEL.Views
                             FontSize = ViewModel.FontSize,
                             FontFamily = themeManager.FontFamilyMedium,
                             Margin = new Thickness(5, -2, 5, 5),
-                            Text = lession.FoodPackageSize,
+                            Text = benefitItem.FoodPackageSize,
                         };
 
                         var textQty1 = new Label
@@ -566,7 +566,7 @@ namespace RALRIVEL.Views
                             LineBreakMode = LineBreakMode.WordWrap,
                             FontSize = ViewModel.FontSizeMedium,
                             FontFamily = themeManager.FontFamilyMedium,
-                            Text = lession.RemainingQuantityString,
+                            Text = benefitItem.RemainingQuantityString,
                             Padding = new Thickness(5, -2, 5, 0),
                             VerticalTextAlignment = TextAlignment.Center,
                         };
@@ -577,7 +577,7 @@ namespace RALRIVEL.Views
                             VerticalOptions = LayoutOptions.CenterAndExpand,
                             Aspect = Aspect.AspectFit,
                             Margin = new Thickness(15, 10, 10, 10),
-                            Source = lession.IconImage
+                            Source = benefitItem.IconImage
                         };
 
                         var whiteImage = new Image
@@ -690,19 +690,19 @@ namespace RALRIVEL.Views
                         // matching its copy in the main list.
                         if (config.EnableZeroRemainingBenefitBalence)
                         {
-                            if (lession.RemainingQuantity.Equals(0) ||
-                            IsZeroAmount(lession.RemainingQuantityString))
+                            if (benefitItem.RemainingQuantity.Equals(0) ||
+                            IsZeroAmount(benefitItem.RemainingQuantityString))
                             {
                                 layout2.Opacity = 0.3;
                             }
                         }
 
                         var tapGestureRecognizer = new TapGestureRecognizer();
-                        tapGestureRecognizer.CommandParameter = lession;
+                        tapGestureRecognizer.CommandParameter = benefitItem;
                         tapGestureRecognizer.Tapped += (object sender, EventArgs e) =>
                         {
                             var selectedItem = (MobileBenefit)((TappedEventArgs)e).Parameter;
-                            ViewModel.LessonSelectedWithParameterCommand.Execute(selectedItem);
+                            ViewModel.BenefitSelectedWithParameterCommand.Execute(selectedItem);
                         };
 
                         layout2.GestureRecognizers.Add(tapGestureRecognizer);

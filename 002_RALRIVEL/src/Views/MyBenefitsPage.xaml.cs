@@ -50,8 +50,8 @@ namespace RALRIVEL.Views
             {
                 if (BindingContext != null)
                 {
-                    (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnLessonsListChanged;
-                    (BaseMyBenefitsPageViewModel.OnBenefitListChange) += OnLessonsListChanged;
+                    (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnBenefitsListChanged;
+                    (BaseMyBenefitsPageViewModel.OnBenefitListChange) += OnBenefitsListChanged;
                 }
             };
         }
@@ -235,22 +235,22 @@ namespace RALRIVEL.Views
             base.OnAppearing();
             if (BindingContext != null)
             {
-                (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnLessonsListChanged;
-                (BaseMyBenefitsPageViewModel.OnBenefitListChange) += OnLessonsListChanged;
+                (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnBenefitsListChanged;
+                (BaseMyBenefitsPageViewModel.OnBenefitListChange) += OnBenefitsListChanged;
             }
         }
 
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnLessonsListChanged;
+            (BaseMyBenefitsPageViewModel.OnBenefitListChange) -= OnBenefitsListChanged;
         }
 
         /// <summary>
         /// Rebuilds the benefit tiles from scratch. Null leaves the current content as it is, and
         /// an empty list clears BaseLayout.
         /// </summary>
-        private async void OnLessonsListChanged(ObservableCollection<MobileBenefit> lessions)
+        private async void OnBenefitsListChanged(ObservableCollection<MobileBenefit> benefitItems)
         {
             var config = DependencyService.Get<Interfaces.IConfiguration>(DependencyFetchTarget.GlobalInstance);
 
@@ -262,17 +262,17 @@ namespace RALRIVEL.Views
                 HorizontalOptions=LayoutOptions.Center,
                 VerticalOptions=LayoutOptions.Center
             };
-            if (lessions is null)
+            if (benefitItems is null)
             {
                 return;
             }
-            if (lessions.Count == 0)
+            if (benefitItems.Count == 0)
             {
                 BaseLayout.Children.Clear();
                 return;
                
             }
-            foreach (MobileBenefit group in lessions)
+            foreach (MobileBenefit group in benefitItems)
             {
                 // Resolved once for each benefit; the same global instance comes back each time.
                 var iThemeManager = DependencyService.Get<Interfaces.IThemeManager>(DependencyFetchTarget.GlobalInstance);
@@ -470,8 +470,8 @@ namespace RALRIVEL.Views
                 handler.CommandParameter = group;
                 handler.Tapped += (sender, e) =>
                 {
-                    var lesson = (Core.MobileBenefit)((TappedEventArgs)e).Parameter;
-                    ViewModel.LessonSelectedWithParameterCommand.Execute(lesson);
+                    var benefit = (Core.MobileBenefit)((TappedEventArgs)e).Parameter;
+                    ViewModel.BenefitSelectedWithParameterCommand.Execute(benefit);
                 };
                 cell.GestureRecognizers.Add(handler);
 

@@ -43,8 +43,8 @@ namespace RALRIVEL.Views
                     // Removing the handler before adding it keeps exactly one subscription, even
                     // when the binding context is set more than once; without it each change would
                     // add another handler and build the tiles again.
-                    BaseMyBenefitsPageViewModel.OnBenefitListChange -= OnLessonsListChanged;
-                    BaseMyBenefitsPageViewModel.OnBenefitListChange += OnLessonsListChanged;
+                    BaseMyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
+                    BaseMyBenefitsPageViewModel.OnBenefitListChange += OnBenefitsListChanged;
                }
             };
         }
@@ -213,7 +213,7 @@ namespace RALRIVEL.Views
         /// Rebuilds the benefit tiles from scratch on each list change; a null list leaves the
         /// current layout as it is, and an empty list clears it.
         /// </summary>
-        private async void OnLessonsListChanged(ObservableCollection<MobileBenefit> lessions)
+        private async void OnBenefitsListChanged(ObservableCollection<MobileBenefit> benefitItems)
         {
             var config = Xamarin.Forms.DependencyService.Get<IConfiguration>();
             var layout = new WrapLayoutLatest
@@ -224,15 +224,15 @@ namespace RALRIVEL.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.FillAndExpand,
             };
-            if (lessions == null)
+            if (benefitItems == null)
                 return;
-            if (lessions.Count == 0){
+            if (benefitItems.Count == 0){
                 // An empty list only clears the existing children; a non-empty list replaces
                 // them with its label and scroll view.
                 BaseLayout.Children.Clear();
                 return;
             }
-            foreach (var lession in lessions)
+            foreach (var benefitItem in benefitItems)
             {
                 IThemeManager themeManager = DependencyService.Get<IThemeManager>();
                 Label _textLink = new Label
@@ -242,7 +242,7 @@ namespace RALRIVEL.Views
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
                     LineBreakMode = LineBreakMode.TailTruncation,
                     FontSize = Device.RuntimePlatform == Device.Android ? Int32.Parse(themeManager.FontMediumSize) : Int32.Parse(themeManager.FontNormalSize),
-                    Text = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(lession.FoodDescription.ToLower()),
+                    Text = System.Threading.Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(benefitItem.FoodDescription.ToLower()),
                     VerticalTextAlignment = TextAlignment.Start,
                     MaxLines = 3,
                     Margin = new Thickness(5, 0, 5, 5)
@@ -262,7 +262,7 @@ namespace RALRIVEL.Views
                     {
                         Spans = {
                                     new Span {
-                                        Text = lession.RemainingQuantityString,
+                                        Text = benefitItem.RemainingQuantityString,
                                         FontSize = (double)ViewModel.FontSizeXLarge,
                                         FontAttributes = FontAttributes.None,
                                         FontFamily = themeManager.FontFamilyMedium
@@ -272,7 +272,7 @@ namespace RALRIVEL.Views
                                         FontSize = 2
                                         },
                                     new Span {
-                                        Text = lession.FoodPackageSize,
+                                        Text = benefitItem.FoodPackageSize,
                                         FontSize = (double)ViewModel.FontSize,
                                         FontAttributes = FontAttributes.None,
                                         FontFamily = themeManager.FontFamilyMedium
@@ -280,7 +280,7 @@ namespace RALRIVEL.Views
                                   }
                     }
                 };
-                ImageSource imagesource = ImageSource.FromUri(new Uri("https://app-qa.example/mobileservice/Resources/Resources/" + lession.IconImage));
+                ImageSource imagesource = ImageSource.FromUri(new Uri("https://app-qa.example/mobileservice/Resources/Resources/" + benefitItem.IconImage));
                 Image cachedImage = new Image
                 {
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
@@ -376,7 +376,7 @@ namespace RALRIVEL.Views
                 {
                     // With this option on, a tile is dimmed to 30% opacity when the quantity is
                     // zero or its text ends in a standalone "0.00" amount.
-                    if (lession.RemainingQuantity.Equals(decimal.Zero) || Regex.IsMatch(lession.RemainingQuantityString, @"(^|[^0-9])0\.00$"))
+                    if (benefitItem.RemainingQuantity.Equals(decimal.Zero) || Regex.IsMatch(benefitItem.RemainingQuantityString, @"(^|[^0-9])0\.00$"))
                     {
                         _mainLayout.Opacity = 0.3;
                     }
@@ -384,11 +384,11 @@ namespace RALRIVEL.Views
                 var sl_tap = new TapGestureRecognizer();
                 // The benefit itself rides along as the command parameter, so the handler receives
                 // the exact item this tile was built from.
-                sl_tap.CommandParameter = lession;
+                sl_tap.CommandParameter = benefitItem;
                 sl_tap.Tapped += (s, e) =>
                 {
                     MobileBenefit benefit = (MobileBenefit)((TappedEventArgs)e).Parameter;
-                    ViewModel.LessonSelectedWithParameterCommand.Execute(benefit);
+                    ViewModel.BenefitSelectedWithParameterCommand.Execute(benefit);
                 };
                 _mainLayout.GestureRecognizers.Add(sl_tap);
 

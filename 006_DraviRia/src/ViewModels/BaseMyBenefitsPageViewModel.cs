@@ -381,7 +381,7 @@ namespace DraviRia.ViewModels
         /// <summary>
         /// Opens the approved-brands page of the tapped benefit.
         /// </summary>
-        public ICommand LessonSelectedWithParameterCommand
+        public ICommand BenefitSelectedWithParameterCommand
         {
             get
             {
