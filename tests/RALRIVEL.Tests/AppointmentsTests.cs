@@ -1,4 +1,4 @@
-// My appointments (issue 12), through the app's start.
+// My appointments, through the app's start.
 using System;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Benefits (issue 9): this month's balance, future months, benefit detail, through the app's start.
+// Benefits: this month's balance, future months, benefit detail, through the app's start.
 using System;
 using System.Globalization;
 using System.Linq;

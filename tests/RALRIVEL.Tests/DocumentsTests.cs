@@ -1,4 +1,4 @@
-// Upload a document (issue 16), through the app's start. No built screen routes to the upload screen yet,
+// Upload a document, through the app's start. No built screen routes to the upload screen yet,
 // so after sign-in the test opens it the way the program routes to it: RootPage's UploadDocuments menu type.
 using System;
 using System.IO;

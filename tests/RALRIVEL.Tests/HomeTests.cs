@@ -1,4 +1,4 @@
-// Home dashboard, side menu, notifications and push routing (issue 8), through the app's start.
+// Home dashboard, side menu, notifications and push routing, through the app's start.
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Nutrition-education lessons (issue 15): lesson list, a lesson's start page, slides, answers, resume and the
+// Nutrition-education lessons: lesson list, a lesson's start page, slides, answers, resume and the
 // success page, against the stand-in server. Each test uses its own lesson, so their order does not matter.
 using System;
 using System.Linq;

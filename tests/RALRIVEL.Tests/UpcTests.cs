@@ -1,4 +1,4 @@
-// UPC scan and UPC submit (issue 10), through the app's start: Home's UPC Scan tile, the scanner, the result.
+// UPC scan and UPC submit, through the app's start: Home's UPC Scan tile, the scanner, the result.
 using System;
 using System.Diagnostics;
 using System.Linq;
