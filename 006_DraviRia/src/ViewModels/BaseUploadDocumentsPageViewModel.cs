@@ -764,7 +764,7 @@ namespace DraviRia.ViewModels
             byte[] byteArray = new byte[stream.Length];
             // A single Read call is expected to fill the whole buffer. The cast limits the size to
             // int range, so a stream of 2 GB or more throws.
-            stream.Read(byteArray, 0, (int)Convert.ToInt32(stream.Length));
+            stream.Read(byteArray, 0, Convert.ToInt32(stream.Length));
 
             string result = System.Convert.ToBase64String(byteArray);
             if (!String.IsNullOrEmpty(result))
