@@ -222,8 +222,8 @@ namespace RALRIVEL.Droid
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
-            // Any result with request code 1 is treated as a Google sign-in result.
-            if (requestCode == 1)
+            // Any result with the Google sign-in request code is treated as a Google sign-in result.
+            if (requestCode == GoogleManager.SignInRequestCode)
             {
                 var result = Auth.GoogleSignInApi.GetSignInResultFromIntent(data);
 
