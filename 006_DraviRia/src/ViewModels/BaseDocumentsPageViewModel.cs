@@ -365,6 +365,18 @@ namespace DraviRia.ViewModels
     /// </summary>
     public static class FileHelper
     {
+        /// <summary>
+        /// Fills the buffer from the stream; one Read may return fewer bytes than asked for.
+        /// </summary>
+        public static void ReadFully(System.IO.Stream stream, byte[] buffer)
+        {
+            int offset = 0, read;
+            while (offset < buffer.Length && (read = stream.Read(buffer, offset, buffer.Length - offset)) > 0)
+            {
+                offset += read;
+            }
+        }
+
         public static async Task<bool> SaveFileToDownloads(string fileName, string content)
         {
             try

@@ -778,11 +778,7 @@ namespace DraviRia.ViewModels
 					{
 						Stream stream = file.GetStream();
 						byte[] bytes = new byte[stream.Length];
-						int offset = 0, read;
-						while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
-						{
-							offset += read;
-						}
+						FileHelper.ReadFully(stream, bytes);
 						string encoded = Convert.ToBase64String(bytes);
 
 						if (!string.IsNullOrEmpty(encoded))

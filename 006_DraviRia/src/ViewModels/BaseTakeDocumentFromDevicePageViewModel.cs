@@ -305,12 +305,7 @@ namespace DraviRia.ViewModels
 
                         Stream stream = file.GetStream();
                         byte[] byteData = new byte[stream.Length];
-                        int offset = 0;
-                        int read;
-                        while (offset < byteData.Length && (read = stream.Read(byteData, offset, byteData.Length - offset)) > 0)
-                        {
-                            offset += read;
-                        }
+                        FileHelper.ReadFully(stream, byteData);
                         BaseConfiguration.UploadDocumentsBase64 = Convert.ToBase64String(byteData);
 
                         byte[] base64string = Convert.FromBase64String(BaseConfiguration.UploadDocumentsBase64);

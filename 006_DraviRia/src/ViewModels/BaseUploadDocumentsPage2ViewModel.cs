@@ -716,11 +716,7 @@ namespace DraviRia.ViewModels
                         {
                             var myfile = await pickedFile.OpenReadAsync();
                             byte[] bytearrayimg = new byte[myfile.Length];
-                            int offset = 0, read;
-                            while (offset < bytearrayimg.Length && (read = myfile.Read(bytearrayimg, offset, bytearrayimg.Length - offset)) > 0)
-                            {
-                                offset += read;
-                            }
+                            FileHelper.ReadFully(myfile, bytearrayimg);
                             string getimage = Convert.ToBase64String(bytearrayimg);
                             // The base64 is stored before the size checks. A file later rejected
                             // for size or emptiness still leaves its data in
@@ -807,11 +803,7 @@ namespace DraviRia.ViewModels
 
                             var bytearrayimg = new byte[stream.Length];
 
-                            int offset = 0, read;
-                            while (offset < bytearrayimg.Length && (read = stream.Read(bytearrayimg, offset, bytearrayimg.Length - offset)) > 0)
-                            {
-                                offset += read;
-                            }
+                            FileHelper.ReadFully(stream, bytearrayimg);
 
                             string getimage = Convert.ToBase64String(bytearrayimg);
 

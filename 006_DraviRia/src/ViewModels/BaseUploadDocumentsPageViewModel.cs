@@ -874,11 +874,7 @@ namespace DraviRia.ViewModels
                         {
                             var stream = await result.OpenReadAsync();
                             byte[] byteArray = new byte[stream.Length];
-                            int offset = 0, read;
-                            while (offset < byteArray.Length && (read = stream.Read(byteArray, offset, byteArray.Length - offset)) > 0)
-                            {
-                                offset += read;
-                            }
+                            FileHelper.ReadFully(stream, byteArray);
 
                             string convert = System.Convert.ToBase64String(byteArray);
                             if (!String.IsNullOrEmpty(convert))
@@ -955,11 +951,7 @@ namespace DraviRia.ViewModels
                         {
                             var stream = result.GetStream();
                             byte[] byteArray = new byte[stream.Length];
-                            int offset = 0, read;
-                            while (offset < byteArray.Length && (read = stream.Read(byteArray, offset, byteArray.Length - offset)) > 0)
-                            {
-                                offset += read;
-                            }
+                            FileHelper.ReadFully(stream, byteArray);
 
                             string convert = System.Convert.ToBase64String(byteArray);
                             if (!String.IsNullOrEmpty(convert))
