@@ -73,6 +73,24 @@ namespace RALRIVEL.Tests
         }
 
         [Fact]
+        public void ARememberedPasswordIsKeptInSecureStorageAtRegister()
+        {
+            global::Config.BaseConfiguration.RememberLoginPassword = true;
+            try
+            {
+                Register($"keep{DateTime.Now.Ticks}@example.com", "Newbie#123", "Newbie#123", "07/22/1992");
+                fx.Do("answer 0");
+                Assert.False(fx.Device.App.Properties.ContainsKey("login.Password"));
+                Assert.Equal("Newbie#123", global::Config.BaseConfiguration.GetStoredValue("login.Password"));
+            }
+            finally
+            {
+                global::Config.BaseConfiguration.RememberLoginPassword = false;
+                global::Config.BaseConfiguration.SetStoredValue("login.Password", null);
+            }
+        }
+
+        [Fact]
         public void ExistingEmailShowsTheServersMessage()
         {
             var screen = Register(AppFixture.Email, "Newbie#123", "Newbie#123", "07/22/1992");

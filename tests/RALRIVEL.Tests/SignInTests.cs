@@ -47,6 +47,26 @@ namespace RALRIVEL.Tests
         }
 
         [Fact]
+        public void ARememberedPasswordIsKeptInSecureStorageAndFilledInAgain()
+        {
+            global::Config.BaseConfiguration.RememberLoginPassword = true;
+            try
+            {
+                fx.SignIn(AppFixture.Email, AppFixture.Password);
+                Assert.Contains("= menu", fx.Screen);
+                Assert.False(fx.Device.App.Properties.ContainsKey("login.Password"));
+                Assert.Equal(AppFixture.Password, global::Config.BaseConfiguration.GetStoredValue("login.Password"));
+                fx.SignOut();
+                Assert.Contains("(password): " + new string('*', AppFixture.Password.Length), fx.Screen);
+            }
+            finally
+            {
+                global::Config.BaseConfiguration.RememberLoginPassword = false;
+                global::Config.BaseConfiguration.SetStoredValue("login.Password", null);
+            }
+        }
+
+        [Fact]
         public void SignOutReturnsToLogin()
         {
             fx.SignIn(AppFixture.Email, AppFixture.Password);

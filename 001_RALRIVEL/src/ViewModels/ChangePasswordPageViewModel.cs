@@ -47,9 +47,9 @@ namespace RALRIVEL.ViewModels
                 await _dialogProvider.DisplayAlert(global::Config.BaseConfiguration.TextSuccess[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextPasswordChangedSuccessfully[global::Config.BaseConfiguration.LangNum], global::Config.BaseConfiguration.TextOK[global::Config.BaseConfiguration.LangNum]);
 
                 // Drops the saved login password so the old one is not reused after the change.
-                if (Application.Current.Properties.ContainsKey("login.Password"))
+                if (global::Config.BaseConfiguration.GetStoredValue("login.Password") != null)
                 {
-                    Application.Current.Properties.Remove("login.Password");
+                    global::Config.BaseConfiguration.SetStoredValue("login.Password", null);
                 }
 
                 //clean fields

@@ -157,15 +157,15 @@ namespace DraviRia.ViewModels
                     {
                         if (value.Equals((string) Application.Current.Properties["login.UserName"]))
                         {
-                            if (Application.Current.Properties.ContainsKey("login.Password"))
+                            if (GetStoredValue("login.Password") != null)
                             {
-                                Password = (string) Application.Current.Properties["login.Password"];
+                                Password = GetStoredValue("login.Password");
                             }
                         }
                         else
                         {
-                            if (Application.Current.Properties.ContainsKey("login.Password")
-                                && Password.Equals((string) Application.Current.Properties["login.Password"]))
+                            if (GetStoredValue("login.Password") != null
+                                && Password.Equals(GetStoredValue("login.Password")))
                             {
                                 Password = "";
                             }
@@ -173,9 +173,9 @@ namespace DraviRia.ViewModels
                     }
                     else
                     {
-                        if (Application.Current.Properties.ContainsKey("login.Password")
+                        if (GetStoredValue("login.Password") != null
                             && !string.IsNullOrEmpty(Password)
-                            && Password.Equals((string) Application.Current.Properties["login.Password"]))
+                            && Password.Equals(GetStoredValue("login.Password")))
                         {
                             Password = "";
                         }
@@ -567,9 +567,9 @@ namespace DraviRia.ViewModels
             }
 
             if (RememberLoginPassword
-                && Application.Current.Properties.ContainsKey("login.Password"))
+                && GetStoredValue("login.Password") != null)
             {
-                Password = (string) Application.Current.Properties["login.Password"];
+                Password = GetStoredValue("login.Password");
             }
 
             //When we load this page we are Logged out
@@ -763,13 +763,13 @@ namespace DraviRia.ViewModels
 
                 if (RememberLoginPassword)
                 {
-                    Application.Current.Properties["login.Password"] = Password;
+                    SetStoredValue("login.Password", Password);
                 }
                 else
                 {
-                    if (Application.Current.Properties.ContainsKey("login.Password"))
+                    if (GetStoredValue("login.Password") != null)
                     {
-                        Application.Current.Properties.Remove("login.Password");
+                        SetStoredValue("login.Password", null);
                     }
                 }
 

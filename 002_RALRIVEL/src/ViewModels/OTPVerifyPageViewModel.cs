@@ -530,13 +530,13 @@ namespace RALRIVEL.ViewModels
 
                 if (BaseConfiguration.RememberLoginPassword)
                 {
-                    Application.Current.Properties["login.Password"] = CurrentUser.Password;
+                    BaseConfiguration.SetStoredValue("login.Password", CurrentUser.Password);
                 }
                 else
                 {
-                    if (Application.Current.Properties.ContainsKey("login.Password"))
+                    if (BaseConfiguration.GetStoredValue("login.Password") != null)
                     {
-                        Application.Current.Properties.Remove("login.Password");
+                        BaseConfiguration.SetStoredValue("login.Password", null);
                     }
                 }
 

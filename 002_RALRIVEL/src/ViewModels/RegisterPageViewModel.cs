@@ -784,13 +784,13 @@ namespace RALRIVEL.ViewModels
 
                     if (BaseConfiguration.RememberLoginPassword)
                     {
-                        Application.Current.Properties["login.Password"] = Password;
+                        BaseConfiguration.SetStoredValue("login.Password", Password);
                     }
                     else
                     {
-                        if (Application.Current.Properties.ContainsKey("login.Password"))
+                        if (BaseConfiguration.GetStoredValue("login.Password") != null)
                         {
-                            Application.Current.Properties.Remove("login.Password");
+                            BaseConfiguration.SetStoredValue("login.Password", null);
                         }
                     }
 

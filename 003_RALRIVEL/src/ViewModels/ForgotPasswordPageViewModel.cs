@@ -682,7 +682,7 @@ namespace RALRIVEL.ViewModels
             if (user != null)
             {
                 await _dialogProvider.DisplayAlert(BaseConfiguration.TextSuccess[BaseConfiguration.LangNum], BaseConfiguration.TextPasswordHasBeenChangedSuccessfully[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]);
-                Application.Current.Properties["login.Password"] = "";
+                BaseConfiguration.SetStoredValue("login.Password", "");
                 await Application.Current.SavePropertiesAsync();
                 IsValidUser = false;
                 UserName = "";
@@ -915,7 +915,7 @@ namespace RALRIVEL.ViewModels
                         if (await _dialogProvider.DisplayAlert(BaseConfiguration.TextSuccess[BaseConfiguration.LangNum], alertMessage, BaseConfiguration.TextLogin[BaseConfiguration.LangNum], BaseConfiguration.TextOK[BaseConfiguration.LangNum]))
                         {
                             Application.Current.Properties["login.UserName"] = response[0];
-                            Application.Current.Properties["login.Password"] = "";
+                            BaseConfiguration.SetStoredValue("login.Password", "");
                             
                             await Application.Current.SavePropertiesAsync();
                             await _navigation.PopAsync();                            

@@ -668,14 +668,14 @@ namespace Config
         /// <summary>
         /// Values kept in the app's secure storage, so they last across runs; empty reads as null.
         /// </summary>
-        protected static string GetStoredValue(string key)
+        public static string GetStoredValue(string key)
         {
             ISecureStorage storage = DependencyService.Get<ISecureStorage>();
             string value = storage?.GetValue(key);
             return string.IsNullOrEmpty(value) ? null : value;
         }
 
-        protected static void SetStoredValue(string key, string value)
+        public static void SetStoredValue(string key, string value)
         {
             DependencyService.Get<ISecureStorage>()?.SetValue(key, value);
         }

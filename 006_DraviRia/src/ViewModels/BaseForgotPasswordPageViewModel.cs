@@ -254,9 +254,9 @@ namespace DraviRia.ViewModels
             {
                 await _dialogProvider.DisplayAlert(Config.BaseConfiguration.TextSuccess[Config.BaseConfiguration.LangNum], Config.BaseConfiguration.TextPasswordHasBeenChangedSuccessfully[Config.BaseConfiguration.LangNum], Config.BaseConfiguration.TextOK[Config.BaseConfiguration.LangNum]);
 
-                if (Application.Current.Properties.ContainsKey("login.Password"))
+                if (Config.BaseConfiguration.GetStoredValue("login.Password") != null)
                 {
-                    Application.Current.Properties.Remove("login.Password");
+                    Config.BaseConfiguration.SetStoredValue("login.Password", null);
                 }
 
                 await Application.Current.SavePropertiesAsync();

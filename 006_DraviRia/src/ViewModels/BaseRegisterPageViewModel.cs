@@ -452,12 +452,12 @@ namespace DraviRia.ViewModels
 
                     if (Config.BaseConfiguration.RememberLoginPassword)
                     {
-                        Application.Current.Properties["login.Password"] = this.Password;
+                        Config.BaseConfiguration.SetStoredValue("login.Password", this.Password);
                     }
                     else
                     {
-                        if (Application.Current.Properties.ContainsKey("login.Password"))
-                            Application.Current.Properties.Remove("login.Password");
+                        if (Config.BaseConfiguration.GetStoredValue("login.Password") != null)
+                            Config.BaseConfiguration.SetStoredValue("login.Password", null);
                     }
                     Application.Current.SavePropertiesAsync();
                 }
