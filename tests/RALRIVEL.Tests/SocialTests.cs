@@ -56,6 +56,11 @@ namespace RALRIVEL.Tests
             var screen = fx.Do($"tap {fx.Find("Button: Willow Chat")}");
             Assert.Contains("== Willow ==", screen);
             Assert.Contains("WebView: file:///android_asset/Content/en/production_willow.html?name=willow-demo-0001&token=" + PlaceholderToken + "&version=1.0", screen);
+            // The page's script shows an alert by navigating to the message prefix; that navigation is cancelled.
+            screen = fx.Do($"go {fx.Find("WebView:")} xamarin://message/Hello%20there");
+            Assert.Contains("navigation cancelled by the app", screen);
+            Assert.Contains("Hello there", screen);
+            fx.Do("answer 0");
             fx.Do($"tap {fx.Find("Toolbar: Willow")}");
             Assert.True(fx.OnLogin(), fx.Screen);
         }

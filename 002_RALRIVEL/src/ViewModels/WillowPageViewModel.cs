@@ -68,7 +68,7 @@ namespace RALRIVEL.ViewModels
             }
             else if (type.Value == NavigationType.MENUNAVIGATION.Value)
             {
-                await _navigation.PushAsync<RegisterPageViewModel>();
+                await _navigation.PushAsync<MenuPageViewModel>();
             }
             // This is cleared only after the awaited push completes.
             IsBusy = false;

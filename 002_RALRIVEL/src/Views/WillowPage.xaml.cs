@@ -63,8 +63,8 @@ namespace RALRIVEL.Views
 
                 var escapedMessage = WebUtility.UrlDecode(urlwe.Substring(message.Length));
 
-              await this.DisplayAlert("Message from JavaScript", escapedMessage, "OK");
                 e.Cancel = true;
+              await this.DisplayAlert("Message from JavaScript", escapedMessage, "OK");
             }
         }
 
