@@ -33,12 +33,15 @@ namespace RALRIVEL.ViewModels
         }
 
         /// <summary>
-        /// No navigation type is handled here, so IsBusy is set and cleared at once and nothing is
-        /// pushed.
+        /// Only the card management page is pushed; any other type sets and clears IsBusy at once.
         /// </summary>
         public override async void WCCPush(NavigationType type)
         {
             base.IsBusy = true;
+            if (type.Value == NavigationType.MANAGEEBTACCOUNTNAVIGATION.Value)
+            {
+                await _navigation.PushAsync<ManageEBTAccountPageViewModel>();
+            }
             base.IsBusy = false;
         }
         public ICommand ManageEBTAccountCommand

@@ -29,7 +29,7 @@ namespace RALRIVEL.ViewModels
 		public override async void WCCPush(NavigationType type)
 		{
 			IsBusy = true;
-			// Types are matched by their Value, not by reference. Any type other than these two
+			// Types are matched by their Value, not by reference. Any type other than these three
 			// pushes nothing and only toggles IsBusy.
 			if (type.Value == NavigationType.SELECTAPLTYPENAVIGATION.Value)
 			{
@@ -38,6 +38,10 @@ namespace RALRIVEL.ViewModels
 			else if(type.Value == NavigationType.SHOWDOCUMENTNAVIGATION.Value)
 			{
 				await _navigation.PushAsync<SignatureDocumentPageViewModel>();
+			}
+			else if (type.Value == NavigationType.MANAGEEBTACCOUNTNAVIGATION.Value)
+			{
+				await _navigation.PushAsync<ManageEBTAccountPageViewModel>();
 			}
 			// Reached only after the awaited push completes, so the busy flag covers the whole
 			// navigation.
