@@ -38,11 +38,7 @@ namespace Enums
 		public static NavigationType IBCLCCLIENTINFORMATIONNAVIGATION { get; } = new NavigationType(26, "IBCLCClientInformationNavigation");
 		public static NavigationType MANAGEEBTACCOUNTNAVIGATION { get; } = new NavigationType(27, "MANAGEEBTACCOUNTNAVIGATION");
 		public static NavigationType ADDEBTACCOUNTNAVIGATION { get; } = new NavigationType(28, "ADDEBTACCOUNTNAVIGATION");
-		/// <summary>
-		/// This entry has the same number, 28, as ADDEBTACCOUNTNAVIGATION, so lookups by number
-		/// cannot tell the two apart.
-		/// </summary>
-		public static NavigationType OTPVERIFYNAVIGATION { get; } = new NavigationType(28, "OTPVERIFYNAVIGATION"); 
+		public static NavigationType OTPVERIFYNAVIGATION { get; } = new NavigationType(44, "OTPVERIFYNAVIGATION"); 
 		public static NavigationType SELECTAPLTYPENAVIGATION { get; } = new NavigationType(29, "SELECTAPLTYPENAVIGATION");
 		public static NavigationType NAVIGATEToInstructionPage { get; } = new NavigationType(30, "NAVIGATEToInstructionPage");
 		public static NavigationType NAVIGATEToCameraPage { get; } = new NavigationType(31, "NAVIGATEToCameraPage");
@@ -50,11 +46,7 @@ namespace Enums
 		public static NavigationType NAVIGATEToFinalSubmitPage { get; } = new NavigationType(33, "NAVIGATEToFinalSubmitPage");
 		public static NavigationType NAVIGATEToNextDocumentpage { get; } = new NavigationType(34, "NAVIGATEToNextDocumentpage");
 		public static NavigationType NAVIGATEToSelectDocumentPage { get; } = new NavigationType(35, "NAVIGATEToSelectDocumentPage");
-		/// <summary>
-		/// This entry has the same name as NAVIGATEToCameraPage, so lookups by name cannot tell the
-		/// two apart.
-		/// </summary>
-		public static NavigationType NAVIGATEToReviewPage { get; } = new NavigationType(36, "NAVIGATEToCameraPage");
+		public static NavigationType NAVIGATEToReviewPage { get; } = new NavigationType(36, "NAVIGATEToReviewPage");
 		public static NavigationType REPORTISSUESNAVIGATION { get; } = new NavigationType(37, "REPORTISSUESNAVIGATION");
 		public static NavigationType ONBORADINGPERMISSIONNAVIGATION { get; } = new NavigationType(38, "ONBORADINGPERMISSIONNAVIGATION");
 		/// <summary>

@@ -7,12 +7,8 @@ namespace Enums
 	public class ReleaseNoteType : WCCEnum
 	{
 		public static ReleaseNoteType DEFAULT { get; } = new ReleaseNoteType(0, "Default");
-		/// <summary>
-		/// The number and name on this entry and the next do not follow their property names: 10
-		/// carries "UPC Scan" and 1 carries "New Feature".
-		/// </summary>
-		public static ReleaseNoteType NEWFEATURETTYPE { get; } = new ReleaseNoteType(10, "UPC Scan");
-		public static ReleaseNoteType UPCTYPE { get; } = new ReleaseNoteType(1, "New Feature");
+		public static ReleaseNoteType NEWFEATURETTYPE { get; } = new ReleaseNoteType(1, "New Feature");
+		public static ReleaseNoteType UPCTYPE { get; } = new ReleaseNoteType(10, "UPC Scan");
 		public static ReleaseNoteType BENEFITTYPE { get; } = new ReleaseNoteType(2, "Benefit");
 		public static ReleaseNoteType MAPSTYPE { get; } = new ReleaseNoteType(3, "Maps");
 		public static ReleaseNoteType CAMERATYPE { get; } = new ReleaseNoteType(4, "Camera");
@@ -31,7 +27,7 @@ namespace Enums
 		}
 
 		/// <summary>
-		/// Covers all eleven categories, with NEWFEATURETTYPE placed out of value order.
+		/// Covers all eleven categories in value order.
 		/// </summary>
 		public new static IEnumerable<ReleaseNoteType> All()
 		{

@@ -57,11 +57,7 @@ namespace Enums
 		/// </summary>
 		public static WebServiceRequestType GetVersionInformation { get; } = new WebServiceRequestType(39, "GetVersionInformation");
 		public static WebServiceRequestType GetClinicsInfo { get; } = new WebServiceRequestType(40, "GetClinicsInfo");
-		/// <summary>
-		/// This entry has the same name as CHANGEPASSWORD, so a lookup by that name matches two
-		/// entries.
-		/// </summary>
-		public static WebServiceRequestType GETUSERID { get; } = new WebServiceRequestType(41, "ChangePassword");
+		public static WebServiceRequestType GETUSERID { get; } = new WebServiceRequestType(41, "GetUserID");
 		public static WebServiceRequestType GETPROFILEINFO { get; } = new WebServiceRequestType(42, "GETPROFILEINFO");
 		public static WebServiceRequestType GETBROADCASTLIST { get; } = new WebServiceRequestType(43, "GETBROADCASTLIST");
 		public static WebServiceRequestType UPDATENICKNAME { get; } = new WebServiceRequestType(44, "UPDATENICKNAME");

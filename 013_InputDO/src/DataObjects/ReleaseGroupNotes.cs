@@ -11,6 +11,6 @@ namespace DataObjects
         public int DetailGroup { get; set; }
 
         [JsonProperty("GroupDetails")]
-        public ReleaseNoteGroupDetails GroupDetails { get; set; }
+        public ReleaseNoteGroupDetails[] GroupDetails { get; set; }
     }
 }
