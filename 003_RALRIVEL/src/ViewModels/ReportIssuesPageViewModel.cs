@@ -272,8 +272,6 @@ namespace RALRIVEL.ViewModels
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                // The exception is rethrown, so it propagates out of the async void refresh.
-                throw;
             }
         }
 
