@@ -169,7 +169,7 @@ namespace BralaNia.Extensions
         {
             try
             {
-                Uri uri = Uri.FromFile(new File(Android.OS.Environment.ExternalStorageDirectory + "/printdoc.pdf"));
+                Uri uri = Uri.FromFile(new File(Android.OS.Environment.ExternalStorageDirectory + "/" + System.IO.Path.ChangeExtension(filename, extension)));
                 string contentType = "application/pdf";
                 Intent intent = new Intent(Intent.ActionView);
 
@@ -244,7 +244,9 @@ namespace BralaNia.Extensions
         public void GenerateAudioFile(string audioString, LessonSlideType slideType, string slideID = "", string audioExtension = ".mp3")
         {
             string fileStorePath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-            ClearTempFloder(fileStorePath);
+            // An image slide's audio follows its image, which clearing would delete.
+            if (!slideType.Equals(LessonSlideType.IMAGESLIDETYPE))
+                ClearTempFloder(fileStorePath);
             var filePath = fileStorePath + "/" + ((LessonSlideType)slideType).Name.ToString() + (slideID).ToString() + audioExtension;
             if (DraviRia.Extensions.CurrentUserSingleton.SelectedLessonID != null)
             {
