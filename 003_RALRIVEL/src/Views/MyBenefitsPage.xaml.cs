@@ -203,11 +203,23 @@ namespace RALRIVEL.Views
 
         }
 
+        protected override void OnAppearing()
+        {
+            BaseMyBenefitsPageViewModel.OnListChanged -= OnListChanged;
+            BaseMyBenefitsPageViewModel.OnListChanged += OnListChanged;
+            if (BindingContext != null)
+            {
+                BaseMyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
+                BaseMyBenefitsPageViewModel.OnBenefitListChange += OnBenefitsListChanged;
+            }
+            base.OnAppearing();
+        }
+
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-
-
+            BaseMyBenefitsPageViewModel.OnListChanged -= OnListChanged;
+            BaseMyBenefitsPageViewModel.OnBenefitListChange -= OnBenefitsListChanged;
         }
         /// <summary>
         /// Rebuilds the benefit tiles from scratch on each list change; a null list leaves the
