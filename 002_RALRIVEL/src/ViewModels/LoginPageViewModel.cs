@@ -152,20 +152,22 @@ namespace DraviRia.ViewModels
                 {
                     
                     _userName = value;
+                    // Read once: each read is a call into the secure store, and this runs on every keystroke.
+                    string storedPassword = GetStoredValue("login.Password");
                     if (!string.IsNullOrEmpty(value)
                         && Application.Current.Properties.ContainsKey("login.UserName"))
                     {
                         if (value.Equals((string) Application.Current.Properties["login.UserName"]))
                         {
-                            if (GetStoredValue("login.Password") != null)
+                            if (storedPassword != null)
                             {
-                                Password = GetStoredValue("login.Password");
+                                Password = storedPassword;
                             }
                         }
                         else
                         {
-                            if (GetStoredValue("login.Password") != null
-                                && Password.Equals(GetStoredValue("login.Password")))
+                            if (storedPassword != null
+                                && Password.Equals(storedPassword))
                             {
                                 Password = "";
                             }
@@ -173,9 +175,9 @@ namespace DraviRia.ViewModels
                     }
                     else
                     {
-                        if (GetStoredValue("login.Password") != null
+                        if (storedPassword != null
                             && !string.IsNullOrEmpty(Password)
-                            && Password.Equals(GetStoredValue("login.Password")))
+                            && Password.Equals(storedPassword))
                         {
                             Password = "";
                         }
